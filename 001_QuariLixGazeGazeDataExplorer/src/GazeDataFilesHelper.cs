@@ -21,7 +21,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             IGazeDataSheet gazeDataSheet;
             // Both IDF kinds go through the IDF reader; every other file type is treated as CSV
             // and goes through the import dialog.
-            if (suggestedFileType == GazeDataFileType.IdfTxtFiles || suggestedFileType == GazeDataFileType.IdfFiles)
+            if (suggestedFileType == GazeDataFileType.IdfConvertedToTextFile || suggestedFileType == GazeDataFileType.IdfFiles)
             {
                 gazeDataSheet = openIdfTxtFile(gazeDataFilePath, setStatus, applicationSettings);
             }
@@ -124,7 +124,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             try
             {
                 if (setStatus != null) setStatus("Reading " + System.IO.Path.GetFileName(filename) + "...", Status.Pending, true);
-                IdfTxtDocument idfTxt = IdfTxtDocument.Load(filename, gazeDataColumnNames, GazePositionAbsenceHandling.ReplaceWithDefaultValue, null);
+                IdfTxtDocument idfTxt = IdfTxtDocument.Load(filename, gazeDataColumnNames, GazePositionAbsenceHandling.IgnoreGazePositionAbsence, null);
                 if (setStatus != null) setStatus("File " + System.IO.Path.GetFileName(filename) + " loaded succesfully (" + idfTxt.Samples.Count + " samples)", Status.Success, false);
 
                 // Missing positions were replaced with default values at load, so a document

@@ -337,8 +337,8 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             // 
             // cbFixationsColor
             // 
-            this.cbFixationsColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbFixationsColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbFixationsColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbFixationsColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbFixationsColor.Location = new System.Drawing.Point(172, 220);
             this.cbFixationsColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbFixationsColor.Name = "cbFixationsColor";
@@ -347,13 +347,13 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbFixationsColor.SelectedIndex = 88;
             this.cbFixationsColor.Size = new System.Drawing.Size(159, 26);
             this.cbFixationsColor.Sorted = false;
-            this.cbFixationsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.None;
+            this.cbFixationsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbFixationsColor.TabIndex = 28;
             // 
             // cbBackgroundColor
             // 
-            this.cbBackgroundColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbBackgroundColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbBackgroundColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbBackgroundColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbBackgroundColor.Location = new System.Drawing.Point(172, 23);
             this.cbBackgroundColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbBackgroundColor.Name = "cbBackgroundColor";
@@ -362,7 +362,7 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbBackgroundColor.SelectedIndex = 138;
             this.cbBackgroundColor.Size = new System.Drawing.Size(159, 26);
             this.cbBackgroundColor.Sorted = false;
-            this.cbBackgroundColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.None;
+            this.cbBackgroundColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbBackgroundColor.TabIndex = 27;
             // 
             // label5
@@ -387,8 +387,8 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             // 
             // cbRightEyePathsColor
             // 
-            this.cbRightEyePathsColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbRightEyePathsColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbRightEyePathsColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbRightEyePathsColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbRightEyePathsColor.Location = new System.Drawing.Point(172, 192);
             this.cbRightEyePathsColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbRightEyePathsColor.Name = "cbRightEyePathsColor";
@@ -397,13 +397,13 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbRightEyePathsColor.SelectedIndex = 0;
             this.cbRightEyePathsColor.Size = new System.Drawing.Size(159, 26);
             this.cbRightEyePathsColor.Sorted = true;
-            this.cbRightEyePathsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbRightEyePathsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbRightEyePathsColor.TabIndex = 25;
             // 
             // cbLeftEyeColor
             // 
-            this.cbLeftEyeColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbLeftEyeColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbLeftEyeColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbLeftEyeColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbLeftEyeColor.Location = new System.Drawing.Point(172, 50);
             this.cbLeftEyeColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbLeftEyeColor.Name = "cbLeftEyeColor";
@@ -412,7 +412,7 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbLeftEyeColor.SelectedIndex = 0;
             this.cbLeftEyeColor.Size = new System.Drawing.Size(159, 26);
             this.cbLeftEyeColor.Sorted = true;
-            this.cbLeftEyeColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbLeftEyeColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbLeftEyeColor.TabIndex = 13;
             // 
             // label4
@@ -439,8 +439,8 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             // 
             // cbLeftEyePathsColor
             // 
-            this.cbLeftEyePathsColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbLeftEyePathsColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbLeftEyePathsColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbLeftEyePathsColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbLeftEyePathsColor.Location = new System.Drawing.Point(172, 165);
             this.cbLeftEyePathsColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbLeftEyePathsColor.Name = "cbLeftEyePathsColor";
@@ -449,13 +449,13 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbLeftEyePathsColor.SelectedIndex = 0;
             this.cbLeftEyePathsColor.Size = new System.Drawing.Size(159, 26);
             this.cbLeftEyePathsColor.Sorted = true;
-            this.cbLeftEyePathsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbLeftEyePathsColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbLeftEyePathsColor.TabIndex = 23;
             // 
             // cbLeftEyeOutsideColor
             // 
-            this.cbLeftEyeOutsideColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbLeftEyeOutsideColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbLeftEyeOutsideColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbLeftEyeOutsideColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbLeftEyeOutsideColor.Location = new System.Drawing.Point(172, 108);
             this.cbLeftEyeOutsideColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbLeftEyeOutsideColor.Name = "cbLeftEyeOutsideColor";
@@ -464,13 +464,13 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbLeftEyeOutsideColor.SelectedIndex = 12;
             this.cbLeftEyeOutsideColor.Size = new System.Drawing.Size(159, 26);
             this.cbLeftEyeOutsideColor.Sorted = true;
-            this.cbLeftEyeOutsideColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbLeftEyeOutsideColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbLeftEyeOutsideColor.TabIndex = 14;
             // 
             // cbRightEyeColor
             // 
-            this.cbRightEyeColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbRightEyeColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbRightEyeColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbRightEyeColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbRightEyeColor.Location = new System.Drawing.Point(172, 79);
             this.cbRightEyeColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbRightEyeColor.Name = "cbRightEyeColor";
@@ -479,13 +479,13 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbRightEyeColor.SelectedIndex = 0;
             this.cbRightEyeColor.Size = new System.Drawing.Size(159, 26);
             this.cbRightEyeColor.Sorted = true;
-            this.cbRightEyeColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbRightEyeColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbRightEyeColor.TabIndex = 15;
             // 
             // cbRightEyeOutsideColor
             // 
-            this.cbRightEyeOutsideColor.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbRightEyeOutsideColor.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbRightEyeOutsideColor.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbRightEyeOutsideColor.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbRightEyeOutsideColor.Location = new System.Drawing.Point(172, 137);
             this.cbRightEyeOutsideColor.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbRightEyeOutsideColor.Name = "cbRightEyeOutsideColor";
@@ -494,7 +494,7 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbRightEyeOutsideColor.SelectedIndex = 12;
             this.cbRightEyeOutsideColor.Size = new System.Drawing.Size(159, 26);
             this.cbRightEyeOutsideColor.Sorted = true;
-            this.cbRightEyeOutsideColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbRightEyeOutsideColor.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbRightEyeOutsideColor.TabIndex = 16;
             // 
             // lbLeftEyeOutsideColor
@@ -632,8 +632,8 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             // 
             // cbColorToInsert
             // 
-            this.cbColorToInsert.ColorsSource = Kolory.ColorsSource.Known;
-            this.cbColorToInsert.DisplayMode = Kolory.DisplayMode.OnlyName;
+            this.cbColorToInsert.ColorsSource = Kolory.ColorsSource.KnownColor;
+            this.cbColorToInsert.DisplayMode = Kolory.DisplayMode.OnlyText;
             this.cbColorToInsert.Location = new System.Drawing.Point(11, 159);
             this.cbColorToInsert.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.cbColorToInsert.Name = "cbColorToInsert";
@@ -642,7 +642,7 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             this.cbColorToInsert.SelectedIndex = 117;
             this.cbColorToInsert.Size = new System.Drawing.Size(159, 24);
             this.cbColorToInsert.Sorted = true;
-            this.cbColorToInsert.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Name;
+            this.cbColorToInsert.SortingMethod = Kolory.ColorComboBox.ColorComparingMethod.Alphabetic;
             this.cbColorToInsert.TabIndex = 32;
             // 
             // btnInsert

@@ -76,12 +76,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
             // previous selection.
             switch (this.PlotSettings.PlotType)
             {
-                case PlotType.Positions: this.cbPlotType.SelectedIndex = 0; break;
-                case PlotType.Velocities: this.cbPlotType.SelectedIndex = 1; break;
-                case PlotType.HistogramHeatMap: this.cbPlotType.SelectedIndex = 2; break;
-                case PlotType.HistogramAttentionSpan: this.cbPlotType.SelectedIndex = 3; break;
-                case PlotType.Events: this.cbPlotType.SelectedIndex = 4; break;
-                case PlotType.PositionsAndEvents: this.cbPlotType.SelectedIndex = 5; break;
+                case PlotType.PositionsPlot: this.cbPlotType.SelectedIndex = 0; break;
+                case PlotType.VelocitiesPlot: this.cbPlotType.SelectedIndex = 1; break;
+                case PlotType.HeatMapHistogramPlot: this.cbPlotType.SelectedIndex = 2; break;
+                case PlotType.FocusMapHistogramPlot: this.cbPlotType.SelectedIndex = 3; break;
+                case PlotType.EventsPlot: this.cbPlotType.SelectedIndex = 4; break;
+                case PlotType.PositionsAndEventsPlot: this.cbPlotType.SelectedIndex = 5; break;
             }
 
             this.cbShowStimulus.Checked = this.PlotSettings.DrawStimulus;
@@ -101,9 +101,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
             // both areas.
             switch (this.PlotSettings.ClippingType)
             {
-                case PlotClippingType.CalibrationArea: this.cbClippingType.SelectedIndex = 0; break;
-                case PlotClippingType.GazePointsArea: this.cbClippingType.SelectedIndex = 1; break;
-                case PlotClippingType.CalibrationAreaOrGazePointsArea: this.cbClippingType.SelectedIndex = 2; break;
+                case PlotClippingType.ClipToCalibrationArea: this.cbClippingType.SelectedIndex = 0; break;
+                case PlotClippingType.ClipToGazePoints: this.cbClippingType.SelectedIndex = 1; break;
+                case PlotClippingType.ClipToCalibrationAreaAndClipPoints: this.cbClippingType.SelectedIndex = 2; break;
             }
 
             this.cbBackgroundColor.SelectedColor = this.PlotSettings.BackgroundColor;
@@ -153,12 +153,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
             GazePlotSettings plotSettings = new GazePlotSettings();
             switch (this.cbPlotType.SelectedIndex)
             {
-                case 0: plotSettings.PlotType = PlotType.Positions; break;
-                case 1: plotSettings.PlotType = PlotType.Velocities; break;
-                case 2: plotSettings.PlotType = PlotType.HistogramHeatMap; break;
-                case 3: plotSettings.PlotType = PlotType.HistogramAttentionSpan; break;
-                case 4: plotSettings.PlotType = PlotType.Events; break;
-                case 5: plotSettings.PlotType = PlotType.PositionsAndEvents; break;
+                case 0: plotSettings.PlotType = PlotType.PositionsPlot; break;
+                case 1: plotSettings.PlotType = PlotType.VelocitiesPlot; break;
+                case 2: plotSettings.PlotType = PlotType.HeatMapHistogramPlot; break;
+                case 3: plotSettings.PlotType = PlotType.FocusMapHistogramPlot; break;
+                case 4: plotSettings.PlotType = PlotType.EventsPlot; break;
+                case 5: plotSettings.PlotType = PlotType.PositionsAndEventsPlot; break;
             }
 
             plotSettings.DrawStimulus = this.cbShowStimulus.Checked;
@@ -175,9 +175,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
             plotSettings.AddMargins = this.cbAddMargins.Checked;
             switch (this.cbClippingType.SelectedIndex)
             {
-                case 0: plotSettings.ClippingType = PlotClippingType.CalibrationArea; break;
-                case 1: plotSettings.ClippingType = PlotClippingType.GazePointsArea; break;
-                case 2: plotSettings.ClippingType = PlotClippingType.CalibrationAreaOrGazePointsArea; break;
+                case 0: plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea; break;
+                case 1: plotSettings.ClippingType = PlotClippingType.ClipToGazePoints; break;
+                case 2: plotSettings.ClippingType = PlotClippingType.ClipToCalibrationAreaAndClipPoints; break;
             }
 
             plotSettings.BackgroundColor = this.cbBackgroundColor.SelectedColor;

@@ -1,5 +1,4 @@
 using System;
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Data
 {
@@ -18,6 +17,6 @@ namespace QuariLix.Gaze.Data
         public string ColumnName;
         public long Microseconds;
         public DateTime Time;
-        public StringDouble.StringDouble Value;
+        public StringDouble Value;
     }
 }

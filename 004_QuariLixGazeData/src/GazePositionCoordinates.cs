@@ -1,5 +1,4 @@
 using System;
-using QuariLix.StringDouble;
 using System.Globalization;
 
 namespace QuariLix.Gaze.Data

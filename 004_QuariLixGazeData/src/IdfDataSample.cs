@@ -1,18 +1,17 @@
 using System;
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Data
 {
     public class IdfDataSample : IdfRaw, IGazeDataSample
     {
-        private StringDouble.StringDouble[] data;
-        public StringDouble.StringDouble[] Data
+        private StringDouble[] data;
+        public StringDouble[] Data
         {
             get { return this.data; }
             private set { this.data = value; }
         }
 
-        public IdfDataSample(long microseconds, int trial, StringDouble.StringDouble[] data)
+        public IdfDataSample(long microseconds, int trial, StringDouble[] data)
             : base(microseconds, trial)
         {
             this.Data = data;
@@ -26,10 +25,10 @@ namespace QuariLix.Gaze.Data
         {
             string[] rawData = rawDataLine.Split(new[] { Gaze.Data.GazeDataSettings.Separator });
             int cols = rawData.Length;
-            StringDouble.StringDouble[] data = new StringDouble.StringDouble[cols];
+            StringDouble[] data = new StringDouble[cols];
             for (int i = 0; i < cols; i++)
             {
-                data[i] = new StringDouble.StringDouble(rawData[i], formatProvider);
+                data[i] = new StringDouble(rawData[i], formatProvider);
             }
             return new IdfDataSample(microseconds, trial, data);
         }
@@ -40,7 +39,7 @@ namespace QuariLix.Gaze.Data
             string txt = this.Microseconds.ToString(formatProvider) + GazeDataSettings.Separator + "SMP" + GazeDataSettings.Separator + this.Trial.ToString(formatProvider) + GazeDataSettings.Separator;
             for (int i = 0; i < this.Data.Length; i++)
             {
-                StringDouble.StringDouble sd = this.Data[i];
+                StringDouble sd = this.Data[i];
                 txt += sd.ToString(formatProvider);
                 if (i < this.Data.Length - 1)
                     txt += GazeDataSettings.Separator;
@@ -57,7 +56,7 @@ namespace QuariLix.Gaze.Data
         public IGazeDataSample Clone()
         {
             // Shallow array copy: a new array holding the same StringDouble values.
-            return new IdfDataSample(Microseconds, Trial, (StringDouble.StringDouble[])Data.Clone());
+            return new IdfDataSample(Microseconds, Trial, (StringDouble[])Data.Clone());
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Data
 {
@@ -11,7 +10,7 @@ namespace QuariLix.Gaze.Data
 		long Microseconds { get; }
 		DateTime Time { get; }
 		int Trial { get; }
-		StringDouble.StringDouble[] Data { get; }
+		StringDouble[] Data { get; }
 
 		IGazeDataSample Clone();
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using QuariLix.StringDouble;
 namespace QuariLix.Gaze.Data
 {
 	// it is safer to assume that each column could have a different data type

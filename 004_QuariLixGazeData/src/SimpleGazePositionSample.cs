@@ -1,6 +1,5 @@
 using System;
 
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Data
 {
@@ -22,7 +21,7 @@ namespace QuariLix.Gaze.Data
         /// <summary>
         /// Built fresh on every read, so changing the returned array does not change GazePosition.
         /// </summary>
-        public StringDouble.StringDouble[] Data { get { return new StringDouble.StringDouble[] { (StringDouble.StringDouble)GazePosition.X, (StringDouble.StringDouble)GazePosition.Y }; } }
+        public StringDouble[] Data { get { return new StringDouble[] { (StringDouble)GazePosition.X, (StringDouble)GazePosition.Y }; } }
 
         public System.DateTime Time { get; private set; }
 

@@ -85,7 +85,7 @@ namespace QuariLix.Gaze.Plots
             _smearDataRange = smearDataRange;
 
             histogram = new GazeHistogram(inx, iny, leftEyeData, rightEyeData, calibrationAreaX, calibrationAreaY);
-            histogram.CalculateHistogram(ref leftEyeDataHistogram, ref rightEyeDataHistogram, startTimeMicroseconds, endTimeMicroseconds);
+            histogram.CalculateHistogram(out leftEyeDataHistogram, out rightEyeDataHistogram, startTimeMicroseconds, endTimeMicroseconds);
 
             // Smearing is applied to the stored arrays, which is why the cache key includes the
             // smear settings.

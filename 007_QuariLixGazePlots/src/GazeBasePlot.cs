@@ -74,8 +74,8 @@ namespace QuariLix.Gaze.Plots
 
         protected void findGazePointsRange()
         {
-            GazeDataHelper.FindGazePointsRange(leftEyeData, rightEyeData, calibrationAreaX, calibrationAreaY, ref minGaze, ref maxGaze,
-                ref minGazeInsideCalibrationArea, ref maxGazeInsideCalibrationArea);
+            GazeDataHelper.FindGazePointsRange(leftEyeData, rightEyeData, calibrationAreaX, calibrationAreaY, out minGaze, out maxGaze,
+                out minGazeInsideCalibrationArea, out maxGazeInsideCalibrationArea);
         }
 
         #region IGazePlot Members

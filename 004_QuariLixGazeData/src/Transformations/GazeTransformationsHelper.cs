@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Data.Transformations
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using QuariLix.Gaze.Regions;
-using QuariLix.Gaze.Regions.WyświetlaczeSceny;
 
 namespace PRIRIVIO.Cyvino.Biblioteka
 {

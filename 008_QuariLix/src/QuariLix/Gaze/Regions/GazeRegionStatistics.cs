@@ -599,7 +599,7 @@ namespace QuariLix.Gaze.Regions
       {
         // Loops over the value count and indexes the names by it, so it assumes both arrays have
         // the same length.
-        string text = columnNames[i] + ": " + values[i] + "\n";
+        string text = columnNames[i] + ": " + values[i].ToString() + "\n";
         if (text[0] != currentFirstChar)
         {
           if (currentFirstChar != '\n') s += "\n";

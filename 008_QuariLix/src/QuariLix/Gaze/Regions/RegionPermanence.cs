@@ -1,7 +1,5 @@
 using QuariLix.Csv;
 using QuariLix.Geometry;
-using QuariLix.Gaze.Regions.WyświetlaczeSceny;
-using QuariLix.StringDouble;
 
 namespace QuariLix.Gaze.Regions
 {

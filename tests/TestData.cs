@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuariLix.Gaze.Data;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GazeDataExplorer.Tests
+{
+    /// <summary>
+    /// Recordings and folders that the tests make, and a way to answer the program's dialogs.
+    /// </summary>
+    public static class TestData
+    {
+        public const long StartMicroseconds = 2500000;
+        public const long StepMicroseconds = 4000;
+        public const int FixationSamples = 100;
+        /// <summary>
+        /// Steps of the one saccade, in pixels along both axes; the middle one is the fastest.
+        /// </summary>
+        public static readonly double[] SaccadeSteps = { 40, 100, 120, 100, 40 };
+
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "gde-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// The positions of a made recording: a fixation at (400, 300), one saccade, and a second
+        /// fixation 400 pixels further along both axes; the right eye is 10 pixels right of the
+        /// left one.
+        /// </summary>
+        public static List<double[]> Positions()
+        {
+            List<double[]> positions = new List<double[]>();
+            double x = 400, y = 300;
+            for (int i = 0; i < FixationSamples; i++)
+                positions.Add(new[] { x + (i % 2) * 0.5, y });
+            foreach (double step in SaccadeSteps)
+            {
+                x += step; y += step;
+                positions.Add(new[] { x, y });
+            }
+            for (int i = 0; i < FixationSamples; i++)
+                positions.Add(new[] { x + (i % 2) * 0.5, y });
+            return positions;
+        }
+
+        /// <summary>
+        /// Writes the made recording as an IDF text file with a header, a stimulus message at the
+        /// start and a message in the middle.
+        /// </summary>
+        public static string WriteIdfTxt(string folder, string name = "recording.txt")
+        {
+            IFormatProvider ci = CultureInfo.InvariantCulture;
+            List<double[]> positions = Positions();
+            List<string> lines = new List<string>
+            {
+                "## [iView]",
+                "## Number of Samples:\t" + positions.Count,
+                "## Calibration Area:\t1280\t1024",
+                "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]\tR POR X [px]\tR POR Y [px]",
+                StartMicroseconds + "\tMSG\t1\t# Message: stimulus.bmp",
+            };
+            for (int i = 0; i < positions.Count; i++)
+            {
+                long time = StartMicroseconds + i * StepMicroseconds;
+                if (i == positions.Count / 2)
+                    lines.Add(time + "\tMSG\t1\tmiddle");
+                lines.Add(time + "\tSMP\t1\t" + positions[i][0].ToString(ci) + "\t" + positions[i][1].ToString(ci) + "\t" +
+                    (positions[i][0] + 10).ToString(ci) + "\t" + positions[i][1].ToString(ci));
+            }
+            string path = Path.Combine(folder, name);
+            File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        public static IdfTxtDocument LoadIdfTxt(string folder)
+        {
+            return IdfTxtDocument.Load(WriteIdfTxt(folder), GazeDataColumnNames.IdfDefault);
+        }
+
+        /// <summary>
+        /// Runs the action on the first shown form of type T once the calling code opens it, for
+        /// dialogs that the program shows modally.
+        /// </summary>
+        public static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+}
