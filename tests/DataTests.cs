@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using QuariLix;
 using QuariLix.Gaze.Data;
+using QuariLix.Gaze.Data.Transformations;
 using Xunit;
 
 namespace GazeDataExplorer.Tests
@@ -13,9 +17,9 @@ namespace GazeDataExplorer.Tests
             string folder = TestData.NewFolder();
             IdfTxtDocument document = TestData.LoadIdfTxt(folder);
 
-            Assert.Equal(205, document.SampleCount);
+            Assert.Equal(310, document.SampleCount);
             Assert.Equal(1280, document.CalibrationAreaX);
-            Assert.Equal(205, document.Header.NumberOfSamples);
+            Assert.Equal(310, document.Header.NumberOfSamples);
             Assert.Equal(2, document.Messages.Count);
             Assert.Equal("stimulus.bmp", document.Stimuli.Single().Name);
             Assert.Equal(document.EndTimeMicroseconds, document.Stimuli.Single().EndTimeMicroseconds);
@@ -26,6 +30,113 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(document.Header.Lines, reloaded.Header.Lines);
             Assert.Equal(document.Messages.Select(m => m.ToString()), reloaded.Messages.Select(m => m.ToString()));
             Assert.Equal(document.Samples.Select(s => s.ToString()), reloaded.Samples.Select(s => s.ToString()));
+        }
+
+        [Fact]
+        public void IdfTxtDocumentSavesOnlyTheTimeWindowAndRefusesWrongOnes()
+        {
+            string folder = TestData.NewFolder();
+            IdfTxtDocument document = TestData.LoadIdfTxt(folder);
+            string saved = Path.Combine(folder, "window.txt");
+            long start = TestData.StartMicroseconds + 10 * TestData.StepMicroseconds;
+            document.Save(saved, false, null, start, start + 4 * TestData.StepMicroseconds);
+
+            IdfTxtDocument window = IdfTxtDocument.Load(saved, GazeDataColumnNames.IdfDefault);
+            Assert.Equal(5, window.SampleCount);
+            Assert.Equal(start, window.StartTimeMicroseconds);
+            Assert.Empty(window.Messages);
+            Assert.Throws<Exception>(() => document.Save(saved));
+            Assert.Throws<ArgumentException>(() => document.Save(saved, true, null, start, start));
+        }
+
+        [Fact]
+        public void IdfTxtDocumentRefusesMalformedFilesAndMissingEyes()
+        {
+            string folder = TestData.NewFolder();
+            string path = Path.Combine(folder, "bad.txt");
+            File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]", "1000\tXYZ\t1\t1\t2" });
+            Assert.Throws<ArgumentException>(() => IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault));
+
+            File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]", "1000\tSMP\t1\t1" });
+            Assert.Throws<Exception>(() => IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault));
+
+            File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]", "1000\tSMP\t1\t1\t2" });
+            IdfTxtDocument leftOnly = IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault);
+            Assert.False(leftOnly.IsRightEyeGazePositionPresent);
+            Assert.Throws<Exception>(() => leftOnly.Clone(GazePositionAbsenceHandling.RaiseExceptionIfOnlyOneEyeGazePositionIsPresent));
+            Assert.Throws<FileNotFoundException>(() => IdfTxtDocument.Load(Path.Combine(folder, "none.txt"), GazeDataColumnNames.IdfDefault));
+        }
+
+        [Fact]
+        public void SmoothedPositionAveragesTheSamplesBeforeTheTime()
+        {
+            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
+            int index;
+            GazePositionCoordinates left, right;
+
+            document.GetGazePosition(0.2, out index, out left, out right);
+            Assert.Equal(50, index);
+            Assert.Equal(new GazePositionCoordinates(400, 300), left);
+
+            // Samples 45 to 50; the odd ones lie half a pixel to the right.
+            document.GetGazePosition(0.2, out index, out left, out right, SmoothingType.SMA, 0.02);
+            Assert.Equal(400.25, left.X, 6);
+            Assert.Equal(410.25, right.X, 6);
+
+            document.GetGazePosition(0.2, out index, out left, out right, SmoothingType.WMA, 0.02);
+            Assert.Equal(400 + 0.5 * (2 + 4 + 6) / 21.0, left.X, 6);
+            Assert.Throws<ArgumentException>(() => document.GetGazePosition(100.0, out index, out left, out right));
+        }
+
+        [Fact]
+        public void PositionsTransformWithOneMatrixAndWithMatricesByIndex()
+        {
+            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
+            document.TransformGazePositions(GazeTransformMatrix.TranslateMatrix(10, -5));
+            DateTime time;
+            GazePositionCoordinates left, right;
+            document.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(410, 295), left);
+            Assert.Equal(new GazePositionCoordinates(420, 295), right);
+
+            document.TransformGazePositions(new SortedDictionary<int, GazeTransformMatrix>
+            {
+                { 100, GazeTransformMatrix.TranslateMatrix(-10, 5) },
+                { 200, new GazeTransformMatrix(new double[] { 2, 0, 0, 2 }) },
+            });
+            document.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(400, 300), left);
+            document.GetGazePosition(150, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(1621, 1390), left);
+            // Samples after the last key take the last matrix.
+            document.GetGazePosition(250, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(1220, 990), left);
+        }
+
+        [Fact]
+        public void MatrixInverseUndoesTheTransform()
+        {
+            GazeTransformMatrix matrix = new GazeTransformMatrix(new double[] { 2, 1, 5, -1, 3, 7 });
+            GazePositionCoordinates point = new GazePositionCoordinates(12, -4);
+            GazePositionCoordinates back = matrix.Inverse().Transform(matrix.Transform(point));
+            Assert.Equal(12, back.X, 9);
+            Assert.Equal(-4, back.Y, 9);
+            Assert.Throws<ArgumentException>(() => new GazeTransformMatrix(new double[5]));
+        }
+
+        [Fact]
+        public void StringDoubleKeepsNumbersAndText()
+        {
+            StringDouble number = new StringDouble(" 1,000.5e2 ");
+            StringDouble text = "abc";
+            Assert.True(number.HasDoubleValue);
+            Assert.Equal(100050, number.ToDouble());
+            Assert.False(text.HasDoubleValue);
+            Assert.True(double.IsNaN(text.ToDouble()));
+            Assert.Equal("abc1.5", (text + 1.5).ToString());
+            Assert.Equal(3.0, (double)((StringDouble)1.5 * 2));
+            Assert.Throws<OperationProhibitedForNonDoubleValueException>(() => text - 1);
+            Assert.Equal("2,5", ((StringDouble)2.5).ToString(new System.Globalization.CultureInfo("pl-PL")));
         }
     }
 }

@@ -31,23 +31,25 @@ namespace GazeDataExplorer.Tests
         }
 
         /// <summary>
-        /// The positions of a made recording: a fixation at (400, 300), one saccade, and a second
-        /// fixation 400 pixels further along both axes; the right eye is 10 pixels right of the
-        /// left one.
+        /// The positions of a made recording: fixations at (400, 300), (800, 700) and (600, 500),
+        /// joined by two saccades; the right eye is 10 pixels right of the left one.
         /// </summary>
         public static List<double[]> Positions()
         {
             List<double[]> positions = new List<double[]>();
             double x = 400, y = 300;
-            for (int i = 0; i < FixationSamples; i++)
-                positions.Add(new[] { x + (i % 2) * 0.5, y });
-            foreach (double step in SaccadeSteps)
+            foreach (double scale in new[] { 1, -0.5, 0 })
             {
-                x += step; y += step;
-                positions.Add(new[] { x, y });
+                for (int i = 0; i < FixationSamples; i++)
+                    positions.Add(new[] { x + (i % 2) * 0.5, y });
+                if (scale == 0)
+                    break;
+                foreach (double step in SaccadeSteps)
+                {
+                    x += scale * step; y += scale * step;
+                    positions.Add(new[] { x, y });
+                }
             }
-            for (int i = 0; i < FixationSamples; i++)
-                positions.Add(new[] { x + (i % 2) * 0.5, y });
             return positions;
         }
 

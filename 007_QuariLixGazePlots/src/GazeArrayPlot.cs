@@ -200,8 +200,10 @@ namespace QuariLix.Gaze.Plots
                 {
                         Color color = getColor(colorMap, maxValue, eyeData[i, j]);
                         Brush b = new SolidBrush(color);
-                        float x= i * cellSize.Width - (float)MinPosition.X;
-                        float y=j * cellSize.Height - (float)MinPosition.Y;
+                        // Cell i starts at the histogram's own minimum plus i cells, in gaze
+                        // units, and is shifted by the plot's minimum like every other point.
+                        float x = (float)(histogram.MinGazePosition.X + i * cellSize.Width - MinPosition.X);
+                        float y = (float)(histogram.MinGazePosition.Y + j * cellSize.Height - MinPosition.Y);
                         g.FillRectangle(b, x * scale, y * scale,cellSize.Width*scale, cellSize.Height*scale);
                         if (drawGrid)
                             g.DrawRectangle(Pens.LightGray, x * scale, y * scale, cellSize.Width*scale, cellSize.Height*scale);

@@ -78,6 +78,16 @@ namespace QuariLix.Gaze.Plots
                 out minGazeInsideCalibrationArea, out maxGazeInsideCalibrationArea);
         }
 
+        /// <summary>
+        /// Gives another plot this plot's range, so that bitmaps of the same size drawn by both
+        /// line up.
+        /// </summary>
+        protected void copyPlotRangeTo(GazeBasePlot plot)
+        {
+            plot.min = min;
+            plot.max = max;
+        }
+
         #region IGazePlot Members
 
         public GazePositionCoordinates MinPosition

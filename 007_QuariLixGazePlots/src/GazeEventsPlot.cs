@@ -87,7 +87,7 @@ namespace QuariLix.Gaze.Plots
                     {
                         // Right-eye fixations are drawn as a solid circle of half the diameter,
                         // centred on the same point.
-                        g.FillEllipse(new SolidBrush(outsideArea ? plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor), (point.X - r / 4) * scale, (point.Y - r / 4) * scale, r / 2 * scale, r / 2 * scale);
+                        g.FillEllipse(new SolidBrush(outsideArea ? plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor), (point.X - r / 4) * scale, (point.Y - r / 4) * scale, r / 2 * scale, r / 2 * scale);
                     }
                 }
             }

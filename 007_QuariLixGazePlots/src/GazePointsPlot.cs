@@ -134,7 +134,7 @@ namespace QuariLix.Gaze.Plots
                         (eyePosition.X - 5f) * scale, (eyePosition.Y - 5f) * scale, 10 * scale, 10 * scale);
                 else
                     g.FillEllipse(new SolidBrush(markOutsideCalibrationArea ? 
-                        plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor),
+                        plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor),
                         (eyePosition.X - 2.5f) * scale, (eyePosition.Y - 2.5f) * scale, 5 * scale, 5 * scale);
             }
         }
@@ -184,7 +184,11 @@ namespace QuariLix.Gaze.Plots
                     bool isValid = !isGazePositionOutsideCalibrationArea(d) && !isGazePositionOutsideCalibrationArea(last);
                     // A skipped segment still moves last forward, so the path continues from the
                     // point that was left out.
-                    if (plotSettings.OmitPointsOutsideCalibrationArea && plotSettings.OmitPointsOutsideCalibrationArea && !isValid) continue;
+                    if (plotSettings.OmitPointsOutsideCalibrationArea && plotSettings.OmitPointsOutsideCalibrationArea && !isValid)
+                    {
+                        last = d;
+                        continue;
+                    }
                     PointF lastPosition = CalculatePlotCoordinatesFromEyeCoordinates(last);
                     PointF newPosition = CalculatePlotCoordinatesFromEyeCoordinates(d);
                     g.DrawLine(SystemPens.ControlText, lastPosition.X * scale, lastPosition.Y * scale, newPosition.X * scale, newPosition.Y * scale);

@@ -28,10 +28,13 @@ namespace QuariLix.Gaze.Plots
         public override Bitmap CreateBitmapWithPlot(int nx, int ny, GazePlotSettings plotSettings)
         {
             Bitmap fixationsPlot = base.CreateBitmapWithPlot(nx, ny, plotSettings);
-            // This changes the caller's settings object, so the stimulus is not drawn twice when
-            // the overlay goes on top; the caller's DrawStimulus stays false after the call.
+            // The overlay is drawn over this plot's range, and without the stimulus, so that it
+            // is not drawn twice; the caller's DrawStimulus is restored afterwards.
+            copyPlotRangeTo(gazePositionsPlot);
+            bool drawStimulus = plotSettings.DrawStimulus;
             plotSettings.DrawStimulus = false;
             Bitmap positionsPlot = gazePositionsPlot.CreateBitmapWithPlot(nx, ny, plotSettings);
+            plotSettings.DrawStimulus = drawStimulus;
             // Background pixels become transparent, so only the gaze points cover the fixation
             // picture underneath.
             positionsPlot.MakeTransparent(plotSettings.BackgroundColor);
