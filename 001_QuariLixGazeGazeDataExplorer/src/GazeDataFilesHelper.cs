@@ -165,8 +165,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
                     idfTxt.Save(filename,
                                         true,
                                         exportCSVForm.ExportFormatProvider,
-                                        exportCSVForm.ExportTimeIntervalMilisecondsStart,
-                                        exportCSVForm.ExportTimeIntervalMilisecondsEnd);
+                                        GazeDataHelper.MilisecondsToMicroseconds(exportCSVForm.ExportTimeIntervalMilisecondsStart),
+                                        GazeDataHelper.MilisecondsToMicroseconds(exportCSVForm.ExportTimeIntervalMilisecondsEnd));
                     setStatus("File " + filename + " saved succesfully", Status.Success, false);
                     return true;
                 }

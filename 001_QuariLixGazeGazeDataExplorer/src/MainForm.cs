@@ -61,7 +61,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             pbPlot = new PictureBox { Name = "pbPlot", SizeMode = PictureBoxSizeMode.AutoSize };
             plotPanel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
             plotPanel.Controls.Add(pbPlot);
-            StatusStrip statusStrip = new StatusStrip();
+            StatusStrip statusStrip = new StatusStrip { Name = "statusStrip" };
             statusLabel = new ToolStripStatusLabel { Name = "statusLabel", Text = "Open a gaze data file" };
             statusStrip.Items.Add(statusLabel);
 

@@ -40,9 +40,6 @@ namespace QuariLix.Gaze.GazeDataExplorer
 
         public TimePlotForm(IGazeDataSheet gazeData, GazeEventsAnalysisSettings eventsAnalysisSettings)
         {
-            MessageBox.Show("Błąd w wyświetlaniu zdarzeń, gdy sekundy!!!!!!!!!!!");
-
-
             InitializeComponent();
 
             // Building the analyses and events can take a while on long recordings. The wait
@@ -365,12 +362,13 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 {
                     case 0: 
                         // Event times are absolute milliseconds, while the sheet start is in
-                        // microseconds. Both are turned into seconds and subtracted, so the result
-                        // is seconds from the beginning. It is then divided by the X range to get
-                        // a 0..1 fraction. For example, an event 3 s after the start with a 60 s
-                        // range gives 0.05, which is 52 px on a 1040-px strip.
-                        startX = GazeDataHelper.MilisecondsToSeconds(gevent.StartTimeMiliseconds) - GazeDataHelper.MicrosecondsToSeconds(gazeData.StartTimeMicroseconds);
-                        endX = GazeDataHelper.MilisecondsToSeconds(gevent.EndTimeMiliseconds) - GazeDataHelper.MicrosecondsToSeconds(gazeData.StartTimeMicroseconds);
+                        // microseconds. The start is turned into milliseconds, with its fraction
+                        // of a second kept, and subtracted, so the result is seconds from the
+                        // beginning. It is then divided by the X range to get a 0..1 fraction.
+                        // For example, an event 3 s after the start with a 60 s range gives 0.05,
+                        // which is 52 px on a 1040-px strip.
+                        startX = GazeDataHelper.MilisecondsToSeconds(gevent.StartTimeMiliseconds - GazeDataHelper.MicrosecondsToMiliseconds(gazeData.StartTimeMicroseconds));
+                        endX = GazeDataHelper.MilisecondsToSeconds(gevent.EndTimeMiliseconds - GazeDataHelper.MicrosecondsToMiliseconds(gazeData.StartTimeMicroseconds));
                         startX /= s;
                         endX /= s;
                         break;
