@@ -16,7 +16,7 @@ namespace GazeDataExplorer.Tests
     {
         private static MainForm openMainForm(string path, GazeDataFileType fileType)
         {
-            MainForm mainForm = new MainForm();
+            MainForm mainForm = new MainForm(TestData.SettingsFilePath());
             mainForm.Show();
             mainForm.OpenGazeDataFile(path, fileType);
             return mainForm;
@@ -43,7 +43,7 @@ namespace GazeDataExplorer.Tests
         public void LoadedIdfTextFileReachesThePlot()
         {
             string path = TestData.WriteIdfTxt(TestData.NewFolder());
-            using (MainForm mainForm = new MainForm())
+            using (MainForm mainForm = new MainForm(TestData.SettingsFilePath()))
             {
                 mainForm.Show();
                 Assert.False(menuItem(mainForm, "File", "Export to CSV...").Enabled);

@@ -23,6 +23,25 @@ namespace GazeDataExplorer.Tests
         /// </summary>
         public static readonly double[] SaccadeSteps = { 40, 100, 120, 100, 40 };
 
+        /// <summary>
+        /// A settings file of the test's own, so that no test reads or writes the user's.
+        /// </summary>
+        public static string SettingsFilePath()
+        {
+            return Path.Combine(NewFolder(), "settings.txt");
+        }
+
+        /// <summary>
+        /// A file of the project's stubs folder, found from the test assembly's folder upwards.
+        /// </summary>
+        public static string StubPath(string relativePath)
+        {
+            DirectoryInfo folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs")))
+                folder = folder.Parent;
+            return Path.Combine(folder.FullName, "stubs", relativePath);
+        }
+
         public static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "gde-tests", Guid.NewGuid().ToString("N"));

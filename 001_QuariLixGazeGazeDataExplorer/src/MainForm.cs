@@ -18,6 +18,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
         private const string dialogBoxTitle = "Gaze Data Explorer";
         private const int plotMargin = 20;
 
+        private readonly string settingsFilePath;
         private IGazeDataSheet gazeData;
         private MenuStrip menuStrip;
         private Panel plotPanel;
@@ -28,9 +29,11 @@ namespace QuariLix.Gaze.GazeDataExplorer
         public ApplicationSettings ApplicationSettings { get; private set; }
         public IGazeDataSheet GazeData { get { return gazeData; } }
 
-        public MainForm()
+        /// <param name="settingsFilePath">The file the settings are loaded from and saved to.</param>
+        public MainForm(string settingsFilePath)
         {
-            ApplicationSettings = new ApplicationSettings();
+            this.settingsFilePath = settingsFilePath;
+            ApplicationSettings = ApplicationSettings.Load(settingsFilePath);
             InitializeComponent();
             enableDataCommands();
         }
@@ -45,6 +48,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
             fileMenu.DropDownItems.Add("&Open gaze data file...", null, (s, e) => openGazeDataFile());
             fileMenu.DropDownItems.Add(dataCommand("Save as &IDF text...", saveIdfTxtFile));
             fileMenu.DropDownItems.Add(dataCommand("&Export to CSV...", exportCsvFile));
+            fileMenu.DropDownItems.Add(new ToolStripSeparator());
+            fileMenu.DropDownItems.Add("Se&ttings...", null, (s, e) => showSettings());
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem viewMenu = new ToolStripMenuItem("&View");
@@ -145,9 +150,33 @@ namespace QuariLix.Gaze.GazeDataExplorer
             form.SettingsChanged += (s, e) =>
             {
                 ApplicationSettings.GazePlotSettings = form.PlotSettings;
+                saveSettings();
                 UpdatePlot();
             };
             form.ShowDialog(this);
+        }
+
+        private void showSettings()
+        {
+            using (SettingsForm form = new SettingsForm(ApplicationSettings))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK)
+                    return;
+                ApplicationSettings.IdfConverterExePath = form.IdfConverterExePath;
+                saveSettings();
+            }
+        }
+
+        private void saveSettings()
+        {
+            try
+            {
+                ApplicationSettings.Save(settingsFilePath);
+            }
+            catch (Exception ex)
+            {
+                SetStatus("Error while saving settings: " + ex.Message, Status.Failure);
+            }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm());
+            Application.Run(new MainForm(ApplicationSettings.DefaultFilePath));
         }
     }
 }
