@@ -1,28 +1,36 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using QuariLix.Gaze.Data;
 using QuariLix.Gaze.Data.Analysis;
 using QuariLix.Gaze.Data.Transformations;
 using QuariLix.Gaze.Plots;
+using QuariLix.Gaze.Regions;
+using QuariLix.StudentsControls;
+using Region = QuariLix.Gaze.Regions.Region;
 
 namespace QuariLix.Gaze.GazeDataExplorer
 {
     /// <summary>
     /// The main window: opens a gaze data file, shows it as the plot the plot settings ask for,
-    /// and transforms, saves and exports it.
+    /// and transforms, saves and exports it. The files opened belong to the project, and the
+    /// project's regions are drawn and edited on the plot.
     /// </summary>
     public class MainForm : Form
     {
         private const string dialogBoxTitle = "Gaze Data Explorer";
         private const int plotMargin = 20;
+        private const string projectFilter = "Gaze Data Explorer projects (*.gdeproj)|*.gdeproj|All files (*.*)|*.*";
+        private const string regionsFilter = "Regions files (*.csv;*.xml)|*.csv;*.xml";
 
         private readonly string settingsFilePath;
         private IGazeDataSheet gazeData;
         private MenuStrip menuStrip;
         private Panel plotPanel;
         private PictureBox pbPlot;
+        private ToolStripMenuItem projectFilesMenu;
         private ToolStripStatusLabel statusLabel;
         private readonly List<ToolStripItem> dataCommands = new List<ToolStripItem>();
 
@@ -49,6 +57,11 @@ namespace QuariLix.Gaze.GazeDataExplorer
             fileMenu.DropDownItems.Add(dataCommand("Save as &IDF text...", saveIdfTxtFile));
             fileMenu.DropDownItems.Add(dataCommand("&Export to CSV...", exportCsvFile));
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
+            fileMenu.DropDownItems.Add("Open &project...", null, (s, e) => openProject());
+            fileMenu.DropDownItems.Add("Sa&ve project...", null, (s, e) => saveProject());
+            projectFilesMenu = new ToolStripMenuItem("Project &files") { Enabled = false };
+            fileMenu.DropDownItems.Add(projectFilesMenu);
+            fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("Se&ttings...", null, (s, e) => showSettings());
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
@@ -61,11 +74,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 string name = transformName.ToLowerInvariant();
                 transformMenu.DropDownItems.Add(transformName + "...", null, (s, e) => new TransformForm(this).ShowDialog(name));
             }
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, viewMenu, transformMenu });
+            ToolStripMenuItem regionsMenu = new ToolStripMenuItem("&Regions");
+            regionsMenu.DropDownItems.Add("&Open regions file...", null, (s, e) => openRegionsFile());
+            regionsMenu.DropDownItems.Add("&Save regions file...", null, (s, e) => saveRegionsFile());
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, viewMenu, transformMenu, regionsMenu });
 
-            pbPlot = new PictureBox { Name = "pbPlot", SizeMode = PictureBoxSizeMode.AutoSize };
             plotPanel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
-            plotPanel.Controls.Add(pbPlot);
             StatusStrip statusStrip = new StatusStrip { Name = "statusStrip" };
             statusLabel = new ToolStripStatusLabel { Name = "statusLabel", Text = "Open a gaze data file" };
             statusStrip.Items.Add(statusLabel);
@@ -74,6 +88,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             Controls.Add(statusStrip);
             Controls.Add(menuStrip);
             MainMenuStrip = menuStrip;
+            attachRegions();
         }
 
         private ToolStripMenuItem dataCommand(string text, Action action)
@@ -124,10 +139,132 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 return;
             gazeData = loaded;
             Text = dialogBoxTitle + " - " + System.IO.Path.GetFileName(path);
+            path = System.IO.Path.GetFullPath(path);
+            if (!Project.Instance.Settings.ContainsFile(path))
+                Project.Instance.Settings.AddGazeDataFile(path, fileType);
+            listProjectFiles();
+            attachRegions();
             ApplicationSettings.GazePlotSettings.PlotStartTimeMicroseconds = gazeData.StartTimeMicroseconds;
             ApplicationSettings.GazePlotSettings.PlotEndTimeMicroseconds = gazeData.EndTimeMicroseconds;
             enableDataCommands();
             UpdatePlot();
+        }
+
+        private void openProject()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = projectFilter })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    OpenProject(dialog.FileName);
+        }
+
+        /// <summary>
+        /// Loads the project with its regions and lists its gaze data files in File > Project
+        /// files.
+        /// </summary>
+        public void OpenProject(string path)
+        {
+            string message = null;
+            bool loaded = Project.Instance.LoadFromFile(path, ref message);
+            SetStatus(message, loaded ? Status.Success : Status.Failure);
+            // A regions file that can't be read leaves no region list.
+            if (Project.Instance.Regions == null)
+                Project.Instance.Regions = new List<Region>();
+            listProjectFiles();
+            attachRegions();
+            UpdatePlot();
+        }
+
+        private void saveProject()
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = projectFilter })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    SaveProject(dialog.FileName);
+        }
+
+        public void SaveProject(string path)
+        {
+            string message = null;
+            bool saved = Project.Instance.SaveToFile(path, ref message);
+            SetStatus(message, saved ? Status.Success : Status.Failure);
+        }
+
+        private void listProjectFiles()
+        {
+            projectFilesMenu.DropDownItems.Clear();
+            foreach (GazeDataFile file in Project.Instance.Settings.GazeDataFiles ?? new List<GazeDataFile>())
+            {
+                GazeDataFile gazeDataFile = file;
+                projectFilesMenu.DropDownItems.Add(gazeDataFile.FilePath, null, (s, e) => OpenGazeDataFile(gazeDataFile.FilePath, gazeDataFile.FileType));
+            }
+            projectFilesMenu.Enabled = projectFilesMenu.DropDownItems.Count > 0;
+        }
+
+        private void openRegionsFile()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = regionsFilter })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    OpenRegionsFile(dialog.FileName);
+        }
+
+        public void OpenRegionsFile(string path)
+        {
+            string message = null;
+            List<Region> regions = GazeRegionsHelper.LoadRegionsFromFile(path, Project.Separator, ref message);
+            if (regions == null)
+            {
+                SetStatus("Loading regions file " + path + " failed: " + message, Status.Failure);
+                return;
+            }
+            Project.Instance.Regions = regions;
+            Project.Instance.RegionsFilePath = path;
+            attachRegions();
+            SetStatus("Regions file " + path + " loaded succesfully (" + regions.Count + " regions)", Status.Success);
+        }
+
+        private void saveRegionsFile()
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "Regions files (*.csv)|*.csv", FileName = Project.Instance.RegionsFilePath ?? "" })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    SaveRegionsFile(dialog.FileName);
+        }
+
+        /// <summary>
+        /// Writes the project's regions, as edited on the plot, to a CSV file that becomes the
+        /// project's regions file.
+        /// </summary>
+        public void SaveRegionsFile(string path)
+        {
+            try
+            {
+                GazeRegionsHelper.SaveRegionsToFile(path, Project.Separator, Project.Instance.Regions);
+                Project.Instance.RegionsFilePath = path;
+                SetStatus("Regions saved to " + path, Status.Success);
+            }
+            catch (Exception ex)
+            {
+                SetStatus("Saving regions file " + path + " failed: " + ex.Message, Status.Failure);
+            }
+        }
+
+        /// <summary>
+        /// Shows the project's regions on the plot, where they are drawn, moved and resized. The
+        /// picture box is made anew, because a region extension stays hooked to the box it was
+        /// given.
+        /// </summary>
+        private void attachRegions()
+        {
+            PictureBox old = pbPlot;
+            pbPlot = new PictureBox { Name = "pbPlot", SizeMode = PictureBoxSizeMode.AutoSize };
+            if (old != null)
+            {
+                pbPlot.Image = old.Image;
+                old.Image = null;
+                plotPanel.Controls.Remove(old);
+                old.Dispose();
+            }
+            plotPanel.Controls.Add(pbPlot);
+            new PictureBoxRegionExtension(pbPlot, Project.Instance.Regions,
+                gazeData == null ? null : gazeData.CalibrationAreaX, gazeData == null ? null : gazeData.CalibrationAreaY);
         }
 
         private void saveIdfTxtFile()
@@ -208,6 +345,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
                     case PlotClippingType.ClipToCalibrationAreaAndClipPoints: clipMode = ClipMode.ClipToCalibrationAreaAndPoints; break;
                     default: clipMode = ClipMode.ClipToPoints; break;
                 }
+                if (plotSettings.DrawStimulus)
+                {
+                    Image stimulus = stimulusImage(plotSettings.PlotStartTimeMicroseconds);
+                    if (stimulus != null)
+                        plot.StimulusImage = stimulus;
+                }
                 int nx, ny;
                 plot.AdjustPlotRange(clipMode, plotSettings.AddMargins ? plotMargin : 0, plotSettings.OmitPointsOutsideCalibrationArea, out nx, out ny);
                 Image oldImage = pbPlot.Image;
@@ -220,6 +363,20 @@ namespace QuariLix.Gaze.GazeDataExplorer
             {
                 SetStatus("Error while drawing the plot: " + ex.Message, Status.Failure);
             }
+        }
+
+        /// <summary>
+        /// The image of the stimulus shown at the time: the project's overriding stimulus first,
+        /// else the data's own; null when there is none.
+        /// </summary>
+        private Image stimulusImage(long timeMicroseconds)
+        {
+            GazeStimulus stimulus = null;
+            if (Project.Instance.Settings.OverridingStimulus != null)
+                stimulus = Project.Instance.Settings.OverridingStimulus.FirstOrDefault(s => s.IsTimeInRange(timeMicroseconds));
+            if (stimulus == null)
+                stimulus = gazeData.GetStimulus(timeMicroseconds);
+            return stimulus == null ? null : Image.FromFile(stimulus.AbsoluteFilePath);
         }
 
         private IGazePlot createPlot(GazePlotSettings plotSettings)

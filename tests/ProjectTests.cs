@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using QuariLix.Gaze.Data;
+using QuariLix.Gaze.GazeDataExplorer;
+using QuariLix.Gaze.Plots;
+using QuariLix.Gaze.Regions;
+using Xunit;
+using Region = QuariLix.Gaze.Regions.Region;
+
+namespace GazeDataExplorer.Tests
+{
+    public class ProjectTests
+    {
+        private static MainForm openMainForm(string dataPath)
+        {
+            MainForm mainForm = new MainForm(TestData.SettingsFilePath());
+            mainForm.Show();
+            mainForm.OpenGazeDataFile(dataPath, GazeDataFileType.IdfConvertedToTextFile);
+            return mainForm;
+        }
+
+        [Fact]
+        public void ProjectKeepsItsFilesRelativeToItsOwnFile()
+        {
+            string folder = TestData.NewFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "before", "data"));
+            string dataPath = TestData.WriteIdfTxt(Path.Combine(folder, "before", "data"));
+            string projectPath = Path.Combine(folder, "before", "study.gdeproj");
+            using (MainForm mainForm = openMainForm(dataPath))
+            {
+                Assert.True(Project.Instance.Settings.ContainsFile(dataPath));
+                mainForm.SaveProject(projectPath);
+            }
+            XDocument saved = XDocument.Load(projectPath);
+            Assert.Contains("./data/recording.txt", saved.Descendants("FilePath").Select(e => e.Value));
+
+            Directory.Move(Path.Combine(folder, "before"), Path.Combine(folder, "after"));
+            using (MainForm mainForm = new MainForm(TestData.SettingsFilePath()))
+            {
+                mainForm.Show();
+                mainForm.OpenProject(Path.Combine(folder, "after", "study.gdeproj"));
+                string moved = Path.Combine(folder, "after", "data", "recording.txt");
+                ToolStripMenuItem file = (ToolStripMenuItem)mainForm.MainMenuStrip.Items[0];
+                ToolStripMenuItem projectFiles = file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Project &files");
+                projectFiles.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == moved).PerformClick();
+                Assert.Equal(310, mainForm.GazeData.SampleCount);
+                Assert.Equal(GazeDataFileType.IdfConvertedToTextFile, Project.Instance.Settings.GazeDataFiles.Single(f => f.FilePath == moved).FileType);
+            }
+        }
+
+        private static void mouse(Control control, string eventName, int x, int y)
+        {
+            MethodInfo raise = typeof(Control).GetMethod("On" + eventName, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null);
+            raise.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        [Fact]
+        public void RegionsDrawnOnThePlotAreSavedAndReadBack()
+        {
+            string folder = TestData.NewFolder();
+            Project.Instance.Regions = new List<Region>();
+            using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(folder)))
+            {
+                PictureBox plot = TestData.Find<PictureBox>(mainForm, "pbPlot");
+                // A drag over empty space draws a region; a drag from inside it moves it.
+                mouse(plot, "MouseMove", 100, 100);
+                mouse(plot, "MouseDown", 100, 100);
+                mouse(plot, "MouseMove", 200, 180);
+                mouse(plot, "MouseUp", 200, 180);
+                mouse(plot, "MouseMove", 150, 140);
+                mouse(plot, "MouseDown", 150, 140);
+                mouse(plot, "MouseMove", 170, 150);
+                mouse(plot, "MouseUp", 170, 150);
+
+                Assert.Equal("{X=120,Y=110,Width=100,Height=80}", Project.Instance.Regions.Single().Border.ToString());
+                string path = Path.Combine(folder, "regions.csv");
+                mainForm.SaveRegionsFile(path);
+                Assert.Equal(path, Project.Instance.RegionsFilePath);
+
+                Project.Instance.Regions = new List<Region>();
+                mainForm.OpenRegionsFile(path);
+                Assert.Equal("{X=120,Y=110,Width=100,Height=80}", Project.Instance.Regions.Single().Border.ToString());
+                mainForm.OpenRegionsFile(Path.Combine(folder, "none.csv"));
+                Assert.Single(Project.Instance.Regions);
+            }
+        }
+
+        private static string writeImage(string path, Color color)
+        {
+            using (Bitmap image = new Bitmap(1280, 1024))
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                    g.Clear(color);
+                image.Save(path);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void StimulusOfThePlotStartReachesThePlot()
+        {
+            string folder = TestData.NewFolder();
+            writeImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
+            string currentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            Project.Instance.Settings.OverridingStimulus = null;
+            try
+            {
+                using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(folder)))
+                {
+                    GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
+                    plotSettings.DrawStimulus = true;
+                    plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea;
+                    mainForm.UpdatePlot();
+                    Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)TestData.Find<PictureBox>(mainForm, "pbPlot").Image).GetPixel(100, 900).ToArgb());
+
+                    Project.Instance.Settings.OverridingStimulus = new List<GazeStimulus>
+                    {
+                        new GazeStimulus { Name = "red", AbsoluteFilePath = writeImage(Path.Combine(folder, "red.png"), Color.Red),
+                            StartTimeMicroseconds = 0, EndTimeMicroseconds = long.MaxValue },
+                    };
+                    mainForm.UpdatePlot();
+                    Assert.Equal(Color.Red.ToArgb(), ((Bitmap)TestData.Find<PictureBox>(mainForm, "pbPlot").Image).GetPixel(100, 900).ToArgb());
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = currentDirectory;
+                Project.Instance.Settings.OverridingStimulus = null;
+            }
+        }
+    }
+}
