@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using QuariLix.Gaze.Data;
 using QuariLix.Gaze.Data.Analysis;
 using QuariLix.Gaze.Data.Transformations;
+using QuariLix.Gaze.Extensions;
 using QuariLix.Gaze.Plots;
 using QuariLix.Gaze.Regions;
 using QuariLix.StudentsControls;
@@ -16,7 +17,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
     /// <summary>
     /// The main window: opens a gaze data file, shows it as the plot the plot settings ask for,
     /// and transforms, saves and exports it. The files opened belong to the project, and the
-    /// project's regions are drawn and edited on the plot.
+    /// project's regions are drawn and edited on the plot. Extensions found in the folder
+    /// Extensions beside the program work on the loaded data from the Extensions menu.
     /// </summary>
     public class MainForm : Form
     {
@@ -31,6 +33,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
         private Panel plotPanel;
         private PictureBox pbPlot;
         private ToolStripMenuItem projectFilesMenu;
+        private ToolStripMenuItem extensionsMenu;
         private ToolStripStatusLabel statusLabel;
         private readonly List<ToolStripItem> dataCommands = new List<ToolStripItem>();
 
@@ -77,7 +80,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
             ToolStripMenuItem regionsMenu = new ToolStripMenuItem("&Regions");
             regionsMenu.DropDownItems.Add("&Open regions file...", null, (s, e) => openRegionsFile());
             regionsMenu.DropDownItems.Add("&Save regions file...", null, (s, e) => saveRegionsFile());
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, viewMenu, transformMenu, regionsMenu });
+            extensionsMenu = new ToolStripMenuItem("E&xtensions") { Enabled = false };
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, viewMenu, transformMenu, regionsMenu, extensionsMenu });
 
             plotPanel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
             StatusStrip statusStrip = new StatusStrip { Name = "statusStrip" };
@@ -148,6 +152,49 @@ namespace QuariLix.Gaze.GazeDataExplorer
             ApplicationSettings.GazePlotSettings.PlotEndTimeMicroseconds = gazeData.EndTimeMicroseconds;
             enableDataCommands();
             UpdatePlot();
+            loadExtensions();
+        }
+
+        /// <summary>
+        /// Starts the extensions of the folder Extensions beside the program with the loaded data
+        /// and lists their menu entries; a missing folder means no extensions.
+        /// </summary>
+        private void loadExtensions()
+        {
+            extensionsMenu.DropDownItems.Clear();
+            string folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Extensions");
+            if (System.IO.Directory.Exists(folder))
+            {
+                try
+                {
+                    foreach (IGDEExtension extension in new GDEExtensionsManager(folder, gazeData).Extensions)
+                    {
+                        foreach (KeyValuePair<string, Action> entry in extension.EntryMenuItems ?? new Dictionary<string, Action>())
+                        {
+                            Action action = entry.Value;
+                            string name = extension.Name + ": " + entry.Key;
+                            extensionsMenu.DropDownItems.Add(entry.Key, null, (s, e) => runExtensionAction(name, action));
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    SetStatus("Error while loading extensions: " + ex.Message, Status.Failure);
+                }
+            }
+            extensionsMenu.Enabled = extensionsMenu.DropDownItems.Count > 0;
+        }
+
+        private void runExtensionAction(string name, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                SetStatus("Error in extension " + name + ": " + ex.Message, Status.Failure);
+            }
         }
 
         private void openProject()
