@@ -5,6 +5,7 @@ using System.Linq;
 using QuariLix;
 using QuariLix.Gaze.Data;
 using QuariLix.Gaze.Data.Transformations;
+using QuariLix.Gaze.Evm;
 using Xunit;
 
 namespace GazeDataExplorer.Tests
@@ -137,6 +138,121 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(3.0, (double)((StringDouble)1.5 * 2));
             Assert.Throws<OperationProhibitedForNonDoubleValueException>(() => text - 1);
             Assert.Equal("2,5", ((StringDouble)2.5).ToString(new System.Globalization.CultureInfo("pl-PL")));
+        }
+
+        [Fact]
+        public void PhraseIsFoundInTimesAndValues()
+        {
+            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
+            List<GazeDataFoundElementInformation> found = GazeDataSearching.FindPhraseWithinData(document, "400.5");
+            Assert.Equal(50, found.Count);
+            Assert.All(found, f => Assert.Equal("L POR X [px]", f.ColumnName));
+            Assert.Equal(1, found[0].RowIndex);
+            Assert.Equal(0, found[0].ColumnIndex);
+            Assert.Equal(400.5, found[0].Value.ToDouble());
+
+            GazeDataFoundElementInformation time = GazeDataSearching.FindPhraseWithinData(document, "2504000").Single();
+            Assert.Equal(-2, time.ColumnIndex);
+            Assert.Equal(1, time.RowIndex);
+        }
+
+        [Fact]
+        public void GazeCorrectionFileCorrectsEachEye()
+        {
+            string folder = TestData.NewFolder();
+            string path = Path.Combine(folder, "correction.xml");
+            Func<string, double[], string> record = (eye, p) =>
+                "<GazeCorrectionData ApplyAtFrame=\"0\" EyeId=\"" + eye + "\" CalibrationType=\"5\" Type=\"Offset\"><Parameters>" +
+                string.Join("", new[] { "theta.x", "theta.y", "theta.z", "phi.x", "phi.y", "phi.z" }.Select((n, i) => "<Parameter Name=\"" + n + "\" Value=\"" + p[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + "\"/>")) +
+                "</Parameters></GazeCorrectionData>";
+            File.WriteAllText(path, "<GazeCorrectionChronicle>" + record("EYEID_LEFTEYE", new[] { 1, 0, 5.5, 0, 1, -3 }) +
+                record("EYEID_RIGHTEYE", new double[] { 2, 0, 0, 0, 2, 0 }) + "</GazeCorrectionChronicle>");
+
+            IdfTxtDocument document = TestData.LoadIdfTxt(folder);
+            document.ApplyGazeCorrection(SmiGazeCorrectionData.Load(path));
+            DateTime time;
+            GazePositionCoordinates left, right;
+            document.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(405.5, 297), left);
+            Assert.Equal(new GazePositionCoordinates(820, 600), right);
+
+            File.WriteAllText(path, "<Other/>");
+            Assert.Throws<Exception>(() => SmiGazeCorrectionData.Load(path));
+        }
+
+        [Fact]
+        public void EvmPositionsAreInterpolatedInTimeBetweenTheKeys()
+        {
+            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
+            document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates>
+            {
+                { 2, new GazePositionCoordinates(10, 10) },
+                { 6, new GazePositionCoordinates(50, 90) },
+            });
+            Func<int, GazePositionCoordinates> left = index =>
+            {
+                DateTime time;
+                GazePositionCoordinates l, r;
+                document.GetGazePosition(index, out time, out l, out r);
+                Assert.Equal(l, r);
+                return l;
+            };
+            Assert.Equal(new GazePositionCoordinates(0, 0), left(0));
+            Assert.Equal(new GazePositionCoordinates(5, 5), left(1));
+            Assert.Equal(new GazePositionCoordinates(20, 30), left(3));
+            Assert.Equal(new GazePositionCoordinates(30, 50), left(4));
+            Assert.Equal(new GazePositionCoordinates(50, 90), left(6));
+            Assert.Equal(new GazePositionCoordinates(50, 90), left(309));
+
+            Assert.Throws<Exception>(() => document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates> { { 400, GazePositionCoordinates.Zero }, { 500, GazePositionCoordinates.Zero } }));
+        }
+
+        private static SimpleGazePositionsSheet simpleSheet(List<GazeStimulus> stimuli)
+        {
+            List<SimpleGazePositionSample> samples = Enumerable.Range(0, 5)
+                .Select(i => new SimpleGazePositionSample(1000 * i, 1, new GazePositionCoordinates(10 * i, 0.5 * i))).ToList();
+            return new SimpleGazePositionsSheet(samples, 1280, 1024, stimuli);
+        }
+
+        [Fact]
+        public void SimpleSheetSavesItsColumnsWithAndWithoutStimuli()
+        {
+            string folder = TestData.NewFolder();
+            string path = Path.Combine(folder, "simple.txt");
+            simpleSheet(null).Save(path);
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal("## Number of Samples:\t5", lines[2]);
+            Assert.Equal("#Time\tType\tTrial\tL POR X [px]\tL POR Y [px]", lines[3].TrimEnd());
+            Assert.Equal("1000\tSMP\t1\t10\t0.5", lines[5].TrimEnd());
+            Assert.Equal(9, lines.Length);
+
+            GazeStimulus stimulus = new GazeStimulus { Name = "a.bmp", AbsoluteFilePath = "/s/a.bmp", StartTimeMicroseconds = 1000, EndTimeMicroseconds = 2000 };
+            simpleSheet(new List<GazeStimulus> { stimulus }).Save(path, '\t', true, null, 1000, 3000);
+            lines = File.ReadAllLines(path);
+            string[] columns = lines[3].Split('\t');
+            Assert.Equal(new[] { "Stimuli name", "Stimuli filepath" }, columns.Skip(6).ToArray());
+            Assert.Equal(3, lines.Length - 4);
+            string[] withStimulus = lines[4].Split('\t');
+            Assert.Equal("a.bmp", withStimulus[6]);
+            Assert.Equal("/s/a.bmp", withStimulus[7]);
+            Assert.Equal("", lines[6].Split('\t')[6]);
+            Assert.Throws<Exception>(() => simpleSheet(null).Save(path));
+        }
+
+        [Fact]
+        public void SimpleSheetCloneIsIndependent()
+        {
+            SimpleGazePositionsSheet sheet = simpleSheet(null);
+            IGazeDataSheet clone = sheet.Clone();
+            clone.UpdateGazePosition(1, new GazePositionCoordinates(99, 99), GazePositionCoordinates.Empty);
+            DateTime time;
+            GazePositionCoordinates left, right;
+            sheet.GetGazePosition(1, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(10, 0.5), left);
+            clone.GetGazePosition(1, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(99, 99), left);
+            Assert.Equal(GazePositionCoordinates.Empty, right);
+            Assert.Equal(1024, clone.CalibrationAreaY);
         }
     }
 }

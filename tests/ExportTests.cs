@@ -29,5 +29,19 @@ namespace GazeDataExplorer.Tests
             Assert.Equal("1;0.004;1;400.5;300", lines[3]);
             Assert.Equal(2 + document.SampleCount, lines.Length);
         }
+
+        [Fact]
+        public void GazeCoordinatesExportWritesBothEyesOfEachSample()
+        {
+            string folder = TestData.NewFolder();
+            IdfTxtDocument document = TestData.LoadIdfTxt(folder);
+            string path = Path.Combine(folder, "coordinates.csv");
+            document.ExportGazeCoordinatesToCsvFile(path, ';');
+
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal("Ticks;LeftEyeX;LeftEyeY;RightEyeX;RightEyeY", lines[1]);
+            Assert.Equal("2504000;400.5;300;410.5;300", lines[3]);
+            Assert.Equal(2 + document.SampleCount, lines.Length);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -5,6 +6,7 @@ using QuariLix.Gaze.Data;
 using QuariLix.Gaze.Data.Analysis;
 using QuariLix.Gaze.Regions;
 using QuariLix.Geometry;
+using PRIRIVIO.Cyvino.Biblioteka;
 using Xunit;
 
 namespace GazeDataExplorer.Tests
@@ -101,6 +103,56 @@ namespace GazeDataExplorer.Tests
                 left[1].FixationsTotalDurationMiliseconds);
             Assert.Contains("Fixation count: 1\n", left[1].ToString());
             Assert.Equal(RegionStatistics.GetColumnNames().Length, left[1].ToValues(null, null).Length);
+        }
+
+        private static void update(StatystykiObszarów statistics, string area, AnalizaPozycjiOka.TypStanuOka state, double durationMiliseconds,
+            float fromStartMiliseconds, PointF velocity, float speed)
+        {
+            DateTime start = new DateTime(2026, 1, 1).AddMilliseconds(fromStartMiliseconds);
+            statistics.Aktualizuj("T1", "S1", area,
+                new RejestryZdarzeń.ZmianaPozycjiOka { CzasOdRozpoczeciaMilisekundy = fromStartMiliseconds, CzasOdPoprzedniegoMilisekundy = 8, Prędkość = velocity, Szybkość = speed },
+                new AnalizaPozycjiOka.StanOka { TypStanu = state, CzasRozpoczęcia = start, CzasZakończenia = start.AddMilliseconds(durationMiliseconds) });
+        }
+
+        [Fact]
+        public void AreaStatisticsAreWrittenAsCsvXmlAndText()
+        {
+            StatystykiObszarów statistics = new StatystykiObszarów();
+            update(statistics, "A", AnalizaPozycjiOka.TypStanuOka.Fiksacja, 200, 1000, new PointF(0.5f, -0.25f), 0);
+            update(statistics, "A", AnalizaPozycjiOka.TypStanuOka.Fiksacja, 100, 1200, new PointF(0.125f, 0.125f), 0);
+            update(statistics, "A", AnalizaPozycjiOka.TypStanuOka.Sakada, 30, 1300, new PointF(1, 1), 5);
+            update(statistics, "A", AnalizaPozycjiOka.TypStanuOka.Mrugnięcie, 50, 1330, new PointF(0, 0), 0);
+            update(statistics, "B", AnalizaPozycjiOka.TypStanuOka.Fiksacja, 40, 1400, new PointF(0, 0), 0);
+            string folder = TestData.NewFolder();
+
+            Assert.True(statistics.ZapisDoCSV(Path.Combine(folder, "areas.csv")));
+            string[] csv = File.ReadAllLines(Path.Combine(folder, "areas.csv"));
+            Assert.Equal(3, csv.Length);
+            string[] header = csv[0].Split(';'), a = csv[1].Split(';');
+            Assert.Equal(header.Length, a.Length);
+            Func<string, string> value = name => a[Array.IndexOf(header, name)];
+            Assert.Equal("S1", value("NazwaSceny"));
+            Assert.Equal("T1", value("Test"));
+            Assert.Equal("1380", value("Czas końcowy"));
+            Assert.Equal("2", value("Liczba fiksacji"));
+            Assert.Equal("300", value("Całkowity czas trwania fiksacji"));
+            Assert.Equal("100", value("Minimalny czas trwania fiksacji"));
+            Assert.Equal("8", value("Całkowite rozproszenie fiksacji"));
+            Assert.Equal("2", value("Minimalne rozproszenie fiksacji"));
+            Assert.Equal("1", value("Liczba sakkad"));
+            Assert.Equal("5", value("Całkowita prędkość sakkad"));
+
+            Assert.True(statistics.ZapisDoXML(Path.Combine(folder, "areas.xml")));
+            var areas = System.Xml.Linq.XDocument.Load(Path.Combine(folder, "areas.xml")).Root.Elements().ToList();
+            Assert.Equal(new[] { "A", "B" }, areas.Select(e => e.Element("NazwaObszaru").Value).ToArray());
+            Assert.Equal("150", areas[0].Element("ŚredniCzasTrwaniaFiksacji").Value);
+
+            Assert.True(statistics.ZapisDoTXT(Path.Combine(folder, "areas.txt")));
+            string[] text = File.ReadAllLines(Path.Combine(folder, "areas.txt"))[2].Split(new[] { "\t\t" }, StringSplitOptions.None);
+            Assert.Equal("B", text[1]);
+            Assert.Equal(40.0.ToString("F2"), text[15]);
+
+            Assert.False(statistics.ZapisDoCSV(Path.Combine(folder, "none", "areas.csv")));
         }
     }
 }

@@ -142,8 +142,8 @@ namespace QuariLix.Gaze.Data
             lines.Add("## Number of Samples:\t" + SampleCount.ToString());
             var colNames = GazeDataColumnNames.IdfDefault;
             // The header ends with a separator, and the stimulus columns add another one, so they
-            // begin after an empty column. Each data line keeps the same layout by ending its
-            // coordinates with a separator.
+            // begin after an empty column. Each data line keeps the same layout: its coordinates
+            // end with a separator, and a stimulus adds another before its name.
             var header = colNames.ColumnNameOfTimeTicks + separator + colNames.ColumnNameOfRecordType + separator + colNames.ColumnNameOfTrialNumber + separator +
                 colNames.ColumnNameOfLeftEyeGazePositionXCoordinate + separator + colNames.ColumnNameOfLeftEyeGazePositionYCoordinate + separator;
             if (Stimuli != null)
@@ -162,7 +162,7 @@ namespace QuariLix.Gaze.Data
                         sample.GazePosition.X.ToString(formatProvider) + separator + sample.GazePosition.Y.ToString(formatProvider) + separator;
                     var stimulus = GetStimulus(microseconds);
                     if (stimulus != null)
-                        line += stimulus.Name + separator + stimulus.AbsoluteFilePath;
+                        line += separator + stimulus.Name + separator + stimulus.AbsoluteFilePath;
                     else
                         line += separator;
                     lines.Add(line);

@@ -274,7 +274,8 @@ namespace QuariLix.Licence
             if (registryKey == null) return true;
 
             var subKeyNames = registryKey.GetSubKeyNames();
-            if (!subKeyNames.Contains(productName)) return false;
+            // Registry key names ignore case, and Mono's registry keeps them in lower case.
+            if (!subKeyNames.Contains(productName, StringComparer.OrdinalIgnoreCase)) return false;
 
             registryKey.DeleteSubKeyTree(productName);
             return registryKey.OpenSubKey(productName) == null;

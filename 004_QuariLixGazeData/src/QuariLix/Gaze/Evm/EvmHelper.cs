@@ -39,7 +39,9 @@ namespace QuariLix.Gaze.Evm
                     intervalStartPosition = gazePositions.ElementAt(i - 1).Value;
                 GazePositionCoordinates intervalEndPosition = gazePositions.ElementAt(i).Value;
 
-                long intervalStartTicks = gazeDataSheet.Samples[intervalStartIndex].Microseconds;
+                // After the first key, the interpolation runs from the previous key's sample, so
+                // the sample right after that key already moves toward the next value.
+                long intervalStartTicks = gazeDataSheet.Samples[i > 0 ? intervalStartIndex - 1 : intervalStartIndex].Microseconds;
                 long intervalEndTicks = gazeDataSheet.Samples[intervalEndIndex].Microseconds;
 
                 for (int j = intervalStartIndex; j <= intervalEndIndex; j++)
