@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using QuariLix.Gaze.Data;
 using QuariLix.Gaze.GazeDataExplorer;
-using QuariLix.Gaze.Plots;
 using QuariLix.Gaze.Regions;
 using Xunit;
 using Region = QuariLix.Gaze.Regions.Region;
@@ -114,10 +113,15 @@ namespace GazeDataExplorer.Tests
             {
                 using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(folder)))
                 {
-                    GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
-                    plotSettings.DrawStimulus = true;
-                    plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea;
-                    mainForm.UpdatePlot();
+                    TestData.WhenShown<PlotSettingsForm>(form =>
+                    {
+                        TestData.Find<CheckBox>(form, "cbShowStimulus").Checked = true;
+                        TestData.Find<ComboBox>(form, "cbClippingType").SelectedIndex = 0;
+                        TestData.Find<Button>(form, "btnClose").PerformClick();
+                    });
+                    ToolStripMenuItem view = (ToolStripMenuItem)mainForm.MainMenuStrip.Items[1];
+                    view.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "&Plot settings...").PerformClick();
+                    Assert.True(mainForm.ApplicationSettings.GazePlotSettings.DrawStimulus);
                     Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)TestData.Find<PictureBox>(mainForm, "pbPlot").Image).GetPixel(100, 900).ToArgb());
 
                     Project.Instance.Settings.OverridingStimulus = new List<GazeStimulus>

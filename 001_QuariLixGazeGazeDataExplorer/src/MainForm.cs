@@ -394,7 +394,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 }
                 if (plotSettings.DrawStimulus)
                 {
-                    Image stimulus = stimulusImage(plotSettings.PlotStartTimeMicroseconds);
+                    // The plot's range is kept in whole seconds, so it may start before the
+                    // recording.
+                    Image stimulus = stimulusImage(Math.Max(plotSettings.PlotStartTimeMicroseconds, gazeData.StartTimeMicroseconds));
                     if (stimulus != null)
                         plot.StimulusImage = stimulus;
                 }

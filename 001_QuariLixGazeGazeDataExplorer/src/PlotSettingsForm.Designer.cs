@@ -221,7 +221,6 @@ namespace QuariLix.Gaze.GazeDataExplorer {
             // cbShowStimulus
             // 
             this.cbShowStimulus.AutoSize = true;
-            this.cbShowStimulus.Enabled = false;
             this.cbShowStimulus.Location = new System.Drawing.Point(8, 25);
             this.cbShowStimulus.Name = "cbShowStimulus";
             this.cbShowStimulus.Size = new System.Drawing.Size(83, 21);
