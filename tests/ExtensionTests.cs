@@ -53,16 +53,16 @@ public class SampleCounter : GDECustomExtension
                 using (MainForm mainForm = new MainForm(TestData.SettingsFilePath()))
                 {
                     mainForm.Show();
-                    ToolStripMenuItem menu = mainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "E&xtensions");
+                    ToolStripMenuItem menu = TestData.MenuItem(mainForm, "Extensions");
                     Assert.False(menu.Enabled);
                     mainForm.OpenGazeDataFile(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile);
                     Assert.True(menu.Enabled);
-                    menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Count samples").PerformClick();
+                    TestData.MenuItem(mainForm, "Extensions", "Count samples").PerformClick();
                     Assert.Equal(310, AppDomain.CurrentDomain.GetData("SampleCounter"));
 
                     File.WriteAllText(Path.Combine(extensions, "broken.dll"), "not an assembly");
                     mainForm.OpenGazeDataFile(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile);
-                    string status = ((StatusStrip)mainForm.Controls.Find("statusStrip", true).Single()).Items["statusLabel"].Text;
+                    string status = TestData.StatusText(mainForm);
                     Assert.StartsWith("Error while loading extensions", status);
                     Assert.False(menu.Enabled);
                 }

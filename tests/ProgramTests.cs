@@ -14,31 +14,6 @@ namespace GazeDataExplorer.Tests
 {
     public class ProgramTests
     {
-        private static MainForm openMainForm(string path, GazeDataFileType fileType)
-        {
-            MainForm mainForm = new MainForm(TestData.SettingsFilePath());
-            mainForm.Show();
-            mainForm.OpenGazeDataFile(path, fileType);
-            return mainForm;
-        }
-
-        private static ToolStripMenuItem menuItem(MainForm mainForm, params string[] texts)
-        {
-            ToolStripItemCollection items = mainForm.MainMenuStrip.Items;
-            ToolStripMenuItem item = null;
-            foreach (string text in texts)
-            {
-                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text.Replace("&", "") == text);
-                items = item.DropDownItems;
-            }
-            return item;
-        }
-
-        private static string statusText(MainForm mainForm)
-        {
-            return ((StatusStrip)mainForm.Controls.Find("statusStrip", true).Single()).Items["statusLabel"].Text;
-        }
-
         [Fact]
         public void LoadedIdfTextFileReachesThePlot()
         {
@@ -46,33 +21,33 @@ namespace GazeDataExplorer.Tests
             using (MainForm mainForm = new MainForm(TestData.SettingsFilePath()))
             {
                 mainForm.Show();
-                Assert.False(menuItem(mainForm, "File", "Export to CSV...").Enabled);
+                Assert.False(TestData.MenuItem(mainForm, "File", "Export to CSV...").Enabled);
                 mainForm.OpenGazeDataFile(path, GazeDataFileType.IdfConvertedToTextFile);
 
                 Assert.Equal(310, mainForm.GazeData.SampleCount);
-                Assert.True(menuItem(mainForm, "File", "Export to CSV...").Enabled);
-                Assert.True(menuItem(mainForm, "Transform").Enabled);
+                Assert.True(TestData.MenuItem(mainForm, "File", "Export to CSV...").Enabled);
+                Assert.True(TestData.MenuItem(mainForm, "Transform").Enabled);
                 Image plot = TestData.Find<PictureBox>(mainForm, "pbPlot").Image;
                 Assert.Equal(new Size(411, 400), plot.Size);
-                Assert.StartsWith("Plot range", statusText(mainForm));
+                Assert.StartsWith("Plot range", TestData.StatusText(mainForm));
             }
         }
 
         [Fact]
         public void LoadFailuresAreReportedInTheStatusStrip()
         {
-            using (MainForm mainForm = openMainForm(Path.Combine(TestData.NewFolder(), "none.txt"), GazeDataFileType.IdfConvertedToTextFile))
+            using (MainForm mainForm = TestData.OpenMainForm(Path.Combine(TestData.NewFolder(), "none.txt"), GazeDataFileType.IdfConvertedToTextFile))
             {
                 Assert.Null(mainForm.GazeData);
-                Assert.StartsWith("Loading file", statusText(mainForm));
-                Assert.Contains("failed", statusText(mainForm));
+                Assert.StartsWith("Loading file", TestData.StatusText(mainForm));
+                Assert.Contains("failed", TestData.StatusText(mainForm));
             }
         }
 
         [Fact]
         public void PlotSettingsApplyReachesTheMainWindow()
         {
-            using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile))
+            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile))
             {
                 PictureBox pictureBox = TestData.Find<PictureBox>(mainForm, "pbPlot");
                 Image before = pictureBox.Image;
@@ -83,7 +58,7 @@ namespace GazeDataExplorer.Tests
                     TestData.Find<Button>(form, "btnApply").PerformClick();
                     form.Close();
                 });
-                menuItem(mainForm, "View", "Plot settings...").PerformClick();
+                TestData.MenuItem(mainForm, "View", "Plot settings...").PerformClick();
 
                 Assert.Equal(PlotType.HeatMapHistogramPlot, mainForm.ApplicationSettings.GazePlotSettings.PlotType);
                 Assert.NotSame(before, pictureBox.Image);
@@ -94,7 +69,7 @@ namespace GazeDataExplorer.Tests
         [Fact]
         public void TransformFormMovesTheGazePositions()
         {
-            using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile))
+            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(TestData.NewFolder()), GazeDataFileType.IdfConvertedToTextFile))
             {
                 TestData.WhenShown<TransformForm>(form =>
                 {
@@ -102,7 +77,7 @@ namespace GazeDataExplorer.Tests
                     TestData.Find<TextBox>(form, "tbTy").Text = "-5";
                     TestData.Find<Button>(form, "btnTransform").PerformClick();
                 });
-                menuItem(mainForm, "Transform", "Translate...").PerformClick();
+                TestData.MenuItem(mainForm, "Transform", "Translate...").PerformClick();
 
                 DateTime time;
                 GazePositionCoordinates left, right;
@@ -167,7 +142,7 @@ namespace GazeDataExplorer.Tests
                 TestData.Find<ComboBox>(form, "cbLeftY").SelectedIndex = 4;
                 TestData.Find<Button>(form, "btnOK").PerformClick();
             });
-            using (MainForm mainForm = openMainForm(csv, GazeDataFileType.CsvFiles))
+            using (MainForm mainForm = TestData.OpenMainForm(csv, GazeDataFileType.CsvFiles))
             {
                 IGazeDataSheet sheet = mainForm.GazeData;
                 Assert.Equal(3, sheet.SampleCount);

@@ -16,14 +16,6 @@ namespace GazeDataExplorer.Tests
 {
     public class ProjectTests
     {
-        private static MainForm openMainForm(string dataPath)
-        {
-            MainForm mainForm = new MainForm(TestData.SettingsFilePath());
-            mainForm.Show();
-            mainForm.OpenGazeDataFile(dataPath, GazeDataFileType.IdfConvertedToTextFile);
-            return mainForm;
-        }
-
         [Fact]
         public void ProjectKeepsItsFilesRelativeToItsOwnFile()
         {
@@ -31,7 +23,7 @@ namespace GazeDataExplorer.Tests
             Directory.CreateDirectory(Path.Combine(folder, "before", "data"));
             string dataPath = TestData.WriteIdfTxt(Path.Combine(folder, "before", "data"));
             string projectPath = Path.Combine(folder, "before", "study.gdeproj");
-            using (MainForm mainForm = openMainForm(dataPath))
+            using (MainForm mainForm = TestData.OpenMainForm(dataPath))
             {
                 Assert.True(Project.Instance.Settings.ContainsFile(dataPath));
                 mainForm.SaveProject(projectPath);
@@ -44,10 +36,9 @@ namespace GazeDataExplorer.Tests
             {
                 mainForm.Show();
                 mainForm.OpenProject(Path.Combine(folder, "after", "study.gdeproj"));
+                Assert.EndsWith("study.gdeproj' loaded succesfully", TestData.StatusText(mainForm));
                 string moved = Path.Combine(folder, "after", "data", "recording.txt");
-                ToolStripMenuItem file = (ToolStripMenuItem)mainForm.MainMenuStrip.Items[0];
-                ToolStripMenuItem projectFiles = file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Project &files");
-                projectFiles.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == moved).PerformClick();
+                TestData.MenuItem(mainForm, "File", "Project files", moved).PerformClick();
                 Assert.Equal(310, mainForm.GazeData.SampleCount);
                 Assert.Equal(GazeDataFileType.IdfConvertedToTextFile, Project.Instance.Settings.GazeDataFiles.Single(f => f.FilePath == moved).FileType);
             }
@@ -64,7 +55,7 @@ namespace GazeDataExplorer.Tests
         {
             string folder = TestData.NewFolder();
             Project.Instance.Regions = new List<Region>();
-            using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(folder)))
+            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(folder)))
             {
                 PictureBox plot = TestData.Find<PictureBox>(mainForm, "pbPlot");
                 // A drag over empty space draws a region; a drag from inside it moves it.
@@ -111,7 +102,7 @@ namespace GazeDataExplorer.Tests
             Project.Instance.Settings.OverridingStimulus = null;
             try
             {
-                using (MainForm mainForm = openMainForm(TestData.WriteIdfTxt(folder)))
+                using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(folder)))
                 {
                     TestData.WhenShown<PlotSettingsForm>(form =>
                     {
@@ -119,8 +110,7 @@ namespace GazeDataExplorer.Tests
                         TestData.Find<ComboBox>(form, "cbClippingType").SelectedIndex = 0;
                         TestData.Find<Button>(form, "btnClose").PerformClick();
                     });
-                    ToolStripMenuItem view = (ToolStripMenuItem)mainForm.MainMenuStrip.Items[1];
-                    view.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "&Plot settings...").PerformClick();
+                    TestData.MenuItem(mainForm, "View", "Plot settings...").PerformClick();
                     Assert.True(mainForm.ApplicationSettings.GazePlotSettings.DrawStimulus);
                     Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)TestData.Find<PictureBox>(mainForm, "pbPlot").Image).GetPixel(100, 900).ToArgb());
 

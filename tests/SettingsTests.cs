@@ -67,8 +67,7 @@ namespace GazeDataExplorer.Tests
                     TestData.Find<QuariLix.FileTextBox.FileTextBox>(form, "converterFileTextBox").FilePath = "/usr/bin/idf-converter";
                     TestData.Find<Button>(form, "btnOK").PerformClick();
                 });
-                ToolStripMenuItem file = (ToolStripMenuItem)mainForm.MainMenuStrip.Items[0];
-                file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Se&ttings...").PerformClick();
+                TestData.MenuItem(mainForm, "File", "Settings...").PerformClick();
                 Assert.Equal("/usr/bin/idf-converter", mainForm.ApplicationSettings.IdfConverterExePath);
             }
             Assert.Equal("/usr/bin/idf-converter", new MainForm(path).ApplicationSettings.IdfConverterExePath);
@@ -99,7 +98,7 @@ namespace GazeDataExplorer.Tests
                 mainForm.ApplicationSettings.IdfConverterExePath = TestData.StubPath("idf-converter/idf-converter");
                 mainForm.OpenGazeDataFile(idf, GazeDataFileType.IdfFiles);
                 Assert.Null(mainForm.GazeData);
-                string status = ((StatusStrip)mainForm.Controls.Find("statusStrip", true).Single()).Items["statusLabel"].Text;
+                string status = TestData.StatusText(mainForm);
                 Assert.Equal("Error while converting file binary.idf: Converter stopped with exit code 1", status);
             }
         }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuariLix.Gaze.Data;
+using QuariLix.Gaze.GazeDataExplorer;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -123,6 +124,34 @@ namespace GazeDataExplorer.Tests
                 action(form);
             };
             timer.Start();
+        }
+
+        public static MainForm OpenMainForm(string path, GazeDataFileType fileType = GazeDataFileType.IdfConvertedToTextFile)
+        {
+            MainForm mainForm = new MainForm(SettingsFilePath());
+            mainForm.Show();
+            mainForm.OpenGazeDataFile(path, fileType);
+            return mainForm;
+        }
+
+        /// <summary>
+        /// The menu item reached through the texts of the menus, without their access keys.
+        /// </summary>
+        public static ToolStripMenuItem MenuItem(Form form, params string[] texts)
+        {
+            ToolStripItemCollection items = form.MainMenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in texts)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text.Replace("&", "") == text);
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        public static string StatusText(Form mainForm)
+        {
+            return Find<StatusStrip>(mainForm, "statusStrip").Items["statusLabel"].Text;
         }
 
         public static T Find<T>(Control parent, string name) where T : Control

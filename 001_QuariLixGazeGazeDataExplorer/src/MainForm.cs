@@ -212,13 +212,13 @@ namespace QuariLix.Gaze.GazeDataExplorer
         {
             string message = null;
             bool loaded = Project.Instance.LoadFromFile(path, ref message);
-            SetStatus(message, loaded ? Status.Success : Status.Failure);
             // A regions file that can't be read leaves no region list.
             if (Project.Instance.Regions == null)
                 Project.Instance.Regions = new List<Region>();
             listProjectFiles();
             attachRegions();
             UpdatePlot();
+            SetStatus(message, loaded ? Status.Success : Status.Failure);
         }
 
         private void saveProject()
