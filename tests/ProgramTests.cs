@@ -178,18 +178,19 @@ namespace GazeDataExplorer.Tests
         [Fact]
         public void TimePlotPlacesEventsAlikeInSecondsAndRecordIndices()
         {
-            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
-            GazeEventsAnalysisSettings settings = GazeEventsAnalysisSettings.Default;
-            using (TimePlotForm form = new TimePlotForm(document, settings))
+            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(TestData.NewFolder())))
             {
-                form.Show();
+                TestData.MenuItem(mainForm, "View", "Time plot...").PerformClick();
+                TimePlotForm form = Application.OpenForms.OfType<TimePlotForm>().Single();
+                GazeEventsAnalysisSettings settings = mainForm.ApplicationSettings.GazeEventsAnalysisSettings;
                 ComboBox axisX = TestData.Find<ComboBox>(form, "axisXComboBox");
                 Control strip = TestData.Find<Panel>(form, "panel1");
                 axisX.SelectedIndex = 0;
                 double inSeconds = firstSaccadeAt(strip, settings);
                 axisX.SelectedIndex = 1;
                 double inIndices = firstSaccadeAt(strip, settings);
-                // The first saccade starts at change 98 of 309.
+                form.Close();
+                // The recording starts at 2.5 s; its first saccade starts at change 98 of 309.
                 Assert.Equal(98.0 / 308, inIndices, 2);
                 Assert.Equal(inIndices, inSeconds, 2);
             }
