@@ -34,6 +34,26 @@ namespace GazeDataExplorer.Tests
         }
 
         [Fact]
+        public void MainWindowDrawsEachPlotTypeInTheChosenRange()
+        {
+            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(TestData.NewFolder())))
+            {
+                GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
+                plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea;
+                plotSettings.AddMargins = true;
+                foreach (PlotType plotType in Enum.GetValues(typeof(PlotType)))
+                {
+                    plotSettings.PlotType = plotType;
+                    mainForm.UpdatePlot();
+                    Assert.StartsWith("Plot range", TestData.StatusText(mainForm));
+                    // Velocities have no calibration area, so they are clipped to their points.
+                    if (plotType != PlotType.VelocitiesPlot)
+                        Assert.Equal(new Size(1320, 1064), TestData.Find<PictureBox>(mainForm, "pbPlot").Image.Size);
+                }
+            }
+        }
+
+        [Fact]
         public void LoadFailuresAreReportedInTheStatusStrip()
         {
             using (MainForm mainForm = TestData.OpenMainForm(Path.Combine(TestData.NewFolder(), "none.txt"), GazeDataFileType.IdfConvertedToTextFile))
