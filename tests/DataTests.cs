@@ -207,6 +207,23 @@ namespace GazeDataExplorer.Tests
             Assert.Throws<Exception>(() => document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates> { { 400, GazePositionCoordinates.Zero }, { 500, GazePositionCoordinates.Zero } }));
         }
 
+        [Fact]
+        public void EvmKeyAtTheFirstSampleGivesItsValue()
+        {
+            IdfTxtDocument document = TestData.LoadIdfTxt(TestData.NewFolder());
+            document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates>
+            {
+                { 0, new GazePositionCoordinates(100, 40) },
+                { 5, new GazePositionCoordinates(300, 240) },
+            });
+            DateTime time;
+            GazePositionCoordinates left, right;
+            document.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(100, 40), left);
+            document.GetGazePosition(1, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(140, 80), left);
+        }
+
         private static SimpleGazePositionsSheet simpleSheet(List<GazeStimulus> stimuli)
         {
             List<SimpleGazePositionSample> samples = Enumerable.Range(0, 5)

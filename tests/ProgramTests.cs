@@ -36,11 +36,19 @@ namespace GazeDataExplorer.Tests
         [Fact]
         public void MainWindowDrawsEachPlotTypeInTheChosenRange()
         {
-            using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(TestData.NewFolder())))
+            // The recording's stimulus is found in the current folder when it is loaded.
+            string folder = TestData.NewFolder();
+            TestData.WriteImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
+            string currentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            MainForm loaded = TestData.OpenMainForm(TestData.WriteIdfTxt(folder));
+            Environment.CurrentDirectory = currentDirectory;
+            using (MainForm mainForm = loaded)
             {
                 GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
                 plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea;
                 plotSettings.AddMargins = true;
+                plotSettings.DrawStimulus = true;
                 foreach (PlotType plotType in Enum.GetValues(typeof(PlotType)))
                 {
                     plotSettings.PlotType = plotType;
@@ -83,6 +91,29 @@ namespace GazeDataExplorer.Tests
                 Assert.Equal(PlotType.HeatMapHistogramPlot, mainForm.ApplicationSettings.GazePlotSettings.PlotType);
                 Assert.NotSame(before, pictureBox.Image);
                 Assert.Equal(new Size(1280, 1024), pictureBox.Image.Size);
+            }
+        }
+
+        [Fact]
+        public void PlotSettingsOnARecordingWithinOneSecondKeepItsLastSample()
+        {
+            string path = Path.Combine(TestData.NewFolder(), "short.txt");
+            File.WriteAllLines(path, new[]
+            {
+                "## Calibration Area:\t1280\t1024",
+                "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]\tR POR X [px]\tR POR Y [px]",
+                "10000000\tSMP\t1\t400\t300\t410\t300",
+                "10334000\tSMP\t1\t800\t700\t810\t700",
+                "10668000\tSMP\t1\t600\t500\t610\t500",
+            });
+            using (MainForm mainForm = TestData.OpenMainForm(path))
+            {
+                TestData.WhenShown<PlotSettingsForm>(form => TestData.Find<Button>(form, "btnClose").PerformClick());
+                TestData.MenuItem(mainForm, "View", "Plot settings...").PerformClick();
+
+                GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
+                Assert.InRange(10668000, plotSettings.PlotStartTimeMicroseconds, plotSettings.PlotEndTimeMicroseconds);
+                Assert.StartsWith("Plot range", TestData.StatusText(mainForm));
             }
         }
 

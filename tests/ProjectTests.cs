@@ -81,22 +81,11 @@ namespace GazeDataExplorer.Tests
             }
         }
 
-        private static string writeImage(string path, Color color)
-        {
-            using (Bitmap image = new Bitmap(1280, 1024))
-            {
-                using (Graphics g = Graphics.FromImage(image))
-                    g.Clear(color);
-                image.Save(path);
-            }
-            return path;
-        }
-
         [Fact]
         public void StimulusOfThePlotStartReachesThePlot()
         {
             string folder = TestData.NewFolder();
-            writeImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
+            TestData.WriteImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
             string currentDirectory = Environment.CurrentDirectory;
             Environment.CurrentDirectory = folder;
             Project.Instance.Settings.OverridingStimulus = null;
@@ -116,7 +105,7 @@ namespace GazeDataExplorer.Tests
 
                     Project.Instance.Settings.OverridingStimulus = new List<GazeStimulus>
                     {
-                        new GazeStimulus { Name = "red", AbsoluteFilePath = writeImage(Path.Combine(folder, "red.png"), Color.Red),
+                        new GazeStimulus { Name = "red", AbsoluteFilePath = TestData.WriteImage(Path.Combine(folder, "red.png"), Color.Red),
                             StartTimeMicroseconds = 0, EndTimeMicroseconds = long.MaxValue },
                     };
                     mainForm.UpdatePlot();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -99,6 +100,20 @@ namespace GazeDataExplorer.Tests
             }
             string path = Path.Combine(folder, name);
             File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        /// <summary>
+        /// Writes a stimulus image of the calibration area's size in one colour.
+        /// </summary>
+        public static string WriteImage(string path, Color color)
+        {
+            using (Bitmap image = new Bitmap(1280, 1024))
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                    g.Clear(color);
+                image.Save(path);
+            }
             return path;
         }
 

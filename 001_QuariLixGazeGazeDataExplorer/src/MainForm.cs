@@ -392,7 +392,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
                     case PlotClippingType.ClipToCalibrationAreaAndClipPoints: clipMode = ClipMode.ClipToCalibrationAreaAndPoints; break;
                     default: clipMode = ClipMode.ClipToPoints; break;
                 }
-                if (plotSettings.DrawStimulus)
+                // Velocities are not screen positions, so the stimulus lies only under the other plots.
+                if (plotSettings.DrawStimulus && plotSettings.PlotType != PlotType.VelocitiesPlot)
                 {
                     // The plot's range is kept in whole seconds, so it may start before the
                     // recording.

@@ -129,16 +129,16 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 this.lbHistogramColors.Items.Add(color);
 
             // Maximum is set before Minimum so the range widens upward first; the times are whole
-            // seconds from MicrosecondsToSeconds, so sub-second start and end are rounded by that
-            // helper before reaching the track bar.
-            this.sectionTrackBar1.Maximum = GazeDataHelper.MicrosecondsToSeconds(this.gazeDataEndTimeMicroseconds);
+            // seconds, the start truncated and the end rounded up, so the track bar spans the
+            // whole recording.
+            this.sectionTrackBar1.Maximum = (int)Math.Ceiling(this.gazeDataEndTimeMicroseconds / 1000000.0);
             this.sectionTrackBar1.Minimum = GazeDataHelper.MicrosecondsToSeconds(this.gazeDataStartTimeMicroseconds);
             // One tick per hundredth of the range, e.g. 0..250 s gives a tick every 2 s; a range
             // under 100 s gives integer division of 0.
             this.sectionTrackBar1.TickFrequency = (this.sectionTrackBar1.Maximum - this.sectionTrackBar1.Minimum) / 100;
             // Value2 is set before Value1 so the end handle moves first and the start handle is
             // then placed against the already moved end.
-            this.sectionTrackBar1.Value2 = GazeDataHelper.MicrosecondsToSeconds(this.PlotSettings.PlotEndTimeMicroseconds);
+            this.sectionTrackBar1.Value2 = (int)Math.Ceiling(this.PlotSettings.PlotEndTimeMicroseconds / 1000000.0);
             this.sectionTrackBar1.Value1 = GazeDataHelper.MicrosecondsToSeconds(this.PlotSettings.PlotStartTimeMicroseconds);
         }
 

@@ -47,9 +47,8 @@ namespace QuariLix.Gaze.Evm
                 for (int j = intervalStartIndex; j <= intervalEndIndex; j++)
                 {
                     long currentTicks = gazeDataSheet.Samples[j].Microseconds;
-                    // If the start and end samples share a time stamp, the division is 0/0 and
-                    // gives NaN.
-                    double currentInterpolationValue = (currentTicks - intervalStartTicks) / (double)(intervalEndTicks - intervalStartTicks);
+                    // A zero-length interval (start and end sharing a time stamp) takes its key's value.
+                    double currentInterpolationValue = intervalEndTicks == intervalStartTicks ? 1 : (currentTicks - intervalStartTicks) / (double)(intervalEndTicks - intervalStartTicks);
 
                     GazePositionCoordinates currentPosition = GazePositionCoordinates.Lerp(currentInterpolationValue, intervalStartPosition, intervalEndPosition);
 
