@@ -36,14 +36,7 @@ namespace GazeDataExplorer.Tests
         [Fact]
         public void MainWindowDrawsEachPlotTypeInTheChosenRange()
         {
-            // The recording's stimulus is found in the current folder when it is loaded.
-            string folder = TestData.NewFolder();
-            TestData.WriteImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
-            string currentDirectory = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = folder;
-            MainForm loaded = TestData.OpenMainForm(TestData.WriteIdfTxt(folder));
-            Environment.CurrentDirectory = currentDirectory;
-            using (MainForm mainForm = loaded)
+            using (MainForm mainForm = TestData.OpenMainFormWithStimulus(TestData.NewFolder()))
             {
                 GazePlotSettings plotSettings = mainForm.ApplicationSettings.GazePlotSettings;
                 plotSettings.ClippingType = PlotClippingType.ClipToCalibrationArea;

@@ -85,13 +85,10 @@ namespace GazeDataExplorer.Tests
         public void StimulusOfThePlotStartReachesThePlot()
         {
             string folder = TestData.NewFolder();
-            TestData.WriteImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
-            string currentDirectory = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = folder;
             Project.Instance.Settings.OverridingStimulus = null;
             try
             {
-                using (MainForm mainForm = TestData.OpenMainForm(TestData.WriteIdfTxt(folder)))
+                using (MainForm mainForm = TestData.OpenMainFormWithStimulus(folder))
                 {
                     TestData.WhenShown<PlotSettingsForm>(form =>
                     {
@@ -114,7 +111,6 @@ namespace GazeDataExplorer.Tests
             }
             finally
             {
-                Environment.CurrentDirectory = currentDirectory;
                 Project.Instance.Settings.OverridingStimulus = null;
             }
         }

@@ -117,6 +117,26 @@ namespace GazeDataExplorer.Tests
             return path;
         }
 
+        /// <summary>
+        /// Opens the made recording of the folder in the main window, with a blue image of the
+        /// stimulus that its message names; the stimulus is found in the current folder when the
+        /// recording is loaded.
+        /// </summary>
+        public static MainForm OpenMainFormWithStimulus(string folder)
+        {
+            WriteImage(Path.Combine(folder, "stimulus.bmp"), Color.Blue);
+            string currentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                return OpenMainForm(WriteIdfTxt(folder));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = currentDirectory;
+            }
+        }
+
         public static IdfTxtDocument LoadIdfTxt(string folder)
         {
             return IdfTxtDocument.Load(WriteIdfTxt(folder), GazeDataColumnNames.IdfDefault);
