@@ -31,6 +31,13 @@ public class SampleCounter : GDECustomExtension
     {
         get { return new Dictionary<string, Action> { { ""Count samples"", () => AppDomain.CurrentDomain.SetData(""SampleCounter"", sampleCount) } }; }
     }
+}
+
+public abstract class CounterBase : GDECustomExtension { }
+
+public class NamedCounter : GDECustomExtension
+{
+    public NamedCounter(string name) { }
 }";
 
         private static void compileExtension(string dllPath)

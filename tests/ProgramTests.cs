@@ -127,6 +127,21 @@ namespace GazeDataExplorer.Tests
                 GazePositionCoordinates left, right;
                 mainForm.GazeData.GetGazePosition(0, out time, out left, out right);
                 Assert.Equal(new GazePositionCoordinates(410, 295), left);
+
+                // A matrix cell that is not a number is reported, and the data stays as it was.
+                Exception thrown = null;
+                TestData.WhenShown<TransformForm>(form =>
+                {
+                    TestData.Find<TextBox>(form, "tbMxx").Text = "abc";
+                    thrown = Record.Exception(() => TestData.Find<Button>(form, "btnTransform").PerformClick());
+                    form.Close();
+                });
+                TestData.MenuItem(mainForm, "Transform", "Matrix...").PerformClick();
+                Assert.Null(thrown);
+                Assert.StartsWith("Wrong format of matrix elements", TestData.StatusText(mainForm));
+                mainForm.GazeData.GetGazePosition(0, out time, out left, out right);
+                Assert.Equal(new GazePositionCoordinates(410, 295), left);
+
                 mainForm.TransformData(new GazeTransformMatrix(new double[] { 2, 0, 0, 1 }));
                 mainForm.GazeData.GetGazePosition(0, out time, out left, out right);
                 Assert.Equal(new GazePositionCoordinates(820, 295), left);

@@ -35,8 +35,11 @@ namespace GazeDataExplorer.Tests
             using (MainForm mainForm = new MainForm(TestData.SettingsFilePath()))
             {
                 mainForm.Show();
+                // A project without a regions file leaves none of the regions loaded before.
+                Project.Instance.Regions = new List<Region> { new RectangularRegion("old", new QuariLix.Geometry.Point(10, 10), new QuariLix.Geometry.Size(5, 5)) };
                 mainForm.OpenProject(Path.Combine(folder, "after", "study.gdeproj"));
                 Assert.EndsWith("study.gdeproj' loaded succesfully", TestData.StatusText(mainForm));
+                Assert.Empty(Project.Instance.Regions);
                 string moved = Path.Combine(folder, "after", "data", "recording.txt");
                 TestData.MenuItem(mainForm, "File", "Project files", moved).PerformClick();
                 Assert.Equal(310, mainForm.GazeData.SampleCount);

@@ -35,9 +35,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
 
         private static IGazeDataSheet openIdfTxtFile(string filename, SetStatusAction setStatus, ApplicationSettings applicationSettings)
         {
-            // Only an exact lowercase ".idf" extension triggers conversion; any other file,
-            // including ".IDF", is read directly as IDF text.
-            if (System.IO.Path.GetExtension(filename) == ".idf")
+            // Only the ".idf" extension, in any letter case, triggers conversion; any other file
+            // is read directly as IDF text.
+            if (string.Equals(System.IO.Path.GetExtension(filename), ".idf", StringComparison.OrdinalIgnoreCase))
             {
                 // convert ascii and save to txt file
                 if (System.IO.File.Exists(applicationSettings.IdfConverterExePath) == false)
@@ -83,13 +83,15 @@ namespace QuariLix.Gaze.GazeDataExplorer
                         startInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(filename);
                         startInfo.Arguments = arguments;
                         startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-                        System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo);
-                        // Blocks the calling thread, and so the UI, until the converter exits;
-                        // there is no timeout.
-                        process.WaitForExit();
-                        // A nonzero exit code is turned into an exception so it is reported
-                        // through the same failure status as a start failure.
-                        if (process.ExitCode != 0) throw new Exception("Converter stopped with exit code " + process.ExitCode);
+                        using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo))
+                        {
+                            // Blocks the calling thread, and so the UI, until the converter exits;
+                            // there is no timeout.
+                            process.WaitForExit();
+                            // A nonzero exit code is turned into an exception so it is reported
+                            // through the same failure status as a start failure.
+                            if (process.ExitCode != 0) throw new Exception("Converter stopped with exit code " + process.ExitCode);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -204,12 +206,11 @@ namespace QuariLix.Gaze.GazeDataExplorer
 
         public static bool SaveCsvFile(string filename, IGazeDataSheet gazeData, ApplicationSettings applicationSettings, SetStatusAction setStatus)
         {
+            // The previous cursor comes back however the export ends: done, canceled or failed.
+            System.Windows.Forms.Cursor currenCursor = System.Windows.Forms.Cursor.Current;
             try
             {
                 setStatus("Exporting gaze data to CSV file...", Status.Pending, true);
-                // The wait cursor is restored only on a successful export; on cancel or an
-                // exception the cursor is left as the wait cursor.
-                System.Windows.Forms.Cursor currenCursor = System.Windows.Forms.Cursor.Current;
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 ExportCSVForm exportCSVForm = new ExportCSVForm(gazeData.ColumnNames, applicationSettings, ExportCSVForm.DialogPurpose.ExportCSV);
                 if (exportCSVForm.ShowDialog() == DialogResult.OK)
@@ -259,7 +260,6 @@ namespace QuariLix.Gaze.GazeDataExplorer
                     // the chosen format provider.
                     GazeDataExportHelper.ExportToCsvFile(gazeData, filename, ';', exportSettings);
 
-                    System.Windows.Forms.Cursor.Current = currenCursor;
                     setStatus("Gaze data successfully exported to CSV file " + filename, Status.Success, false);
                     return true;
                 }
@@ -267,6 +267,10 @@ namespace QuariLix.Gaze.GazeDataExplorer
             catch (Exception ex)
             {
                 setStatus("Error while exporting to CSV file: " + ex.Message, Status.Failure, false);
+            }
+            finally
+            {
+                System.Windows.Forms.Cursor.Current = currenCursor;
             }
 
             return false;

@@ -36,10 +36,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
         public static string GetAbsolutePath(string relativePath, string folderPath)
         {
             string combine = Path.Combine(folderPath, relativePath);
-            // Going through Uri resolves ".." and "." segments, so "..\data\a.csv" under "C:\proj"
-            // becomes "C:\data\a.csv".
-            Uri uri = new Uri(combine);
-            string localPath = uri.LocalPath;
+            // GetFullPath resolves ".." and "." segments, so "..\data\a.csv" under "C:\proj"
+            // becomes "C:\data\a.csv", and keeps '#' and '%' in file names as they are.
+            string localPath = Path.GetFullPath(combine);
             return localPath;
         }
     }

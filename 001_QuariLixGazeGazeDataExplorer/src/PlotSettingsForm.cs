@@ -238,10 +238,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
             Rectangle rect = e.Bounds;
 
             Brush backgroundBrush = new SolidBrush(this.BackColor);
+            Brush backColorBrush = backgroundBrush;
             // Focus, selection and hot-tracking all use the highlight colour behind the swatch.
             if ((e.State & DrawItemState.Focus) == DrawItemState.Focus || (e.State & DrawItemState.Selected) == DrawItemState.Selected || (e.State & DrawItemState.HotLight) == DrawItemState.HotLight)
                 backgroundBrush = SystemBrushes.Highlight;
             g.FillRectangle(backgroundBrush, rect);
+            backColorBrush.Dispose();
 
             // Index is -1 when the list is empty but still painted; only then a transparent swatch
             // is drawn.
@@ -251,8 +253,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 // Alpha is forced to 255 so a partly transparent colour is shown fully opaque in
                 // its swatch.
                 Color darkerColor = Color.FromArgb(255, color.R, color.G, color.B);
-                Brush brush = new SolidBrush(darkerColor);
-                DrawItem(g, rect, brush);
+                using (Brush brush = new SolidBrush(darkerColor))
+                    DrawItem(g, rect, brush);
             }
             else
                 DrawItem(g, rect, Brushes.Transparent);

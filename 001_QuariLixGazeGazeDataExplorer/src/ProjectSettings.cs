@@ -201,10 +201,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
             {
                 this.Settings = ProjectSettings.Load(filePath);
                 this.Name = System.IO.Path.GetFileName(filePath);
-                // Regions are loaded only when a regions file is set; otherwise the previous
-                // region list stays in place.
+                // Regions are loaded only when a regions file is set; otherwise the project has
+                // no regions, and those of a project loaded before are dropped.
                 if (!string.IsNullOrWhiteSpace(this.Settings.RegionsFilePath))
                     this.Regions = Gaze.Regions.GazeRegionsHelper.LoadRegionsFromFile(this.Settings.RegionsFilePath, Project.Separator, ref message);
+                else
+                    this.Regions = new List<Gaze.Regions.Region>();
                 // This success text replaces any message set while the regions were loading.
                 message = "Project file '" + filePath + "' loaded succesfully";
                 return true;

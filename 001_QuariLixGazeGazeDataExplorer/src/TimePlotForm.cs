@@ -389,19 +389,20 @@ namespace QuariLix.Gaze.GazeDataExplorer
 
 
 
-                Brush brush = new SolidBrush(Color.Transparent);
+                SolidBrush brush = new SolidBrush(Color.Transparent);
 
                 switch (gevent.GazeState)
                 {
-                    case GazeState.Fixation: brush = new SolidBrush(fixationColor);
+                    case GazeState.Fixation: brush.Color = fixationColor;
                         break;
-                    case GazeState.Saccade: brush = new SolidBrush(saccadeColor);
+                    case GazeState.Saccade: brush.Color = saccadeColor;
                         break;
-                    case GazeState.Blink: brush = new SolidBrush(blinkColor);
+                    case GazeState.Blink: brush.Color = blinkColor;
                         break;
                 }
 
                 g.FillRectangle(brush, si, 0, ei - si, panel1.Height);
+                brush.Dispose();
 
             }
         }

@@ -180,9 +180,9 @@ namespace QuariLix.Gaze.GazeDataExplorer
       }
       catch (Exception ex)
       {
-        // Rethrows instead of reporting, so bad cell text escapes the dialog and the form stays
-        // open.
-        throw new Exception("Wrong format of matrix elements: " + ex.Message, ex);
+        // Bad cell text is reported in the main window's status strip, and the form stays open
+        // so that it can be corrected.
+        this.mainForm.SetStatus("Wrong format of matrix elements: " + ex.Message, Status.Failure);
       }
     }
 

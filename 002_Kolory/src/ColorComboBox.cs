@@ -169,6 +169,9 @@ namespace Kolory
 		{
 			comboBox.ForeColor = this.ForeColor;
 
+			// The brush and pen of the previous colour are released before they are replaced.
+			pędzelTekstu?.Dispose();
+			pióroTekstu?.Dispose();
 			pędzelTekstu = new SolidBrush(this.ForeColor);
 			pióroTekstu = new Pen(this.ForeColor);
 		}
@@ -218,6 +221,7 @@ namespace Kolory
 			Rectangle itemRect = e.Bounds;
 
 			Brush bgB = new SolidBrush(this.BackColor);
+			Brush pędzelTła = bgB;
 			Brush bfc = pędzelTekstu;
 			Pen pfc = pióroTekstu;
 
@@ -233,6 +237,7 @@ namespace Kolory
 			}
 
 			g.FillRectangle(bgB, itemRect);
+			pędzelTła.Dispose();
 
 			if (e.Index >= 0)
 			{
@@ -240,9 +245,8 @@ namespace Kolory
 				// ElementAt(e.Index) relies on the dictionary enumerating in the same order the
 				// items were added; sorting rebuilds the dictionary to change that order.
 				string name = kolory.ElementAt(e.Index).Key;
-				Brush brush = new SolidBrush(kolory.ElementAt(e.Index).Value);
-
-				DrawItem(g, itemRect, brush, name, this.Font, bfc, pfc, displayMode);
+				using (Brush brush = new SolidBrush(kolory.ElementAt(e.Index).Value))
+					DrawItem(g, itemRect, brush, name, this.Font, bfc, pfc, displayMode);
 			}
 			else
 				DrawItem(g, itemRect, Brushes.Transparent, nazwaNieustalonegoKoloru, this.Font, bfc, pfc, displayMode);
@@ -290,6 +294,8 @@ namespace Kolory
 
 		private void sortujZestawKolorów()
 		{
+			// The selected colour stays selected at its new position.
+			Color wybranyKolor = SelectedColor;
 			List<KeyValuePair<string, Color>> posortowane = this.kolory.ToList();
 
 			posortowane.Sort(new ColorComparer(sortingMethod));
@@ -303,6 +309,8 @@ namespace Kolory
 			{
 				kolory.Add(kv.Key, kv.Value);
 			}
+
+			SelectedColor = wybranyKolor;
 		}
 
 		#region Właściwości
@@ -386,9 +394,10 @@ namespace Kolory
 				{
 					comboBox.SelectedIndex = value;
 
-					// The event may fire twice, once from the combo box's SelectedIndexChanged and
-					// once here.
-					OnSelectedColorChanged();
+					// The combo box's SelectedIndexChanged has raised the event already, unless
+					// the selection was cleared.
+					if (comboBox.SelectedIndex < 0)
+						OnSelectedColorChanged();
 				}
 			}
 		}

@@ -20,9 +20,10 @@ namespace QuariLix.Gaze.Extensions
             foreach (Type type in exportedTypes)
             {                
                 // Matched by interface name only, so any same-named interface from another
-                // namespace also qualifies.
+                // namespace also qualifies. Abstract types and types without a parameterless
+                // constructor can't be created, so they are passed over.
                 string typeName = typeof(IGDEExtension).Name;
-                if (type.GetInterface(typeName) != null)
+                if (type.GetInterface(typeName) != null && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
                     extensions.Add((IGDEExtension)Activator.CreateInstance(type));
             }
             return extensions.ToArray();
