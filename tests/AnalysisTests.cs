@@ -19,6 +19,8 @@ namespace GazeDataExplorer.Tests
             GazePositionChange fastest = analysis.GetGazePositionChange(EyeLaterality.Left, 101);
             Assert.Equal(120 * Math.Sqrt(2) / 4, fastest.Speed, 9);
             Assert.Equal(42.43, analysis.MaxSpeed, 2);
+            // Both eyes move alike, so their average moves as fast.
+            Assert.Equal(fastest.Speed, analysis.GetGazePositionChange(EyeLaterality.Averaged, 101).Speed, 4);
             // The change holding a time is the one that starts at or before it.
             double time = fastest.StartTimeMiliseconds + 1;
             Assert.Same(fastest, analysis.GetGazePositionChange(EyeLaterality.Left, time));
@@ -66,6 +68,18 @@ namespace GazeDataExplorer.Tests
             Assert.InRange(fixations[0].PositionAveraged.X, 399.5, 401);
             Assert.InRange(fixations[1].PositionAveraged.X, 799.5, 801);
             Assert.InRange(fixations[2].PositionAveraged.X, 599.5, 601);
+            // The sample that leaves the dispersion limit belongs to the next window.
+            Assert.Equal(99, fixations[0].EndRecordIndex);
+            Assert.Equal(204, fixations[1].EndRecordIndex);
+
+            // Two windows with nothing between them merge into one fixation without speeds.
+            string path = System.IO.Path.Combine(TestData.NewFolder(), "step.txt");
+            System.IO.File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]" }
+                .Concat(Enumerable.Range(0, 200).Select(i => (4000 * i) + "\tSMP\t1\t" + (i < 100 ? 400 : 415) + "\t300")));
+            GazeEvent merged = new GazeAnalysis(IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault), settings).Events.Single(e => e.EyeLaterality == EyeLaterality.Left);
+            Assert.Equal(199, merged.EndRecordIndex);
+            Assert.True(double.IsNaN(merged.MaximalSpeed));
+            Assert.True(double.IsNaN(merged.MinimalAcceleration));
         }
 
         [Fact]
@@ -96,6 +110,14 @@ namespace GazeDataExplorer.Tests
 
             histogram.CalculateHistogram(out leftHistogram, out rightHistogram, document.StartTimeMicroseconds, document.StartTimeMicroseconds + 49 * TestData.StepMicroseconds);
             Assert.Equal(50, leftHistogram.Cast<int>().Sum());
+
+            // An axis of zero width keeps all samples in its first cell; samples outside a given
+            // range are left out.
+            List<GazeTimeAndPosition> level = left.Take(100).ToList();
+            new GazeHistogram(10, 10, level, level, null, null).CalculateHistogram(out leftHistogram, out rightHistogram, 0, long.MaxValue);
+            Assert.Equal(100, leftHistogram.Cast<int>().Sum());
+            histogram.CalculateHistogram(out leftHistogram, out rightHistogram, new GazePositionCoordinates(400, 300), new GazePositionCoordinates(500, 400), 0, long.MaxValue);
+            Assert.Equal(101, leftHistogram.Cast<int>().Sum());
 
             List<GazeTimeAndPosition> one = left.Take(1).ToList();
             Assert.Throws<Exception>(() => new GazeHistogram(10, 10, one, one, null, null).CalculateHistogram(out leftHistogram, out rightHistogram, 0, long.MaxValue));

@@ -64,6 +64,13 @@ namespace GazeDataExplorer.Tests
             File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]", "1000\tSMP\t1\t1\t2" });
             IdfTxtDocument leftOnly = IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault);
             Assert.False(leftOnly.IsRightEyeGazePositionPresent);
+            // The missing eye, given as Empty, is left out of an update.
+            DateTime time;
+            GazePositionCoordinates left, right;
+            leftOnly.GetGazePosition(0, out time, out left, out right);
+            leftOnly.UpdateGazePosition(0, new GazePositionCoordinates(5, 6), right);
+            leftOnly.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(5, 6), left);
             Assert.Throws<Exception>(() => leftOnly.Clone(GazePositionAbsenceHandling.RaiseExceptionIfOnlyOneEyeGazePositionIsPresent));
             Assert.Throws<FileNotFoundException>(() => IdfTxtDocument.Load(Path.Combine(folder, "none.txt"), GazeDataColumnNames.IdfDefault));
         }
@@ -84,9 +91,19 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(400.25, left.X, 6);
             Assert.Equal(410.25, right.X, 6);
 
+            // The nearest sample weighs 6, the oldest 1.
             document.GetGazePosition(0.2, out index, out left, out right, SmoothingType.WMA, 0.02);
-            Assert.Equal(400 + 0.5 * (2 + 4 + 6) / 21.0, left.X, 6);
+            Assert.Equal(400 + 0.5 * (5 + 3 + 1) / 21.0, left.X, 6);
             Assert.Throws<ArgumentException>(() => document.GetGazePosition(100.0, out index, out left, out right));
+
+            // A time midway between two samples gives the later one.
+            string path = Path.Combine(TestData.NewFolder(), "quarters.txt");
+            File.WriteAllLines(path, new[] { "Time\tType\tTrial\tL POR X [px]\tL POR Y [px]" }
+                .Concat(Enumerable.Range(0, 5).Select(i => (250000 * i) + "\tSMP\t1\t" + i + "\t0")));
+            IdfTxtDocument quarters = IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault);
+            int midway = -1;
+            Assert.True(System.Threading.Tasks.Task.Run(() => quarters.GetGazePosition(0.625, out midway, out left, out right)).Wait(5000));
+            Assert.Equal(3, midway);
         }
 
         [Fact]
@@ -112,6 +129,19 @@ namespace GazeDataExplorer.Tests
             // Samples after the last key take the last matrix.
             document.GetGazePosition(250, out time, out left, out right);
             Assert.Equal(new GazePositionCoordinates(1220, 990), left);
+
+            // A one-sample interval takes its key's matrix; keys beyond the data end it.
+            document = TestData.LoadIdfTxt(TestData.NewFolder());
+            document.TransformGazePositions(new SortedDictionary<int, GazeTransformMatrix>
+            {
+                { 0, GazeTransformMatrix.TranslateMatrix(10, 0) },
+                { 400, GazeTransformMatrix.TranslateMatrix(40, 0) },
+                { 500, GazeTransformMatrix.TranslateMatrix(70, 0) },
+            }, InterpolationType.LinearIndex);
+            document.GetGazePosition(0, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(410, 300), left);
+            document.GetGazePosition(309, out time, out left, out right);
+            Assert.Equal(640.5, left.X, 9);
         }
 
         [Fact]
@@ -161,12 +191,13 @@ namespace GazeDataExplorer.Tests
         {
             string folder = TestData.NewFolder();
             string path = Path.Combine(folder, "correction.xml");
-            Func<string, double[], string> record = (eye, p) =>
-                "<GazeCorrectionData ApplyAtFrame=\"0\" EyeId=\"" + eye + "\" CalibrationType=\"5\" Type=\"Offset\"><Parameters>" +
+            Func<string, double[], string, string> record = (eye, p, frame) =>
+                "<GazeCorrectionData ApplyAtFrame=\"" + frame + "\" EyeId=\"" + eye + "\" CalibrationType=\"5\" Type=\"Offset\"><Parameters>" +
                 string.Join("", new[] { "theta.x", "theta.y", "theta.z", "phi.x", "phi.y", "phi.z" }.Select((n, i) => "<Parameter Name=\"" + n + "\" Value=\"" + p[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + "\"/>")) +
                 "</Parameters></GazeCorrectionData>";
-            File.WriteAllText(path, "<GazeCorrectionChronicle>" + record("EYEID_LEFTEYE", new[] { 1, 0, 5.5, 0, 1, -3 }) +
-                record("EYEID_RIGHTEYE", new double[] { 2, 0, 0, 0, 2, 0 }) + "</GazeCorrectionChronicle>");
+            File.WriteAllText(path, "<GazeCorrectionChronicle>" + record("EYEID_LEFTEYE", new[] { 1, 0, 5.5, 0, 1, -3 }, "0") +
+                record("EYEID_RIGHTEYE", new double[] { 2, 0, 0, 0, 2, 0 }, "0") +
+                record("EYEID_LEFTEYE", new double[] { 1, 0, 0, 0, 1, 100 }, "200") + "</GazeCorrectionChronicle>");
 
             IdfTxtDocument document = TestData.LoadIdfTxt(folder);
             document.ApplyGazeCorrection(SmiGazeCorrectionData.Load(path));
@@ -175,6 +206,9 @@ namespace GazeDataExplorer.Tests
             document.GetGazePosition(0, out time, out left, out right);
             Assert.Equal(new GazePositionCoordinates(405.5, 297), left);
             Assert.Equal(new GazePositionCoordinates(820, 600), right);
+            // From frame 200 on, the left eye takes its second correction.
+            document.GetGazePosition(250, out time, out left, out right);
+            Assert.Equal(new GazePositionCoordinates(600, 600), left);
 
             File.WriteAllText(path, "<Other/>");
             Assert.Throws<Exception>(() => SmiGazeCorrectionData.Load(path));
@@ -204,7 +238,10 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(new GazePositionCoordinates(50, 90), left(6));
             Assert.Equal(new GazePositionCoordinates(50, 90), left(309));
 
-            Assert.Throws<Exception>(() => document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates> { { 400, GazePositionCoordinates.Zero }, { 500, GazePositionCoordinates.Zero } }));
+            // Keys beyond the data end it; keys out of order are refused.
+            document.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates> { { 400, new GazePositionCoordinates(7, 7) }, { 500, GazePositionCoordinates.Zero } });
+            Assert.Equal(new GazePositionCoordinates(7, 7), left(309));
+            Assert.Throws<Exception>(() => document.UpdateGazePositions(new Dictionary<int, GazePositionCoordinates> { { 6, GazePositionCoordinates.Zero }, { 2, GazePositionCoordinates.Zero } }));
         }
 
         [Fact]

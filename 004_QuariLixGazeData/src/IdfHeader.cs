@@ -78,19 +78,22 @@ namespace QuariLix.Gaze.Data
                 if (l.StartsWith(numberOfSamplesText))
                 {
                     string restOfLine = l.Substring(numberOfSamplesText.Length).Trim();
-                    // A failed parse sets the value to 0, not -1. The last matching line wins.
-                    long.TryParse(restOfLine, out numberOfSamples);
+                    // A failed parse leaves -1. The last matching line wins.
+                    if (!long.TryParse(restOfLine, out numberOfSamples))
+                        numberOfSamples = -1;
                 }
                 if (l.StartsWith(calibrationAreaText))
                 {
                     string restOfLine = l.Substring(calibrationAreaText.Length).Trim();
-                    // Expects at least two tokens; a single value throws IndexOutOfRange. Double
-                    // spaces produce empty tokens, which parse as 0.
+                    // A missing second value, or one that fails to parse, leaves -1. Double
+                    // spaces produce empty tokens, which give -1 too.
                     string[] rows = restOfLine.Split(new[] { ' ', '\t' });
                     string xPart = rows[0].Trim();
-                    string yPart = rows[1].Trim();
-                    int.TryParse(xPart, out calibrationAreaX);
-                    int.TryParse(yPart, out calibrationAreaY);
+                    string yPart = rows.Length > 1 ? rows[1].Trim() : "";
+                    if (!int.TryParse(xPart, out calibrationAreaX))
+                        calibrationAreaX = -1;
+                    if (!int.TryParse(yPart, out calibrationAreaY))
+                        calibrationAreaY = -1;
                 }
             }
         }

@@ -458,7 +458,8 @@ namespace QuariLix.Gaze.Data
 				if (dt == 0)
 					break;
 				// A positive dt means the sample is earlier than the target. The walk stops once
-				// the next sample would be farther away.
+				// the next sample would be farther away; a time midway between two samples gives
+				// the later one.
 				if (dt > 0)
 				{
 					if (Math.Abs(dt) < Math.Abs(dt_n))
@@ -473,7 +474,7 @@ namespace QuariLix.Gaze.Data
 				}
 				else // dt<0
 				{
-					if (Math.Abs(dt) < Math.Abs(dt_f))
+					if (Math.Abs(dt) <= Math.Abs(dt_f))
 						break;
 
 					i--;
@@ -510,9 +511,9 @@ namespace QuariLix.Gaze.Data
 
 		/// <summary>
 		/// Looks up the sample nearest in time, then optionally averages it with the samples before
-		/// it over the range. SMA weights all of them equally. WMA weights by distance back,
-		/// starting at 1 on the nearest. EMA starts at 1 and falls by 1-alpha per step, where alpha
-		/// is 2/(n+1).
+		/// it over the range. SMA weights all of them equally. WMA gives the nearest the weight n
+		/// and each step back one less, down to 1 on the oldest. EMA starts at 1 and falls by
+		/// 1-alpha per step, where alpha is 2/(n+1).
 		/// </summary>
 		public void GetGazePosition(double seconds, out int recordIndex, out GazePositionCoordinates leftEyeCoordinates, out GazePositionCoordinates rightEyeCoordinates, SmoothingType smoothingType = SmoothingType.None, double smoothingRangeInSeconds = 0)
 		{
@@ -554,7 +555,7 @@ namespace QuariLix.Gaze.Data
 						this_coefficient = 1;
 						break;
 					case SmoothingType.WMA:
-						this_coefficient = (i + 1);
+						this_coefficient = smoothing_recordCount_f - i;
 						break;
 					case SmoothingType.EMA:
 						this_coefficient = this_expCoefficient;
@@ -601,12 +602,13 @@ namespace QuariLix.Gaze.Data
 				throw new IndexOutOfRangeException("Incorrext record index");
 
 			IGazeDataSample sample = this.Samples[recordIndex];
-			if (this.IsLeftEyeGazePositionPresent || newLeftEyeCoordinates == GazePositionCoordinates.Empty)
+			// An eye without gaze columns, or given Empty coordinates, is left as it is.
+			if (this.IsLeftEyeGazePositionPresent && newLeftEyeCoordinates != GazePositionCoordinates.Empty)
 			{
 				sample.Data[this.ColumnIndexOfLeftEyeGazePositionXCoordinate] = newLeftEyeCoordinates.X;
 				sample.Data[this.ColumnIndexOfLeftEyeGazePositionYCoordinate] = newLeftEyeCoordinates.Y;
 			}
-			if (this.IsRightEyeGazePositionPresent || newRightEyeCoordinates == GazePositionCoordinates.Empty)
+			if (this.IsRightEyeGazePositionPresent && newRightEyeCoordinates != GazePositionCoordinates.Empty)
 			{
 				sample.Data[this.ColumnIndexOfRightEyeGazePositionXCoordinate] = newRightEyeCoordinates.X;
 				sample.Data[this.ColumnIndexOfRightEyeGazePositionYCoordinate] = newRightEyeCoordinates.Y;

@@ -331,6 +331,10 @@ namespace QuariLix.Gaze.Data.Analysis
                         dispersionY = maxY - minY;
                         i++;
                     } while ((dispersionX <= settings.PDM_MaximalDispersionX) && (dispersionY <= settings.PDM_MaximalDispersionY) && (i < gazeTimesAndPositions.Count()));
+                    // The sample that broke the dispersion limit is left out of this window and
+                    // starts the next one.
+                    if ((dispersionX > settings.PDM_MaximalDispersionX || dispersionY > settings.PDM_MaximalDispersionY) && i - 1 > startTimeIndex)
+                        i--;
                     int endTimeIndex = i - 1;
                     double startTimeMiliseconds = GazeDataHelper.MicrosecondsToMiliseconds(gazeTimesAndPositions.ElementAt(startTimeIndex).TimeMicroseconds);
                     double endTimeMiliseconds = GazeDataHelper.MicrosecondsToMiliseconds(gazeTimesAndPositions.ElementAt(endTimeIndex).TimeMicroseconds);
@@ -541,10 +545,11 @@ namespace QuariLix.Gaze.Data.Analysis
                                 if (e2m.PositionAveraged.Y < posYmin) posYmin = e2m.PositionAveraged.Y;
                                 if (e2m.PositionAveraged.X > posXmax) posXmax = e2m.PositionAveraged.X;
                                 if (e2m.PositionAveraged.Y > posYmax) posYmax = e2m.PositionAveraged.Y;
-                                if (e2m.MinimalSpeed < minSpd) minSpd = e2m.MinimalSpeed;
-                                if (e2m.MaximalSpeed > maxSpd) maxSpd = e2m.MaximalSpeed;
-                                if (e2m.MinimalAcceleration < minAcc) minAcc = e2m.MinimalAcceleration;
-                                if (e2m.MaximalAcceleration > maxAcc) maxAcc = e2m.MaximalAcceleration;
+                                // Math.Min and Math.Max keep NaN, which events without speeds carry.
+                                minSpd = Math.Min(minSpd, e2m.MinimalSpeed);
+                                maxSpd = Math.Max(maxSpd, e2m.MaximalSpeed);
+                                minAcc = Math.Min(minAcc, e2m.MinimalAcceleration);
+                                maxAcc = Math.Max(maxAcc, e2m.MaximalAcceleration);
                             }
                             bool passedmergingConditions = true;
                             if (settings.MergeUseMaximalDistance)

@@ -46,30 +46,30 @@ namespace QuariLix.Gaze.Data.Analysis
         }
         /// <summary>
         /// The cell width is the range divided by the count, so a range of 0 to 100 with nx 10
-        /// gives cells 10 wide, and a sample at 37 goes to cell 3. The time window includes both
-        /// ends.
+        /// gives cells 10 wide, and a sample at 37 goes to cell 3. An axis of zero width has all
+        /// samples in its first cell. The time window includes both ends.
         /// </summary>
         private static int[,] calculateHistogramOneEye(ICollection<GazeTimeAndPosition> eyeData, int nx, int ny, GazePositionCoordinates minGazePosition, GazePositionCoordinates maxGazePosition, long startTimeMicroseconds, long endTimeMicroseconds)
         {
             double dlx = (maxGazePosition.X - minGazePosition.X) / nx;
             double dly = (maxGazePosition.Y - minGazePosition.Y) / ny;
-            // Throws only when both widths are zero; if just one is zero, that axis divides by
-            // zero and the cast of the result gives an undefined index.
+            // Throws only when both widths are zero.
             if (dlx == 0 && dly == 0) throw new System.Exception("Wrong data. Histogram array size is equal to zero");
             int[,] eyeDataHistogram = new int[nx, ny];
             foreach (GazeTimeAndPosition gazeProcessedData in eyeData)
             {
                 if (gazeProcessedData.TimeMicroseconds >= startTimeMicroseconds && gazeProcessedData.TimeMicroseconds <= endTimeMicroseconds)
                 {
-                    int nii = (int)((gazeProcessedData.Position.X - minGazePosition.X) / dlx);
-                    int nji = (int)((gazeProcessedData.Position.Y - minGazePosition.Y) / dly);
+                    int nii = dlx == 0 ? 0 : (int)((gazeProcessedData.Position.X - minGazePosition.X) / dlx);
+                    int nji = dly == 0 ? 0 : (int)((gazeProcessedData.Position.Y - minGazePosition.Y) / dly);
                     // A sample exactly on the maximum would index one past the last cell, so it is
-                    // folded into the last one. A sample outside the min to max range is not
-                    // clamped and indexes outside the array.
+                    // folded into the last one. A sample outside the min to max range is skipped.
                     if (nii==nx)
                         nii = nx - 1;
                     if (nji == ny)
                         nji = ny - 1;
+                    if (nii < 0 || nii >= nx || nji < 0 || nji >= ny)
+                        continue;
                     eyeDataHistogram[nii, nji]++;
                 }
             }

@@ -112,6 +112,8 @@ namespace QuariLix.Gaze.Data.Analysis
                         GazePositionCoordinates currentGazeEyeCoords = new GazePositionCoordinates(
                             currentGazePosition.Data[gazePositions.ColumnIndexOfLeftEyeGazePositionXCoordinate].ToDouble(),
                             currentGazePosition.Data[gazePositions.ColumnIndexOfLeftEyeGazePositionYCoordinate].ToDouble());
+                        // The first change also brings in the first sample's position.
+                        if (minX.Equals(Double.NaN)) { minX = maxX = previousGazeEyeCoords.X; minY = maxY = previousGazeEyeCoords.Y; }
                         if(minX.Equals(Double.NaN) || currentGazeEyeCoords.X < minX)
                             minX = currentGazeEyeCoords.X;
                         if (minY.Equals(Double.NaN) || currentGazeEyeCoords.Y < minY)
@@ -246,7 +248,7 @@ namespace QuariLix.Gaze.Data.Analysis
                                             GazePositionCoordinates currentGazeEyeCoords, 
                                             GazePositionCoordinates previousGazeEyeCoords)
         {
-            PointD velocity = ToPointD(currentGazeEyeCoords) - ToPointD(previousGazeEyeCoords);
+            PointD velocity = (ToPointD(currentGazeEyeCoords) - ToPointD(previousGazeEyeCoords)) / duration;
             float speed = (float)Math.Sqrt(velocity.X * velocity.X + velocity.Y * velocity.Y);
             GazePositionChange positionChange = new GazePositionChange()
             {
@@ -348,8 +350,9 @@ namespace QuariLix.Gaze.Data.Analysis
 
             int startRecordIndex = 0;
             int increment = 0;
-            // Walk forward from the start when the start is the nearest anchor.
-            if (distanceFromStart < Math.Abs(distufferanceFromLastAccessedRecord) && distanceFromStart < distanceFromEnd)
+            // Walk forward from the start when the start is the nearest anchor, or as near as the
+            // end.
+            if (distanceFromStart < Math.Abs(distufferanceFromLastAccessedRecord) && distanceFromStart <= distanceFromEnd)
             {
                 startRecordIndex = 0;
                 increment = 1;

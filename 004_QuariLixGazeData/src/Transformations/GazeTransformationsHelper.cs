@@ -98,13 +98,14 @@ namespace QuariLix.Gaze.Data.Transformations
                 int lastIndex = tranformMatricies.ElementAt(k).Key;
 
                 // Keys beyond the data are clamped to the last sample. If a later key is also
-                // beyond the data, its interval starts past the clamp and the exception below is
-                // thrown.
+                // beyond the data, its interval starts past the clamp and holds no sample.
                 if (lastIndex >= gazeDataSheet.SampleCount)
                     lastIndex = gazeDataSheet.SampleCount - 1;
 
-                if (firstIndex > lastIndex)
+                if (firstIndex > tranformMatricies.ElementAt(k).Key)
                     throw new System.Exception("Indicies are not ordered properly in the matricies list");
+                if (firstIndex > lastIndex)
+                    continue;
 
                 // The first interval blends from identity, since no earlier matrix exists.
                 GazeTransformMatrix matrix1 = new GazeTransformMatrix();
@@ -141,8 +142,8 @@ namespace QuariLix.Gaze.Data.Transformations
                         {
                             for (int i = firstIndex; i <= lastIndex; i++)
                             {
-                                // A one-sample interval gives NaN and yields a NaN matrix.
-                                double coeff = (double)(i - firstIndex) / (double)(lastIndex - firstIndex);
+                                // A one-sample interval takes its key's matrix.
+                                double coeff = lastIndex == firstIndex ? 1 : (double)(i - firstIndex) / (double)(lastIndex - firstIndex);
                                 GazeTransformMatrix matrix = GazeTransformMatrix.Lerp(coeff, matrix1, matrix2);
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }
@@ -166,7 +167,8 @@ namespace QuariLix.Gaze.Data.Transformations
                             for (int i = firstIndex; i <= lastIndex; i++)
                             {
                                 long t = gazeDataSheet.Samples[i].Microseconds;
-                                double coeff = (double)(t - firstIndexTime) / (double)(lastIndexTime - firstIndexTime);
+                                // Equal end times, as in a one-sample interval, take the key's matrix.
+                                double coeff = lastIndexTime == firstIndexTime ? 1 : (double)(t - firstIndexTime) / (double)(lastIndexTime - firstIndexTime);
                                 GazeTransformMatrix matrix = GazeTransformMatrix.Lerp(coeff, matrix1, matrix2);
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }

@@ -120,18 +120,21 @@ namespace QuariLix.Gaze.Data.Transformations
         }
 
         /// <summary>
-        /// recordIndex is not used, so every sample gets the first matrix for its eye. This throws
-        /// if that eye has no records.
+        /// The matrix of the eye's last record that applies at or before the record index, records
+        /// being in frame order; records before the first one get its matrix. This throws if that
+        /// eye has no records.
         /// </summary>
         private GazeTransformMatrix getGazeCorrectionMatrix(bool leftOrRightEye, int recordIndex)
         {
+            string eyeId = leftOrRightEye ? "EYEID_LEFTEYE" : "EYEID_RIGHTEYE";
+            int index = Math.Max(0, gazeCorrectionData.Count(r => r.EyeId == eyeId && r.ApplyAtFrame <= recordIndex) - 1);
             if (leftOrRightEye)
             {
-                return LeftEyeGazePositionCorrectionMatricies[0];
+                return LeftEyeGazePositionCorrectionMatricies[index];
             }
             else
             {
-                return RightEyeGazePositionCorrectionMatricies[0];
+                return RightEyeGazePositionCorrectionMatricies[index];
             }
         }
 

@@ -28,9 +28,12 @@ namespace QuariLix.Gaze.Evm
                 if (intervalEndIndex >= gazeDataSheet.SampleCount)
                     intervalEndIndex = gazeDataSheet.SampleCount - 1;
           
-                // This also catches a key lower than its predecessor, and a repeated key.
-                if (intervalStartIndex > intervalEndIndex)
+                // This also catches a key lower than its predecessor, and a repeated key. After a
+                // key beyond the data, the interval starts past the clamp and holds no sample.
+                if (intervalStartIndex > gazePositions.ElementAt(i).Key)
                     throw new Exception("Indicies are not ordered properly in the gaze positions list");
+                if (intervalStartIndex > intervalEndIndex)
+                    continue;
 
                 // The first interval starts from the default-constructed position, not from the
                 // sample's own data.
