@@ -55,6 +55,12 @@ namespace GazeDataExplorer.Tests
             Assert.True(heatMap.GetPixel(420, 320).R < 128);
             assertColor(Color.White, heatMap, 600, 320);
 
+            // Smearing over 100 pixels hardly reaches the next cell, 41 pixels away.
+            GazePlotSettings smeared = settings();
+            smeared.HistogramSmearData = true;
+            smeared.HistogramSmearDataRange = 100;
+            assertColor(Color.White, draw(new GazeArrayPlot(left, right, 1280, 1024), ClipMode.ClipToCalibrationArea, smeared), 460, 320);
+
             Bitmap focusMap = draw(new GazeArrayPlot(left, right, 1280, 1024, attentionMap: true), ClipMode.ClipToCalibrationArea, settings());
             Assert.True(focusMap.GetPixel(420, 320).R > 200);
             assertColor(Color.Black, focusMap, 600, 320);

@@ -78,6 +78,10 @@ namespace GazeDataExplorer.Tests
             Assert.False(ellipse.IsPointInsideRegion(new Point(110, 100)));
             Assert.False(ellipse.IsPointInsideRegion(new Point(108, 104)));
             Assert.Equal(200, rectangle.Area);
+            // Edges given right before left, as when a region is dragged leftward.
+            rectangle.ChangePositionAndSize(120, 95, 100, 105);
+            Assert.Equal("{X=100,Y=95,Width=20,Height=10}", rectangle.Border.ToString());
+            Assert.True(rectangle.IsPointInsideRegion(new Point(110, 100)));
         }
 
         [Fact]
@@ -99,6 +103,9 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(new[] { 0, 0, 1 }, left.Select(s => s.SaccadeCount).ToArray());
             Assert.Equal(1, analysis.LeftEyeTransitionMatrix[1, 2]);
             Assert.Equal(1, left[1].Gazes);
+            // The last region visited, and never left, has its gaze too.
+            Assert.Equal(1, left[2].Gazes);
+            Assert.Equal(0, left[2].Regressions);
             Assert.Equal(events.First(e => e.EyeLaterality == EyeLaterality.Left && e.GazeState == GazeState.Fixation).DurationMiliseconds,
                 left[1].FixationsTotalDurationMiliseconds);
             Assert.Contains("Fixation count: 1\n", left[1].ToString());
@@ -141,6 +148,8 @@ namespace GazeDataExplorer.Tests
             Assert.Equal("2", value("Minimalne rozproszenie fiksacji"));
             Assert.Equal("1", value("Liczba sakkad"));
             Assert.Equal("5", value("Całkowita prędkość sakkad"));
+            Assert.Equal("1", value("Liczba mrugnięć"));
+            Assert.Equal("50", value("Całkowity czas trwania mrugnięć"));
 
             Assert.True(statistics.ZapisDoXML(Path.Combine(folder, "areas.xml")));
             var areas = System.Xml.Linq.XDocument.Load(Path.Combine(folder, "areas.xml")).Root.Elements().ToList();
@@ -153,6 +162,14 @@ namespace GazeDataExplorer.Tests
             Assert.Equal(40.0.ToString("F2"), text[15]);
 
             Assert.False(statistics.ZapisDoCSV(Path.Combine(folder, "none", "areas.csv")));
+
+            // Latencies cross a second and start at the area's first state: 0 and 200 ms.
+            StatystykiObszarów saccades = new StatystykiObszarów();
+            update(saccades, "C", AnalizaPozycjiOka.TypStanuOka.Sakada, 200, 1900, new PointF(1, 1), 5);
+            update(saccades, "C", AnalizaPozycjiOka.TypStanuOka.Sakada, 100, 2300, new PointF(1, 1), 5);
+            Assert.True(saccades.ZapisDoCSV(Path.Combine(folder, "saccades.csv")));
+            a = File.ReadAllLines(Path.Combine(folder, "saccades.csv"))[1].Split(';');
+            Assert.Equal("100", value("Średnia latenacja sakkad"));
         }
     }
 }

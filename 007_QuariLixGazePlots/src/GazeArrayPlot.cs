@@ -99,8 +99,8 @@ namespace QuariLix.Gaze.Plots
 
         /// <summary>
         /// Spreads each cell's count onto neighbours within range, using a Gaussian weight on the
-        /// distance in cells divided by range, then rescales so the peak equals the peak before
-        /// smearing.
+        /// distance in gaze units divided by range, then rescales so the peak equals the peak
+        /// before smearing.
         /// </summary>
         private void smearEyeData(int[,] eyeData, double range)
         {
@@ -149,10 +149,10 @@ namespace QuariLix.Gaze.Plots
                             {
                                 int dx = k - i;
                                 int dy = l - j;
-                                double distance = Math.Sqrt(dx * dx + dy * dy);
+                                double distance = Math.Sqrt(dx * dx * cellSize.Width * cellSize.Width + dy * dy * cellSize.Height * cellSize.Height);
                                 distance /= range;
                                 // The factor 100 narrows the Gaussian to sigma = range / 10 in
-                                // cell units, so the weight is negligible long before the window
+                                // gaze units, so the weight is negligible long before the window
                                 // edge.
                                 double factor = Math.Exp(-0.5 * (distance * distance) * 100);
                                 originalData[k, l] += currentValue * factor;
@@ -207,6 +207,7 @@ namespace QuariLix.Gaze.Plots
                         g.FillRectangle(b, x * scale, y * scale,cellSize.Width*scale, cellSize.Height*scale);
                         if (drawGrid)
                             g.DrawRectangle(Pens.LightGray, x * scale, y * scale, cellSize.Width*scale, cellSize.Height*scale);
+                        b.Dispose();
                 }
             }
         }
@@ -265,7 +266,7 @@ namespace QuariLix.Gaze.Plots
                     PointF eyePosition3 = CalculatePlotCoordinatesFromEyeCoordinates(MaxPosition);
                     g.DrawLine(p, eyePosition1.X * scale, eyePosition2.Y * scale, eyePosition1.X * scale, eyePosition3.Y * scale);
                     g.DrawLine(p, eyePosition2.X * scale, eyePosition1.Y * scale, eyePosition3.X * scale, eyePosition1.Y * scale);
-
+                    p.Dispose();
                 }
             }
             return bitmap;

@@ -80,14 +80,17 @@ namespace QuariLix.Gaze.Plots
                         // Left-eye fixations are drawn as a half-transparent filled circle (alpha
                         // 127) with an outline whose colour shows whether the point lies outside
                         // the calibration area.
-                        g.FillEllipse(new SolidBrush(Color.FromArgb(127, plotSettings.FixationsColor)), (point.X - r / 2) * scale, (point.Y - r / 2) * scale, r * scale, r * scale);
-                        g.DrawEllipse(new Pen(outsideArea ? plotSettings.LeftEyePointsOutsideCalibrationAreaColor :  plotSettings.LeftEyePointsColor), (point.X - r / 2) * scale, (point.Y - r / 2) * scale, r * scale, r * scale);
+                        using (Brush brush = new SolidBrush(Color.FromArgb(127, plotSettings.FixationsColor)))
+                            g.FillEllipse(brush, (point.X - r / 2) * scale, (point.Y - r / 2) * scale, r * scale, r * scale);
+                        using (Pen pen = new Pen(outsideArea ? plotSettings.LeftEyePointsOutsideCalibrationAreaColor :  plotSettings.LeftEyePointsColor))
+                            g.DrawEllipse(pen, (point.X - r / 2) * scale, (point.Y - r / 2) * scale, r * scale, r * scale);
                     }
                     else
                     {
                         // Right-eye fixations are drawn as a solid circle of half the diameter,
                         // centred on the same point.
-                        g.FillEllipse(new SolidBrush(outsideArea ? plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor), (point.X - r / 4) * scale, (point.Y - r / 4) * scale, r / 2 * scale, r / 2 * scale);
+                        using (Brush brush = new SolidBrush(outsideArea ? plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor))
+                            g.FillEllipse(brush, (point.X - r / 4) * scale, (point.Y - r / 4) * scale, r / 2 * scale, r / 2 * scale);
                     }
                 }
             }

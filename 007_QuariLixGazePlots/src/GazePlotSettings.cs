@@ -156,10 +156,9 @@ namespace QuariLix.Gaze.Plots
 
         public object ConvertValueFromString(string s)
         {
-            // Split keeps one piece per separator, so the array length equals the number of
-            // colours written. An empty string still yields one piece, which is then passed to the
-            // converter.
-            string[] substrings = s.Split(separator);
+            // One piece per colour written; an empty string, written for an empty map, gives no
+            // piece and so no colour.
+            string[] substrings = s.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries);
             Color[] array = new Color[substrings.Length];
             for (int i = 0; i < array.Length; i++)
 			{

@@ -111,7 +111,7 @@ namespace QuariLix.Gaze.Plots
                     PointF eyePosition3 = CalculatePlotCoordinatesFromEyeCoordinates(MaxPosition);
                     g.DrawLine(p, eyePosition1.X * scale, eyePosition2.Y * scale, eyePosition1.X * scale, eyePosition3.Y * scale);
                     g.DrawLine(p, eyePosition2.X * scale, eyePosition1.Y * scale, eyePosition3.X * scale, eyePosition1.Y * scale);
-
+                    p.Dispose();
                 }
             }
             return bitmap;
@@ -129,13 +129,13 @@ namespace QuariLix.Gaze.Plots
                 // Left eye samples are drawn as open 10 px circles and right eye samples as filled
                 // 5 px dots, so the two stay apart when they overlap.
                 if (leftOrRight)
-                    g.DrawEllipse(new Pen(markOutsideCalibrationArea ?
-                        plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor),
-                        (eyePosition.X - 5f) * scale, (eyePosition.Y - 5f) * scale, 10 * scale, 10 * scale);
+                    using (Pen pen = new Pen(markOutsideCalibrationArea ?
+                        plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor))
+                        g.DrawEllipse(pen, (eyePosition.X - 5f) * scale, (eyePosition.Y - 5f) * scale, 10 * scale, 10 * scale);
                 else
-                    g.FillEllipse(new SolidBrush(markOutsideCalibrationArea ? 
-                        plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor),
-                        (eyePosition.X - 2.5f) * scale, (eyePosition.Y - 2.5f) * scale, 5 * scale, 5 * scale);
+                    using (Brush brush = new SolidBrush(markOutsideCalibrationArea ? 
+                        plotSettings.RightEyePointsOutsideCalibrationAreaColor : plotSettings.RightEyePointsColor))
+                        g.FillEllipse(brush, (eyePosition.X - 2.5f) * scale, (eyePosition.Y - 2.5f) * scale, 5 * scale, 5 * scale);
             }
         }
 
@@ -162,9 +162,9 @@ namespace QuariLix.Gaze.Plots
                 if (Math.Abs(lPosition.X) < 100 && Math.Abs(lPosition.Y) < 100
                     || Math.Abs(rPosition.X) < 100 && Math.Abs(rPosition.Y) < 100) continue;
 
-                g.DrawLine(new Pen(markOutsideCalibrationArea ?
-                    plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor),
-                    lPosition.X * scale, lPosition.Y * scale, rPosition.X * scale, rPosition.Y * scale);
+                using (Pen pen = new Pen(markOutsideCalibrationArea ?
+                    plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor))
+                    g.DrawLine(pen, lPosition.X * scale, lPosition.Y * scale, rPosition.X * scale, rPosition.Y * scale);
             }
 
         }

@@ -41,8 +41,9 @@ namespace QuariLix.Gaze.Plots
 
             // Both bitmaps were created with the same nx and ny, so drawing at (0, 0) lines them
             // up exactly.
-            Graphics graphics = Graphics.FromImage(fixationsPlot);
-            graphics.DrawImage(positionsPlot, 0, 0);
+            using (Graphics graphics = Graphics.FromImage(fixationsPlot))
+                graphics.DrawImage(positionsPlot, 0, 0);
+            positionsPlot.Dispose();
 
             return fixationsPlot;
         }

@@ -241,18 +241,18 @@ namespace QuariLix.Graphs
                 for (double x = TicksXStart; x <= TicksXEnd; x += TicksXStep)
                 {
                     int xPixel = (int)rescaleX(x);
-                    // The pixel is tested against the width rather than against Left and Right, so
-                    // with a nonzero margin, lines near the right edge can be skipped. Grid lines
-                    // are drawn from 0 to the rectangle size, not offset by the margin.
-                    if (xPixel >= 0 && xPixel <= graphRectangle.Width)
-                        graphic.DrawLine(linesPen, xPixel, 0, xPixel, graphRectangle.Height);
+                    // Grid lines lie within the graph rectangle, which the margin moves in from
+                    // the control's edges.
+                    if (xPixel >= graphRectangle.Left && xPixel <= graphRectangle.Right)
+                        graphic.DrawLine(linesPen, xPixel, graphRectangle.Top, xPixel, graphRectangle.Bottom);
                 }
                 for (double y = TicksYStart; y <= TicksYEnd; y += TicksYStep)
                 {
                     int yPixel = (int)rescaleY(y);
-                    if (yPixel >= 0 && yPixel <= graphRectangle.Height)
-                        graphic.DrawLine(linesPen, 0, yPixel, graphRectangle.Width, yPixel);
+                    if (yPixel >= graphRectangle.Top && yPixel <= graphRectangle.Bottom)
+                        graphic.DrawLine(linesPen, graphRectangle.Left, yPixel, graphRectangle.Right, yPixel);
                 }
+                linesPen.Dispose();
             }
 
 
@@ -279,12 +279,13 @@ namespace QuariLix.Graphs
                             // Only the new end point's Y is checked, so a segment is dropped once
                             // it ends outside the vertical range, while one that starts outside is
                             // still drawn.
-                            if (point.Y >= 0 && point.Y <= graphRectangle.Height)
+                            if (point.Y >= graphRectangle.Top && point.Y <= graphRectangle.Bottom)
                                 graphic.DrawLine(linePen, prevPoint, point);
                         }
                         prevPoint = point;
                     }
                 }
+                linePen.Dispose();
             }
 
 
@@ -295,9 +296,10 @@ namespace QuariLix.Graphs
                 foreach (double y in horizontalLines)
                 {
                     int yPixel = (int)rescaleY(y);
-                    if (yPixel >= 0 && yPixel <= graphRectangle.Height)
-                        graphic.DrawLine(linesPen, 0, yPixel, graphRectangle.Width, yPixel);
+                    if (yPixel >= graphRectangle.Top && yPixel <= graphRectangle.Bottom)
+                        graphic.DrawLine(linesPen, graphRectangle.Left, yPixel, graphRectangle.Right, yPixel);
                 }
+                linesPen.Dispose();
             }
             if (verticalLines != null)
             {
@@ -305,13 +307,15 @@ namespace QuariLix.Graphs
                 foreach (double x in verticalLines)
                 {
                     int xPixel = (int)rescaleX(x);
-                    if (xPixel >= 0 && xPixel <= graphRectangle.Width)
-                        graphic.DrawLine(linesPen, xPixel, 0, xPixel, graphRectangle.Height);
+                    if (xPixel >= graphRectangle.Left && xPixel <= graphRectangle.Right)
+                        graphic.DrawLine(linesPen, xPixel, graphRectangle.Top, xPixel, graphRectangle.Bottom);
                 }
+                linesPen.Dispose();
             }
 
             Pen borderPen = new Pen(BorderColor);
             graphic.DrawRectangle(borderPen, graphRectangle);
+            borderPen.Dispose();
         }
 
         private void LineGraph_Resize(object sender, EventArgs e)

@@ -16,17 +16,14 @@ namespace PRIRIVIO.Cyvino.Biblioteka
     public class StatystykiObszarów
     {
         /// <summary>
-        /// Keyed by scene name and area name joined with an underscore; iteration order of Values
-        /// sets the row order in the CSV and TXT files and the element order in the XML.
+        /// Keyed by the pair of scene name and area name; iteration order of Values sets the row
+        /// order in the CSV and TXT files and the element order in the XML.
         /// </summary>
-        private Dictionary<string, StatystykaObszaru> statystyki = new Dictionary<string, StatystykaObszaru>();
+        private Dictionary<Tuple<string, string>, StatystykaObszaru> statystyki = new Dictionary<Tuple<string, string>, StatystykaObszaru>();
 
         public void Aktualizuj(string kodBadania, string nazwaSceny, string nazwaObszaru, RejestryZdarzeń.ZmianaPozycjiOka daneOka, AnalizaPozycjiOka.StanOka stanOka)
         {
-            // The separator is not escaped, so scene "a_b" with area "c" and scene "a" with area
-            // "b_c" both give "a_b_c" and share one entry, keeping the codes and names of
-            // whichever arrived first.
-            var klucz = nazwaSceny + "_" + nazwaObszaru;
+            var klucz = Tuple.Create(nazwaSceny, nazwaObszaru);
             StatystykaObszaru statystyka = null;
             if (statystyki.ContainsKey(klucz))
                 statystyka = statystyki[klucz];
@@ -44,6 +41,8 @@ namespace PRIRIVIO.Cyvino.Biblioteka
                 // only by state durations, so gaps between events do not move it.
                 statystyka.CzasPoczątkowy = daneOka.CzasOdRozpoczeciaMilisekundy;
                 statystyka.CzasKońcowy = statystyka.CzasPoczątkowy;
+                // The latency of the area's first saccade runs from the start of its first state.
+                statystyka.CzasKońcaPoprzedniejSakkady = stanOka.CzasRozpoczęcia.TimeOfDay.TotalMilliseconds;
             }
             // Both branches above assign a non-null entry, so this return is never taken.
             if (statystyka == null) return;
@@ -56,10 +55,8 @@ namespace PRIRIVIO.Cyvino.Biblioteka
                     statystyka.CałkowityCzasTrwaniaFiksacji += stanOka.CzasTrwaniaMilisekundy;
                     statystyka.MaksymalnyCzasTrwaniaFiksacji = 
                         statystyka.MaksymalnyCzasTrwaniaFiksacji < stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MaksymalnyCzasTrwaniaFiksacji;
-                    // Zero marks "no minimum yet", so a real zero-length fixation is not kept as
-                    // the minimum and the next nonzero value replaces it. Durations 0, 120, 80
-                    // leave the minimum at 80.
-                    if (statystyka.MinimalnyCzasTrwaniaFiksacji != 0)
+                    // The first fixation sets the minimum, and later ones can only lower it.
+                    if (statystyka.LiczbaFiksacji > 1)
                         statystyka.MinimalnyCzasTrwaniaFiksacji =
                             statystyka.MinimalnyCzasTrwaniaFiksacji > stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MinimalnyCzasTrwaniaFiksacji;
                     else
@@ -72,9 +69,7 @@ namespace PRIRIVIO.Cyvino.Biblioteka
                     statystyka.CałkowiteRozproszenieFiksacji += rozproszenie;
                     statystyka.MaksymalneRozproszenieFiksacji =
                         statystyka.MaksymalneRozproszenieFiksacji < rozproszenie ? rozproszenie : statystyka.MaksymalneRozproszenieFiksacji;
-                    // Same zero sentinel as the duration minimum: a zero dispersion is never
-                    // stored as the minimum while later nonzero samples arrive.
-                    if (statystyka.MinimalneRozproszenieFiksacji != 0)
+                    if (statystyka.LiczbaFiksacji > 1)
                         statystyka.MinimalneRozproszenieFiksacji =
                             statystyka.MinimalneRozproszenieFiksacji > rozproszenie ? rozproszenie : statystyka.MinimalneRozproszenieFiksacji;
                     else
@@ -86,7 +81,7 @@ namespace PRIRIVIO.Cyvino.Biblioteka
                     statystyka.CałkowityCzasTrwaniaSakkad += stanOka.CzasTrwaniaMilisekundy;
                     statystyka.MaksymalnyCzasTrwaniaSakkad =
                         statystyka.MaksymalnyCzasTrwaniaSakkad < stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MaksymalnyCzasTrwaniaSakkad;
-                    if (statystyka.MinimalnyCzasTrwaniaSakkad != 0)
+                    if (statystyka.LiczbaSakkad > 1)
                         statystyka.MinimalnyCzasTrwaniaSakkad =
                             statystyka.MinimalnyCzasTrwaniaSakkad > stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MinimalnyCzasTrwaniaSakkad;
                     else
@@ -97,26 +92,31 @@ namespace PRIRIVIO.Cyvino.Biblioteka
                     statystyka.CałkowitaPrędkośćSakkad += daneOka.Szybkość;
                     statystyka.MaksymalnaPrędkośćSakkady =
                         statystyka.MaksymalnaPrędkośćSakkady < daneOka.Szybkość ? daneOka.Szybkość : statystyka.MaksymalnaPrędkośćSakkady;
-                    if (statystyka.MinimalnaPrędkośćSakkady != 0)
+                    if (statystyka.LiczbaSakkad > 1)
                         statystyka.MinimalnaPrędkośćSakkady =
                             statystyka.MinimalnaPrędkośćSakkady > daneOka.Szybkość ? daneOka.Szybkość : statystyka.MinimalnaPrędkośćSakkady;
                     else
                         statystyka.MinimalnaPrędkośćSakkady = daneOka.Szybkość;
 
-                    // TimeOfDay.Milliseconds is only the 0–999 millisecond part of the timestamp,
-                    // not the elapsed time of day, so this difference can be negative when the
-                    // seconds roll over. For the first saccade in an area
-                    // CzasKońcaPoprzedniejSakkady is still at its initial value.
+                    // Times of day in milliseconds: the latency runs from the end of the previous
+                    // saccade in the area, or from the area's first state, to this saccade's start.
                     statystyka.CałkowitaLatencjaSakkadyDlaWszystkichSakkad +=
-                        stanOka.CzasRozpoczęcia.TimeOfDay.Milliseconds - statystyka.CzasKońcaPoprzedniejSakkady;
+                        stanOka.CzasRozpoczęcia.TimeOfDay.TotalMilliseconds - statystyka.CzasKońcaPoprzedniejSakkady;
                     // Must follow the latency sum: the sum needs the end of the previous saccade,
                     // and this line overwrites it with the end of the current one.
-                    statystyka.CzasKońcaPoprzedniejSakkady = stanOka.CzasZakończenia.TimeOfDay.Milliseconds;
+                    statystyka.CzasKońcaPoprzedniejSakkady = stanOka.CzasZakończenia.TimeOfDay.TotalMilliseconds;
                     
                     break;
-                // Blinks are counted by no field here; the blink columns show whatever
-                // StatystykaObszaru holds without these updates.
                 case AnalizaPozycjiOka.TypStanuOka.Mrugnięcie:
+                    statystyka.LiczbaMrugnięć += 1;
+                    statystyka.CałkowityCzasTrwaniaMrugnięć += stanOka.CzasTrwaniaMilisekundy;
+                    statystyka.MaksymalnyCzasMrugnięcia =
+                        statystyka.MaksymalnyCzasMrugnięcia < stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MaksymalnyCzasMrugnięcia;
+                    if (statystyka.LiczbaMrugnięć > 1)
+                        statystyka.MinimalnyCzasMrugnięcia =
+                            statystyka.MinimalnyCzasMrugnięcia > stanOka.CzasTrwaniaMilisekundy ? stanOka.CzasTrwaniaMilisekundy : statystyka.MinimalnyCzasMrugnięcia;
+                    else
+                        statystyka.MinimalnyCzasMrugnięcia = stanOka.CzasTrwaniaMilisekundy;
                     break;
             }
             // Runs for every state type, blinks included, so the end time advances by each state's

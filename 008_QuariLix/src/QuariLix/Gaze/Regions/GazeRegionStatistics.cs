@@ -858,17 +858,20 @@ namespace QuariLix.Gaze.Regions
         // Staying in the same region is not counted, so the matrix diagonal always stays zero.
         if (r1Index != r2Index)
         {
-          // Counts exits from a region, which is later stored as that region's gaze count.
-          regionsRegressionsCount[r1Index]++;
+          // Counts entries into a region, which is later stored as that region's gaze count.
+          regionsRegressionsCount[r2Index]++;
           transitionMatrix[r1Index, r2Index]++;
         }
       }
+      // The first fixation enters its region too.
+      if (gazesRegions.Count > 0)
+        regionsRegressionsCount[regionToIndexDictionary[gazesRegions[0]]]++;
 
       // calculate regressions count
       for (int i = 0; i < regionsCount; i++)
       {
-        // Gazes hold the number of times the gaze left the region for another; a last visit that
-        // is never left is not counted.
+        // Gazes hold the number of visits to the region, each begun by a fixation in it after
+        // one elsewhere or at the start.
         regionsStatistics[i].Gazes = regionsRegressionsCount[i];
       }
 

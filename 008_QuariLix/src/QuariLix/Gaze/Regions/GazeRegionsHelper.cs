@@ -159,13 +159,13 @@ namespace QuariLix.Gaze.Regions
     }
 
     /// <summary>
-    /// Height uses Math.Abs but width does not, so right below left gives a negative width.
+    /// Width and height use Math.Abs, so the edges may be given in either order.
     /// </summary>
     public void ChangePositionAndSize(int left, int top, int right, int bottom)
     {
       int centerPositionX = (left + right) / 2;
       int centerPositionY = (top + bottom) / 2;
-      int sizeWidth = right - left;
+      int sizeWidth = Math.Abs(right - left);
       int sizeHeight = Math.Abs(bottom - top);
       ChangePositionAndSize(new Point(centerPositionX, centerPositionY), new Size(sizeWidth, sizeHeight));
     }
