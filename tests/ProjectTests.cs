@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using QuariLix.Gaze.Data;
@@ -47,12 +46,6 @@ namespace GazeDataExplorer.Tests
             }
         }
 
-        private static void mouse(Control control, string eventName, int x, int y)
-        {
-            MethodInfo raise = typeof(Control).GetMethod("On" + eventName, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null);
-            raise.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-        }
-
         [Fact]
         public void RegionsDrawnOnThePlotAreSavedAndReadBack()
         {
@@ -62,16 +55,23 @@ namespace GazeDataExplorer.Tests
             {
                 PictureBox plot = TestData.Find<PictureBox>(mainForm, "pbPlot");
                 // A drag over empty space draws a region; a drag from inside it moves it.
-                mouse(plot, "MouseMove", 100, 100);
-                mouse(plot, "MouseDown", 100, 100);
-                mouse(plot, "MouseMove", 200, 180);
-                mouse(plot, "MouseUp", 200, 180);
-                mouse(plot, "MouseMove", 150, 140);
-                mouse(plot, "MouseDown", 150, 140);
-                mouse(plot, "MouseMove", 170, 150);
-                mouse(plot, "MouseUp", 170, 150);
+                TestData.Mouse(plot, "MouseMove", 100, 100);
+                TestData.Mouse(plot, "MouseDown", 100, 100);
+                TestData.Mouse(plot, "MouseMove", 200, 180);
+                TestData.Mouse(plot, "MouseUp", 200, 180);
+                TestData.Mouse(plot, "MouseMove", 150, 140);
+                TestData.Mouse(plot, "MouseDown", 150, 140);
+                TestData.Mouse(plot, "MouseMove", 170, 150);
+                TestData.Mouse(plot, "MouseUp", 170, 150);
 
                 Assert.Equal("{X=120,Y=110,Width=100,Height=80}", Project.Instance.Regions.Single().Border.ToString());
+                // A corner dragged past the opposite side would leave too narrow a region.
+                TestData.Mouse(plot, "MouseMove", 220, 190);
+                TestData.Mouse(plot, "MouseDown", 220, 190);
+                TestData.Mouse(plot, "MouseMove", 100, 190);
+                TestData.Mouse(plot, "MouseUp", 100, 190);
+                Assert.Equal("{X=120,Y=110,Width=100,Height=80}", Project.Instance.Regions.Single().Border.ToString());
+
                 string path = Path.Combine(folder, "regions.csv");
                 mainForm.SaveRegionsFile(path);
                 Assert.Equal(path, Project.Instance.RegionsFilePath);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuariLix.Gaze.Data;
 using QuariLix.Gaze.GazeDataExplorer;
@@ -187,6 +188,15 @@ namespace GazeDataExplorer.Tests
         public static string StatusText(Form mainForm)
         {
             return Find<StatusStrip>(mainForm, "statusStrip").Items["statusLabel"].Text;
+        }
+
+        /// <summary>
+        /// Raises a mouse event of the left button on the control, as a user's mouse would.
+        /// </summary>
+        public static void Mouse(Control control, string eventName, int x, int y)
+        {
+            MethodInfo raise = typeof(Control).GetMethod("On" + eventName, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null);
+            raise.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
         public static T Find<T>(Control parent, string name) where T : Control

@@ -203,8 +203,8 @@ namespace QuariLix.StudentsControls
         }
         /// <summary>
         /// Returns true when applying the pending delta (cursor minus prev) to the dragged part
-        /// would make the rectangle smaller than defaultRectangleSize. Corners are rejected only
-        /// when both sides would be too small. For example, with a width of 40 and the right edge
+        /// would make the rectangle smaller than defaultRectangleSize. Corners are rejected when
+        /// either side would be too small. For example, with a width of 40 and the right edge
         /// dragged 15 px left, 25 &lt; 30 and the step is refused.
         /// </summary>
         private bool validateEditedRectangleSize(Geometry.Rectangle editedRectangle)
@@ -227,22 +227,22 @@ namespace QuariLix.StudentsControls
                 case EdgeFragment.LeftBottomCorner:
                     left += x1 - prevX;
                     bottom += y1 - prevY;
-                    return right - left < defaultRectangleSize && bottom - top < defaultRectangleSize;
+                    return right - left < defaultRectangleSize || bottom - top < defaultRectangleSize;
                 case EdgeFragment.LeftTopCorner:
                     left += x1 - prevX;
                     top += y1 - prevY;
-                    return right - left < defaultRectangleSize && bottom - top < defaultRectangleSize;
+                    return right - left < defaultRectangleSize || bottom - top < defaultRectangleSize;
                 case EdgeFragment.RightBottomCorner:
                     right += x1 - prevX;
                     bottom += y1 - prevY;
-                    return right - left < defaultRectangleSize && bottom - top < defaultRectangleSize;
+                    return right - left < defaultRectangleSize || bottom - top < defaultRectangleSize;
                 case EdgeFragment.RightEdge:
                     right += x1 - prevX;
                     return right - left < defaultRectangleSize;
                 case EdgeFragment.RightTopCorner:
                     right += x1 - prevX;
                     top += y1 - prevY;
-                    return right - left < defaultRectangleSize && bottom - top < defaultRectangleSize;
+                    return right - left < defaultRectangleSize || bottom - top < defaultRectangleSize;
                 // InsideRegion and None never block, since a move keeps the size.
                 default:
                     return false;

@@ -53,20 +53,22 @@ namespace QuariLix.StudentsControls
                 g.DrawRectangle(pen, drawingRectangle);
             if (region is EllipticRegion)
                 g.DrawEllipse(pen, drawingRectangle);
+            pen.Dispose();
             Brush brush = new SolidBrush(color);
             if (selected)
             {
-                g.DrawString(region.Name, new Font(FontFamily.GenericSansSerif, 10), brush, drawingRectangle.Left, drawingRectangle.Top);
+                using (Font font = new Font(FontFamily.GenericSansSerif, 10))
+                    g.DrawString(region.Name, font, brush, drawingRectangle.Left, drawingRectangle.Top);
 
                 int delta = 10;
 
-                // The dashed frame and handles use unscaled border coordinates, so they line up
-                // with the scaled outline only when scale is 1. The frame lies delta/2 outside
-                // each side.
-                Rectangle cornerHelpersRectangle = new Rectangle(region.Border.Left - delta / 2, region.Border.Top - delta / 2, region.Border.Width + delta, region.Border.Height + delta);
+                // The dashed frame and handles follow the scaled outline. The frame lies delta/2
+                // outside each side.
+                Rectangle cornerHelpersRectangle = new Rectangle(drawingRectangle.Left - delta / 2, drawingRectangle.Top - delta / 2, drawingRectangle.Width + delta, drawingRectangle.Height + delta);
                 Pen dashedPen = new Pen(SystemColors.ControlDarkDark, 1);
                 dashedPen.DashPattern = new float[]{ 5f,5f};
                 g.DrawRectangle(dashedPen, cornerHelpersRectangle);
+                dashedPen.Dispose();
 
                 // Integer arithmetic: 2 * 10 / 2 is 10, so the handle size equals delta.
                 delta = 2 * delta / 2;
@@ -118,6 +120,7 @@ namespace QuariLix.StudentsControls
                     g.DrawRectangle(SystemPens.WindowFrame, helperRectangle);
                 }
             }
+            brush.Dispose();
         }
     }
 }

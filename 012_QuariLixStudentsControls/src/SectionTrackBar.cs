@@ -115,16 +115,17 @@ namespace QuariLix.StudentsControls
         public int Value1
         {
             get { return value1; }
-            // Values below Minimum are clamped to Minimum. Values at or above Value2 are set to
-            // Value2 - ValuesMinimumDifference. Value1Changed is raised on every assignment, even
-            // when the stored value stays the same.
+            // Values below Minimum are clamped to Minimum. Values closer to Value2 than
+            // ValuesMinimumDifference are set to Value2 - ValuesMinimumDifference, but not below
+            // Minimum. Value1Changed is raised on every assignment, even when the stored value
+            // stays the same.
             set
             {
                 if (value < Minimum)
                     value = Minimum;
 
-                if (value >= Value2)
-                    value = Value2 - ValuesMinimumDifference;
+                if (value > Value2 - ValuesMinimumDifference)
+                    value = Math.Max(Minimum, Value2 - ValuesMinimumDifference);
 
                 value1 = value;
                 OnValue1Changed();
@@ -136,11 +137,12 @@ namespace QuariLix.StudentsControls
         public int Value2
         {
             get { return value2; }
-            // This is the counterpart of Value1. Values at or below Value1 become Value1 +
-            // ValuesMinimumDifference, and the result is then capped at Maximum.
+            // This is the counterpart of Value1. Values closer to Value1 than
+            // ValuesMinimumDifference become Value1 + ValuesMinimumDifference, and the result is
+            // then capped at Maximum.
             set
             {
-                if (value <= Value1)
+                if (value < Value1 + ValuesMinimumDifference)
                     value = Value1 + ValuesMinimumDifference;
 
                 if (value > Maximum)
@@ -376,10 +378,11 @@ namespace QuariLix.StudentsControls
                 Value2 -= LargeChange;
             }
 
+            // Moving up, Value2 goes first so that Value1 is not clamped against the old Value2.
             if (e.X > sliderRect2.Right)
             {
-                Value1 += LargeChange;
                 Value2 += LargeChange;
+                Value1 += LargeChange;
             }
         }
 
@@ -499,13 +502,15 @@ namespace QuariLix.StudentsControls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            base.OnMouseUp(e);
+            // Entering or leaving releases the grab with no mouse event, and raises no MouseUp.
+            if (e != null)
+                base.OnMouseUp(e);
 
             slider1Catched = false;
             slider2Catched = false;
 
             barSelectionCatched = false;
-            oldValue = -1;
+            oldValue = int.MinValue;
 
             this.Invalidate();
         }
@@ -527,11 +532,11 @@ namespace QuariLix.StudentsControls
         Point previousLocation = Point.Empty;
 
         /// <summary>
-        /// A value of -1 means no drag anchor has been taken yet. The first move of a selection
+        /// int.MinValue means no drag anchor has been taken yet. The first move of a selection
         /// drag stores the value under the cursor, and each later move shifts by the difference
-        /// from it. OnMouseUp resets it to -1.
+        /// from it. OnMouseUp resets it to int.MinValue.
         /// </summary>
-        int oldValue = -1;
+        int oldValue = int.MinValue;
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -547,18 +552,19 @@ namespace QuariLix.StudentsControls
             }
 
 
-            // This maps the pointer x back onto the value scale. The Value1 and Value2 setters
-            // then clamp the result into range and against the other slider.
+            // This maps the pointer x back onto the nearest value, less the half slider width that
+            // each slider is drawn off its value. The Value1 and Value2 setters then clamp the
+            // result into range and against the other slider.
             if (slider1Catched && !e.Location.Equals(previousLocation))
             {
-                double relativePosition = (double)(e.X - barMarginX) / barWidth;
-                Value1 = Minimum + (int)(relativePosition * Range);
+                double relativePosition = (double)(e.X - barMarginX + barHeight / 2) / barWidth;
+                Value1 = Minimum + (int)Math.Round(relativePosition * Range);
             }
 
             if (slider2Catched && !e.Location.Equals(previousLocation))
             {
-                double relativePosition = (double)(e.X - barMarginX) / barWidth;
-                Value2 = Minimum + (int)(relativePosition * Range);
+                double relativePosition = (double)(e.X - barMarginX - barHeight / 2) / barWidth;
+                Value2 = Minimum + (int)Math.Round(relativePosition * Range);
             }
 
             // Values move only in whole steps. The anchor is updated only when the pointer crosses
@@ -567,7 +573,7 @@ namespace QuariLix.StudentsControls
             {
                 double relativePosition = (double)(e.X - barMarginX) / barWidth;
                 int newValue = Minimum + (int)(relativePosition * Range);
-                if (oldValue < 0)
+                if (oldValue == int.MinValue)
                     oldValue = newValue;
 
                 int change = newValue - oldValue;
