@@ -237,13 +237,12 @@ namespace QuariLix.Gaze.GazeDataExplorer
             Graphics g = e.Graphics;
             Rectangle rect = e.Bounds;
 
-            Brush backgroundBrush = new SolidBrush(this.BackColor);
-            Brush backColorBrush = backgroundBrush;
+            SolidBrush backgroundBrush = new SolidBrush(this.BackColor);
             // Focus, selection and hot-tracking all use the highlight colour behind the swatch.
             if ((e.State & DrawItemState.Focus) == DrawItemState.Focus || (e.State & DrawItemState.Selected) == DrawItemState.Selected || (e.State & DrawItemState.HotLight) == DrawItemState.HotLight)
-                backgroundBrush = SystemBrushes.Highlight;
+                backgroundBrush.Color = SystemColors.Highlight;
             g.FillRectangle(backgroundBrush, rect);
-            backColorBrush.Dispose();
+            backgroundBrush.Dispose();
 
             // Index is -1 when the list is empty but still painted; only then a transparent swatch
             // is drawn.

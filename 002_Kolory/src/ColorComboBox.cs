@@ -220,8 +220,7 @@ namespace Kolory
 
 			Rectangle itemRect = e.Bounds;
 
-			Brush bgB = new SolidBrush(this.BackColor);
-			Brush pędzelTła = bgB;
+			SolidBrush bgB = new SolidBrush(this.BackColor);
 			Brush bfc = pędzelTekstu;
 			Pen pfc = pióroTekstu;
 
@@ -231,13 +230,13 @@ namespace Kolory
 				(e.State & DrawItemState.Selected) == DrawItemState.Selected ||
 				(e.State & DrawItemState.HotLight) == DrawItemState.HotLight)
 			{
-				bgB = SystemBrushes.Highlight;
+				bgB.Color = SystemColors.Highlight;
 				bfc = SystemBrushes.HighlightText;
 				pfc = SystemPens.HighlightText;
 			}
 
 			g.FillRectangle(bgB, itemRect);
-			pędzelTła.Dispose();
+			bgB.Dispose();
 
 			if (e.Index >= 0)
 			{
