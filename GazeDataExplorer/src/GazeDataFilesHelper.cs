@@ -207,7 +207,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
         public static bool SaveCsvFile(string filename, IGazeDataSheet gazeData, ApplicationSettings applicationSettings, SetStatusAction setStatus)
         {
             // The previous cursor comes back however the export ends: done, canceled or failed.
-            System.Windows.Forms.Cursor currenCursor = System.Windows.Forms.Cursor.Current;
+            System.Windows.Forms.Cursor currentCursor = System.Windows.Forms.Cursor.Current;
             try
             {
                 setStatus("Exporting gaze data to CSV file...", Status.Pending, true);
@@ -215,7 +215,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 ExportCSVForm exportCSVForm = new ExportCSVForm(gazeData.ColumnNames, applicationSettings, ExportCSVForm.DialogPurpose.ExportCSV);
                 if (exportCSVForm.ShowDialog() == DialogResult.OK)
                 {
-                    List<int> exportedColumnNamesList = new List<int>();
+                    List<int> exportedDataColumnIndicesList = new List<int>();
                     bool exportTimeColumn = false;
                     bool exportTypeColumn = false;
                     bool exportTrialColumn = false;
@@ -230,7 +230,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
                         // notice.
                         int CSVIndex = exportCSVForm.ExportedColumnIndicies[index] - gazeData.SampleDataColumnOffset;
                         if (CSVIndex >= 0)
-                            exportedColumnNamesList.Add(CSVIndex);
+                            exportedDataColumnIndicesList.Add(CSVIndex);
                         else switch (CSVIndex)
                             {
                                 case -3:
@@ -252,7 +252,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
                         ExportTime = exportTimeColumn,
                         ExportType = exportTypeColumn,
                         ExportTrial = exportTrialColumn,
-                        ExportedDataColumnIndicies = exportedColumnNamesList.ToArray(),
+                        ExportedDataColumnIndicies = exportedDataColumnIndicesList.ToArray(),
                         FormatProvider = exportCSVForm.ExportFormatProvider
                     };
 
@@ -270,7 +270,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             }
             finally
             {
-                System.Windows.Forms.Cursor.Current = currenCursor;
+                System.Windows.Forms.Cursor.Current = currentCursor;
             }
 
             return false;

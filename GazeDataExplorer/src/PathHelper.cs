@@ -38,8 +38,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             string combine = Path.Combine(folderPath, relativePath);
             // GetFullPath resolves ".." and "." segments, so "..\data\a.csv" under "C:\proj"
             // becomes "C:\data\a.csv", and keeps '#' and '%' in file names as they are.
-            string localPath = Path.GetFullPath(combine);
-            return localPath;
+            return Path.GetFullPath(combine);
         }
     }
 }

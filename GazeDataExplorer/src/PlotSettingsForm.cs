@@ -55,7 +55,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             // subscribes; otherwise PlotSettings is left for the caller to set.
             if (!this.PlotSettings.Equals(newPlotSettings) && settingsChanged != null)
             {
-                Cursor backupCurosor = this.Cursor;
+                Cursor backupCursor = this.Cursor;
                 this.Cursor = Cursors.WaitCursor;
                 // PlotSettings is replaced before the event is raised so handlers reading it
                 // already see the new values.
@@ -63,7 +63,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 this.settingsChanged(this, EventArgs.Empty);
                 // The cursor is restored only if the handler returns normally; an exception leaves
                 // the wait cursor showing.
-                this.Cursor = backupCurosor;
+                this.Cursor = backupCursor;
             }
         }
 
@@ -97,7 +97,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             this.cbMarkPointsOutsideCalibrationArea.Checked = this.PlotSettings.MarkPointsOutsideCalibrationArea;
 
             this.cbAddMargins.Checked = this.PlotSettings.AddMargins;
-            // The third entry maps to CalibrationAreaOrGazePointsArea, whose list text reads as
+            // The third entry maps to ClipToCalibrationAreaAndClipPoints, whose list text reads as
             // both areas.
             switch (this.PlotSettings.ClippingType)
             {
@@ -116,16 +116,15 @@ namespace QuariLix.Gaze.GazeDataExplorer
             this.cbFixationsColor.SelectedColor = this.PlotSettings.FixationsColor;
 
             this.cbShowGrid.Checked = this.PlotSettings.DrawHistogramGrid;
-            // HistogramSettings is reached by a cast of the settings object; the NumericUpDown
-            // throws if the stored grid size lies outside 0..10000.
-            this.nudGridX.Value = ((HistogramSettings)this.PlotSettings).HistogramGridX;
-            this.nudGridY.Value = ((HistogramSettings)this.PlotSettings).HistogramGridY;
-            this.cbSmearData.Checked = ((HistogramSettings)this.PlotSettings).HistogramSmearData;
+            // The NumericUpDown throws if the stored grid size lies outside 0..10000.
+            this.nudGridX.Value = this.PlotSettings.HistogramGridX;
+            this.nudGridY.Value = this.PlotSettings.HistogramGridY;
+            this.cbSmearData.Checked = this.PlotSettings.HistogramSmearData;
             // The smear range must fit 0..1000 with three decimals, or setting Value throws.
-            this.nudSmearDataRange.Value = (decimal)((HistogramSettings)this.PlotSettings).HistogramSmearDataRange;
+            this.nudSmearDataRange.Value = (decimal)this.PlotSettings.HistogramSmearDataRange;
             // The colour scale order in the list box is the order stored in HistogramColorMap; the
             // first item is the first map entry.
-            foreach (Color color in ((HistogramSettings)this.PlotSettings).HistogramColorMap)
+            foreach (Color color in this.PlotSettings.HistogramColorMap)
                 this.lbHistogramColors.Items.Add(color);
 
             // Maximum is set before Minimum so the range widens upward first; the times are whole
@@ -195,15 +194,15 @@ namespace QuariLix.Gaze.GazeDataExplorer
             plotSettings.PlotEndTimeMicroseconds = GazeDataHelper.SecondsToMicroseconds(this.sectionTrackBar1.Value2);
 
             plotSettings.DrawHistogramGrid = this.cbShowGrid.Checked;
-            ((HistogramSettings)plotSettings).HistogramGridX = (int)this.nudGridX.Value;
-            ((HistogramSettings)plotSettings).HistogramGridY = (int)this.nudGridY.Value;
-            ((HistogramSettings)plotSettings).HistogramSmearData = this.cbSmearData.Checked;
-            ((HistogramSettings)plotSettings).HistogramSmearDataRange = (double)this.nudSmearDataRange.Value;
-            ((HistogramSettings)plotSettings).HistogramColorMap = new Color[this.lbHistogramColors.Items.Count];
+            plotSettings.HistogramGridX = (int)this.nudGridX.Value;
+            plotSettings.HistogramGridY = (int)this.nudGridY.Value;
+            plotSettings.HistogramSmearData = this.cbSmearData.Checked;
+            plotSettings.HistogramSmearDataRange = (double)this.nudSmearDataRange.Value;
+            plotSettings.HistogramColorMap = new Color[this.lbHistogramColors.Items.Count];
             // The list box order is copied one to one into the map, so moving items up or down
             // changes the colour scale order.
             for (int i = 0; i < this.lbHistogramColors.Items.Count; i++)
-                ((HistogramSettings)plotSettings).HistogramColorMap[i] = (Color)this.lbHistogramColors.Items[i];
+                plotSettings.HistogramColorMap[i] = (Color)this.lbHistogramColors.Items[i];
 
             return plotSettings;
         }
@@ -251,8 +250,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
                 Color color = (Color)this.lbHistogramColors.Items[e.Index];
                 // Alpha is forced to 255 so a partly transparent colour is shown fully opaque in
                 // its swatch.
-                Color darkerColor = Color.FromArgb(255, color.R, color.G, color.B);
-                using (Brush brush = new SolidBrush(darkerColor))
+                Color opaqueColor = Color.FromArgb(255, color.R, color.G, color.B);
+                using (Brush brush = new SolidBrush(opaqueColor))
                     DrawItem(g, rect, brush);
             }
             else

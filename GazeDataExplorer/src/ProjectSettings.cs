@@ -40,7 +40,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
             {
                 // The comparison is ordinal and case-sensitive, so the same file written with
                 // different letter case or a relative form is not matched.
-                if (f.FilePath .Equals(gazeFilePath))
+                if (f.FilePath.Equals(gazeFilePath))
                     return true;
             }
             return false;

@@ -139,7 +139,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
                         default: eyeLaterality = EyeLaterality.Left; break;
                     }
 
-                    GazePositionChange guc;
+                    GazePositionChange positionChange;
                     switch (axisXComboBox.SelectedIndex)
                     {
                         case 0: 
@@ -147,11 +147,11 @@ namespace QuariLix.Gaze.GazeDataExplorer
                             // The graph's x is in seconds from the beginning. The analysis is
                             // looked up by absolute milliseconds, so its start time is added back.
                             double miliseconds = GazeDataHelper.SecondsToMiliseconds(x) + gazePositionChangesAnalysis.StartTimeMiliseconds;
-                            guc = gazePositionChangesAnalysis.GetGazePositionChange(eyeLaterality, miliseconds); 
+                            positionChange = gazePositionChangesAnalysis.GetGazePositionChange(eyeLaterality, miliseconds); 
                             break;
                         case 1: 
                             int index = (int)x;
-                            guc = gazePositionChangesAnalysis.GetGazePositionChange(eyeLaterality, index);
+                            positionChange = gazePositionChangesAnalysis.GetGazePositionChange(eyeLaterality, index);
                             break;
                     }
                     switch (axisYValue)
@@ -159,11 +159,11 @@ namespace QuariLix.Gaze.GazeDataExplorer
                         case AxisYValue.LeftSpeed:
                         case AxisYValue.RightSpeed:
                         default:
-                            y = guc.Speed;
+                            y = positionChange.Speed;
                             break;
                         case AxisYValue.LeftAcceleration:
                         case AxisYValue.RightAcceleration:
-                            y = guc.AccelerationValue;
+                            y = positionChange.AccelerationValue;
                             break;
                     }
                 }

@@ -14,7 +14,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
     /// Handler shape for applying a matrix to chosen left-eye and right-eye column indices; each
     /// array holds the columns of one eye's coordinates.
     /// </summary>
-    public delegate void TransformSampleDataDelegate(GazeTransformMatrix m, int[] columnIndicieseoLeftEyeCoordinates, int[] columnIndicieseoRightEyeCoordinates);
+    public delegate void TransformSampleDataDelegate(GazeTransformMatrix m, int[] columnIndicesOfLeftEyeCoordinates, int[] columnIndicesOfRightEyeCoordinates);
 
     public TransformForm(MainForm mainForm)
     {
@@ -54,7 +54,7 @@ namespace QuariLix.Gaze.GazeDataExplorer
     /// Shows only the chosen group box plus the matrix box, stacks them left to right with 12 px
     /// margins, and sizes the window to fit. Throws for an unknown name.
     /// </summary>
-    private void AdaptIGUIToTransform(string transformName)
+    private void AdaptGUIToTransform(string transformName)
     {
       GroupBox gbSelected = SelectGroupBox(transformName);
       if (gbSelected == null)
@@ -73,35 +73,35 @@ namespace QuariLix.Gaze.GazeDataExplorer
 
       gbSelected.Left = 12;
       gbSelected.Top = 12;
-      int clientWitdh = gbSelected.Left + gbSelected.Width;
+      int clientWidth = gbSelected.Left + gbSelected.Width;
 
       if (gbSelected != this.gbMatrix)
       {
-        this.gbMatrix.Left = clientWitdh + 12;
+        this.gbMatrix.Left = clientWidth + 12;
         this.gbMatrix.Top = gbSelected.Top;
         // Matrix cells are read-only unless the free matrix is chosen, so they only mirror the
         // chosen transform.
         EnableMatrixElementsTextBoxes(false);
-        clientWitdh = this.gbMatrix.Left + this.gbMatrix.Width;
+        clientWidth = this.gbMatrix.Left + this.gbMatrix.Width;
       }
       else
       {
         EnableMatrixElementsTextBoxes(true);
       }
 
-      clientWitdh = clientWitdh + 12;
+      clientWidth = clientWidth + 12;
 
-      this.btnCancel.Left = clientWitdh - this.btnCancel.Width - 12;
+      this.btnCancel.Left = clientWidth - this.btnCancel.Width - 12;
       this.btnCancel.Top = this.gbMatrix.Top + this.gbMatrix.Height + 12;
       this.btnTransform.Left = this.btnCancel.Left - this.btnTransform.Width - 12;
       this.btnTransform.Top = this.btnCancel.Top;
 
-      ClientSize = new Size(clientWitdh, this.btnCancel.Top + this.btnCancel.Height + 12); 
+      ClientSize = new Size(clientWidth, this.btnCancel.Top + this.btnCancel.Height + 12); 
     }
 
     public void ShowDialog(string transformName)
     {
-      AdaptIGUIToTransform(transformName);
+      AdaptGUIToTransform(transformName);
       // Resets after layout so an earlier session's matrix is not reused. Fields of the chosen
       // transform keep their old text until edited.
       resetMatrixElementsTextBoxes();
@@ -196,8 +196,8 @@ namespace QuariLix.Gaze.GazeDataExplorer
     private void tb_KeyPress(object sender, KeyPressEventArgs e)
     {
       string textBoxText = (sender as TextBox).Text;
-      bool? allowChar = (char.IsNumber(e.KeyChar) || e.KeyChar == '-' || e.KeyChar == '+' || e.KeyChar == '.' || e.KeyChar == ',' || e.KeyChar == 'e' || e.KeyChar == 'E') ||
-        e.KeyChar == Convert.ToChar(8);
+      bool allowChar = (char.IsNumber(e.KeyChar) || e.KeyChar == '-' || e.KeyChar == '+' || e.KeyChar == '.' || e.KeyChar == ',' || e.KeyChar == 'e' || e.KeyChar == 'E') ||
+        e.KeyChar == (char)Keys.Back;
 
       // Only one exponent letter, and never as the first character. Backspace stays allowed so
       // digits can be erased. Signs and separators are not checked for position, so the text can
