@@ -65,9 +65,7 @@ namespace Kolory
 							if (porównanie != 0)
 								return porównanie;
 
-							porównanie = x.Value.A.CompareTo(y.Value.A);
-
-							return porównanie;
+							return x.Value.A.CompareTo(y.Value.A);
 						}
 					case ColorComparingMethod.HSB:
 						{
@@ -86,9 +84,7 @@ namespace Kolory
 							if (porównanie != 0)
 								return porównanie;
 
-							porównanie = x.Value.A.CompareTo(y.Value.A);
-
-							return porównanie;
+							return x.Value.A.CompareTo(y.Value.A);
 						}
 					case ColorComparingMethod.Luminocity:
 						{
@@ -105,9 +101,7 @@ namespace Kolory
 
 							// Alpha breaks ties, so two colours with equal channels but different
 							// transparency still get a fixed order.
-							porównanie = x.Value.A.CompareTo(y.Value.A);
-
-							return porównanie;
+							return x.Value.A.CompareTo(y.Value.A);
 						}
 					// Alphabetic and any unknown method compare by name with the culture-sensitive
 					// string comparison.
@@ -186,7 +180,7 @@ namespace Kolory
 			comboBox.Font = this.Font;
 		}
 
-		private static void DrawItem(Graphics g, Rectangle itemRect, Brush brush, string colorName, Font font, Brush bfc, Pen pfc, DisplayMode displayMode)
+		private static void DrawItem(Graphics g, Rectangle itemRect, Brush brush, string colorName, Font font, Brush textBrush, Pen textPen, DisplayMode displayMode)
 		{
 			switch (displayMode)
 			{
@@ -196,18 +190,18 @@ namespace Kolory
 					Rectangle r = new Rectangle(itemRect.X + 1, itemRect.Y + 1, 30, itemRect.Height - 2);
 
 					g.FillRectangle(brush, r);
-					g.DrawRectangle(pfc, r);
-					g.DrawString(colorName, font, bfc, r.X + 32, r.Y);
+					g.DrawRectangle(textPen, r);
+					g.DrawString(colorName, font, textBrush, r.X + 32, r.Y);
 
 					break;
 				case DisplayMode.OnlyColor:
 					r = new Rectangle(itemRect.X + 1, itemRect.Y + 1, itemRect.Width - 2, itemRect.Height - 2);
 
 					g.FillRectangle(brush, r);
-					g.DrawRectangle(pfc, r);
+					g.DrawRectangle(textPen, r);
 					break;
 				case DisplayMode.OnlyText:
-						g.DrawString(colorName, font, bfc, itemRect.X + 1, itemRect.Y + 1);
+						g.DrawString(colorName, font, textBrush, itemRect.X + 1, itemRect.Y + 1);
 					break;
 				default:
 					break;
@@ -220,9 +214,9 @@ namespace Kolory
 
 			Rectangle itemRect = e.Bounds;
 
-			SolidBrush bgB = new SolidBrush(this.BackColor);
-			Brush bfc = pędzelTekstu;
-			Pen pfc = pióroTekstu;
+			SolidBrush backgroundBrush = new SolidBrush(this.BackColor);
+			Brush textBrush = pędzelTekstu;
+			Pen textPen = pióroTekstu;
 
 			// Focused, selected and hot-tracked items are all drawn in the system highlight
 			// colours instead of the control's own.
@@ -230,13 +224,13 @@ namespace Kolory
 				(e.State & DrawItemState.Selected) == DrawItemState.Selected ||
 				(e.State & DrawItemState.HotLight) == DrawItemState.HotLight)
 			{
-				bgB.Color = SystemColors.Highlight;
-				bfc = SystemBrushes.HighlightText;
-				pfc = SystemPens.HighlightText;
+				backgroundBrush.Color = SystemColors.Highlight;
+				textBrush = SystemBrushes.HighlightText;
+				textPen = SystemPens.HighlightText;
 			}
 
-			g.FillRectangle(bgB, itemRect);
-			bgB.Dispose();
+			g.FillRectangle(backgroundBrush, itemRect);
+			backgroundBrush.Dispose();
 
 			if (e.Index >= 0)
 			{
@@ -245,10 +239,10 @@ namespace Kolory
 				// items were added; sorting rebuilds the dictionary to change that order.
 				string name = kolory.ElementAt(e.Index).Key;
 				using (Brush brush = new SolidBrush(kolory.ElementAt(e.Index).Value))
-					DrawItem(g, itemRect, brush, name, this.Font, bfc, pfc, displayMode);
+					DrawItem(g, itemRect, brush, name, this.Font, textBrush, textPen, displayMode);
 			}
 			else
-				DrawItem(g, itemRect, Brushes.Transparent, nazwaNieustalonegoKoloru, this.Font, bfc, pfc, displayMode);
+				DrawItem(g, itemRect, Brushes.Transparent, nazwaNieustalonegoKoloru, this.Font, textBrush, textPen, displayMode);
 		}
 
 		private void pobierzZestawKolorówZWłasności(Type typ)
@@ -329,7 +323,7 @@ namespace Kolory
 			{
 				// Rebuilding resets the dictionary and the items, so sorting has to be reapplied
 				// afterwards.
-				if (!(colorsSource == value))
+				if (colorsSource != value)
 				{
 					colorsSource = value;
 
@@ -357,8 +351,8 @@ namespace Kolory
 			{
 				if (!SelectedColor.Equals(value))
 				{
-					// If no entry equals the value, d stays -1 and the selection is cleared.
-					int d = -1;
+					// If no entry equals the value, index stays -1 and the selection is cleared.
+					int index = -1;
 
 					for (int i = 0; i < kolory.Count(); i++)
 					{
@@ -369,12 +363,12 @@ namespace Kolory
 						// does not match.
 						if (c.Equals(value))
 						{
-							d = i;
+							index = i;
 							break;
 						}
 					}
 
-					SelectedIndex = d;
+					SelectedIndex = index;
 				}
 			}
 		}
@@ -407,7 +401,7 @@ namespace Kolory
 			get { return sortingMethod; }
 			set
 			{
-				if (!(sortingMethod == value))
+				if (sortingMethod != value)
 				{
 					sortingMethod = value;
 
@@ -423,7 +417,7 @@ namespace Kolory
 			get { return sorted; }
 			set
 			{
-				if (!(sorted == value))
+				if (sorted != value)
 				{
 					sorted = value;
 
