@@ -29,7 +29,7 @@ namespace QuariLix.Gaze.Extensions
             return extensions.ToArray();
         }
 
-        private static IGDEExtension[] getExtension(string extensionsFolderPath)
+        private static IGDEExtension[] getExtensionsFromFolder(string extensionsFolderPath)
         {
             // A missing folder throws instead of yielding no add-ons; an empty folder yields an
             // empty array.
@@ -52,7 +52,7 @@ namespace QuariLix.Gaze.Extensions
         {
             // Every add-on is created before any Init runs, so one failing load leaves none
             // initialised.
-            Extensions = getExtension(extensionsFolderPath);
+            Extensions = getExtensionsFromFolder(extensionsFolderPath);
             foreach (IGDEExtension e in Extensions)
                 e.Init(gazeData);
         }
