@@ -143,9 +143,8 @@ namespace QuariLix.Gaze.Data
             maxGaze = GazePositionCoordinates.Empty;
             minGazeInsideCalibrationArea = GazePositionCoordinates.Empty;
             maxGazeInsideCalibrationArea = GazePositionCoordinates.Empty;
-            foreach (var item in leftEyeData)
+            foreach (var gaze in leftEyeData)
             {
-                var gaze = item;
                 if (minGaze == GazePositionCoordinates.Empty)
                     minGaze = gaze.Position;
                 if (maxGaze == GazePositionCoordinates.Empty)
@@ -176,9 +175,8 @@ namespace QuariLix.Gaze.Data
                         maxGazeInsideCalibrationArea.Y = gaze.Position.Y;
                 }
             }
-            foreach (var item in rightEyeData)
+            foreach (var gaze in rightEyeData)
             {
-                var gaze = item;
                 if (minGaze == GazePositionCoordinates.Empty)
                     minGaze = gaze.Position;
                 if (maxGaze == GazePositionCoordinates.Empty)

@@ -5,7 +5,7 @@ using System.Linq;
 namespace QuariLix.Gaze.Data
 {
     /// <summary>
-    /// Contains methods that enable searching (or finding) particular values within gze data
+    /// Contains methods that enable searching (or finding) particular values within gaze data
     /// </summary>
     public static class GazeDataSearching
     {

@@ -23,7 +23,7 @@ namespace QuariLix.Gaze.Data
         /// </summary>
         public static IdfDataSample ParseData(long microseconds, int trial, string rawDataLine, IFormatProvider formatProvider)
         {
-            string[] rawData = rawDataLine.Split(new[] { Gaze.Data.GazeDataSettings.Separator });
+            string[] rawData = rawDataLine.Split(new[] { GazeDataSettings.Separator });
             int cols = rawData.Length;
             StringDouble[] data = new StringDouble[cols];
             for (int i = 0; i < cols; i++)
@@ -49,7 +49,7 @@ namespace QuariLix.Gaze.Data
 
         public override string ToString()
         {
-            return ToString(Gaze.Data.GazeDataSettings.DefaultCultureInfo);
+            return ToString(GazeDataSettings.DefaultCultureInfo);
         }
 
 

@@ -64,8 +64,8 @@ namespace QuariLix.Gaze.Data
         {
             // Lines are written in the same marker, key, tab, value form that AddLine and Analyze
             // expect.
-            AddLine(GazeDataSettings.CommentMarker + numberOfSamplesText + GazeDataSettings.Separator + numberOfSamples.ToString(QuariLix.Gaze.Data.GazeDataSettings.DefaultCultureInfo));
-            AddLine(GazeDataSettings.CommentMarker + calibrationAreaText + GazeDataSettings.Separator + calibrationAreaX.ToString(QuariLix.Gaze.Data.GazeDataSettings.DefaultCultureInfo) + GazeDataSettings.Separator + calibrationAreaY.ToString(QuariLix.Gaze.Data.GazeDataSettings.DefaultCultureInfo));
+            AddLine(GazeDataSettings.CommentMarker + numberOfSamplesText + GazeDataSettings.Separator + numberOfSamples.ToString(GazeDataSettings.DefaultCultureInfo));
+            AddLine(GazeDataSettings.CommentMarker + calibrationAreaText + GazeDataSettings.Separator + calibrationAreaX.ToString(GazeDataSettings.DefaultCultureInfo) + GazeDataSettings.Separator + calibrationAreaY.ToString(GazeDataSettings.DefaultCultureInfo));
             Analyze();
         }
 

@@ -29,7 +29,7 @@ namespace QuariLix.Gaze.Data
 
         public override string ToString()
         {
-            return ToString(Gaze.Data.GazeDataSettings.DefaultCultureInfo);
+            return ToString(GazeDataSettings.DefaultCultureInfo);
         }
     }
 }

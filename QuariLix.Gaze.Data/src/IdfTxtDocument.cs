@@ -327,7 +327,7 @@ namespace QuariLix.Gaze.Data
 				string line;
 				while ((line = sr.ReadLine()) != null)
 				{
-					if (line.StartsWith("##"))
+					if (line.StartsWith(GazeDataSettings.CommentMarker))
 					{
 						header.AddLine(line);
 					}
@@ -337,12 +337,12 @@ namespace QuariLix.Gaze.Data
 						{
 							// The trailing whitespace is trimmed so that a trailing tab does not
 							// add an empty column name.
-							columnNames = line.TrimEnd().Split('\t');
+							columnNames = line.TrimEnd().Split(GazeDataSettings.Separator);
 						}
 						else
 						{
 							//3000	SMP	208068	234.5,	474.2, -1.0, -1.0
-							int itemSeparatorPosition = line.IndexOf('\t');
+							int itemSeparatorPosition = line.IndexOf(GazeDataSettings.Separator);
 
 							string microsecondsString = line.Substring(0, itemSeparatorPosition);
 							long microsecondsFromSessionStart = long.Parse(microsecondsString);
@@ -350,7 +350,7 @@ namespace QuariLix.Gaze.Data
 							// cut already parse part, remove whitespaces
 							line = line.Substring(itemSeparatorPosition).TrimStart();
 
-							itemSeparatorPosition = line.IndexOf('\t');
+							itemSeparatorPosition = line.IndexOf(GazeDataSettings.Separator);
 
 							string recordType = line.Substring(0, itemSeparatorPosition);
 							DataRawType lineType;
@@ -373,7 +373,7 @@ namespace QuariLix.Gaze.Data
 							// well.
 							line = line.Replace(",", ".");
 
-							itemSeparatorPosition = line.IndexOf('\t');
+							itemSeparatorPosition = line.IndexOf(GazeDataSettings.Separator);
 							string trialIndexString = line.Substring(0, itemSeparatorPosition);
 							int trialIndex = int.Parse(trialIndexString);
 							// cut already parse part, remove whitespaces
@@ -417,8 +417,8 @@ namespace QuariLix.Gaze.Data
 		{
 			DateTime startTime = this.Samples[0].Time; // start
 
-			DateTime endTname = this.Samples.Last().Time;
-			double total = (endTname - startTime).TotalSeconds; // time of the last sample since the start
+			DateTime endTime = this.Samples.Last().Time;
+			double total = (endTime - startTime).TotalSeconds; // time of the last sample since the start
 
 			if (seconds < 0 || seconds > total)
 				throw new ArgumentException("Given time exceeds the data range");
@@ -643,11 +643,11 @@ namespace QuariLix.Gaze.Data
 			using (StreamWriter sw = new StreamWriter(filename))
 			{
 				foreach (string line in this.Header.Lines)
-					sw.WriteLine("## " + line);
+					sw.WriteLine(GazeDataSettings.CommentMarker + " " + line);
 
 				string colNames = "";
 				foreach (string columnName in this.ColumnNames)
-					colNames += columnName + "\t";
+					colNames += columnName + GazeDataSettings.Separator;
 				colNames = colNames.TrimEnd();
 				sw.WriteLine(colNames);
 

@@ -7,8 +7,8 @@ namespace QuariLix.Gaze.Data
     {
         public long Microseconds { get; private set; }
         public int Trial { get; private set; } 
-        public QuariLix.Gaze.Data.GazePositionCoordinates GazePosition { get; set; }
-        public SimpleGazePositionSample(long microseconds, int trial, QuariLix.Gaze.Data.GazePositionCoordinates gazePosition)
+        public GazePositionCoordinates GazePosition { get; set; }
+        public SimpleGazePositionSample(long microseconds, int trial, GazePositionCoordinates gazePosition)
         {
             Microseconds = microseconds;
             // Time is derived once from Microseconds here; Microseconds has a private setter, so
@@ -21,7 +21,7 @@ namespace QuariLix.Gaze.Data
         /// <summary>
         /// Built fresh on every read, so changing the returned array does not change GazePosition.
         /// </summary>
-        public StringDouble[] Data { get { return new StringDouble[] { (StringDouble)GazePosition.X, (StringDouble)GazePosition.Y }; } }
+        public StringDouble[] Data { get { return new StringDouble[] { GazePosition.X, GazePosition.Y }; } }
 
         public System.DateTime Time { get; private set; }
 

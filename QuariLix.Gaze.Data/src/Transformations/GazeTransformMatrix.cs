@@ -175,13 +175,11 @@ namespace QuariLix.Gaze.Data.Transformations
         /// </summary>
         public GazeTransformMatrix Transpose()
         {
-            // The empty initializer has no effect.
             return new GazeTransformMatrix(
                 new double[] {
                     this.m[0],this.m[3],this.m[6],
                     this.m[1],this.m[4],this.m[7],
-                    this.m[2],this.m[5],this.m[8]})
-                { };
+                    this.m[2],this.m[5],this.m[8]});
         }
 
         public static GazeTransformMatrix Transpose(GazeTransformMatrix matrix)

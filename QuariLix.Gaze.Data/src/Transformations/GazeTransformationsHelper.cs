@@ -132,7 +132,7 @@ namespace QuariLix.Gaze.Data.Transformations
                             {
                                 // A one-sample interval gives 0/0 = NaN. NaN <= 0.5 is false, so
                                 // that sample gets matrix2.
-                                double coeff = (double)(i - firstIndex) / (double)(lastIndex - firstIndex);
+                                double coeff = (double)(i - firstIndex) / (lastIndex - firstIndex);
                                 GazeTransformMatrix matrix = coeff <= 0.5 ? matrix1 : matrix2;
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }
@@ -143,7 +143,7 @@ namespace QuariLix.Gaze.Data.Transformations
                             for (int i = firstIndex; i <= lastIndex; i++)
                             {
                                 // A one-sample interval takes its key's matrix.
-                                double coeff = lastIndex == firstIndex ? 1 : (double)(i - firstIndex) / (double)(lastIndex - firstIndex);
+                                double coeff = lastIndex == firstIndex ? 1 : (double)(i - firstIndex) / (lastIndex - firstIndex);
                                 GazeTransformMatrix matrix = GazeTransformMatrix.Lerp(coeff, matrix1, matrix2);
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }
@@ -156,7 +156,7 @@ namespace QuariLix.Gaze.Data.Transformations
                                 long t = gazeDataSheet.Samples[i].Microseconds;
                                 // The fraction is based on time stamps, so uneven sampling shifts
                                 // where the blend happens. Equal end times give NaN or infinity.
-                                double coeff = (double)(t - firstIndexTime) / (double)(lastIndexTime - firstIndexTime);
+                                double coeff = (double)(t - firstIndexTime) / (lastIndexTime - firstIndexTime);
                                 GazeTransformMatrix matrix = coeff <= 0.5 ? matrix1 : matrix2;
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }
@@ -168,7 +168,7 @@ namespace QuariLix.Gaze.Data.Transformations
                             {
                                 long t = gazeDataSheet.Samples[i].Microseconds;
                                 // Equal end times, as in a one-sample interval, take the key's matrix.
-                                double coeff = lastIndexTime == firstIndexTime ? 1 : (double)(t - firstIndexTime) / (double)(lastIndexTime - firstIndexTime);
+                                double coeff = lastIndexTime == firstIndexTime ? 1 : (double)(t - firstIndexTime) / (lastIndexTime - firstIndexTime);
                                 GazeTransformMatrix matrix = GazeTransformMatrix.Lerp(coeff, matrix1, matrix2);
                                 TransformRecordGazePositions(gazeDataSheet, i, matrix, matrix);
                             }

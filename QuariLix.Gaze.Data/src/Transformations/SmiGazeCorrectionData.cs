@@ -124,11 +124,11 @@ namespace QuariLix.Gaze.Data.Transformations
         /// being in frame order; records before the first one get its matrix. This throws if that
         /// eye has no records.
         /// </summary>
-        private GazeTransformMatrix getGazeCorrectionMatrix(bool leftOrRightEye, int recordIndex)
+        private GazeTransformMatrix getGazeCorrectionMatrix(bool isLeftEye, int recordIndex)
         {
-            string eyeId = leftOrRightEye ? "EYEID_LEFTEYE" : "EYEID_RIGHTEYE";
+            string eyeId = isLeftEye ? "EYEID_LEFTEYE" : "EYEID_RIGHTEYE";
             int index = Math.Max(0, gazeCorrectionData.Count(r => r.EyeId == eyeId && r.ApplyAtFrame <= recordIndex) - 1);
-            if (leftOrRightEye)
+            if (isLeftEye)
             {
                 return LeftEyeGazePositionCorrectionMatricies[index];
             }
