@@ -551,15 +551,15 @@ namespace QuariLix.Gaze.Data.Analysis
                                 minAcc = Math.Min(minAcc, e2m.MinimalAcceleration);
                                 maxAcc = Math.Max(maxAcc, e2m.MaximalAcceleration);
                             }
-                            bool passedmergingConditions = true;
+                            bool passedMergingConditions = true;
                             if (settings.MergeUseMaximalDistance)
                             {
                                 // The spread is measured between the group members' averaged
                                 // positions, not their raw samples. Both axes use the same limit.
-                                passedmergingConditions &= (posXmax - posXmin < settings.MergeMaximalDistance);
-                                passedmergingConditions &= (posYmax - posYmin < settings.MergeMaximalDistance);
+                                passedMergingConditions &= (posXmax - posXmin < settings.MergeMaximalDistance);
+                                passedMergingConditions &= (posYmax - posYmin < settings.MergeMaximalDistance);
                             }
-                            if (passedmergingConditions)
+                            if (passedMergingConditions)
                             {
                                 // The first event is changed in place and reused. If GazeEvent is
                                 // a class, the original in events is changed too.

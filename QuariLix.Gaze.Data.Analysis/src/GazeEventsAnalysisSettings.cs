@@ -69,7 +69,7 @@ namespace QuariLix.Gaze.Data.Analysis
                 settings.EventsAnalysisMethod = GazeEventsAnalysisMethod.VelocityThreshold;
                 settings.VM_UseSaccadeThresholdVelocity = true;
                 settings.VM_SaccadeThresholdVelocity = 3;
-                settings.VM_UseSaccadeThresholdAcceleration = false;;
+                settings.VM_UseSaccadeThresholdAcceleration = false;
                 settings.VM_SaccadeThresholdAcceleration = 4000;
                 settings.VM_UseMinimalSaccadePeakVelocity = true;
                 settings.VM_MinimalSaccadePeakVelocity = 10;
@@ -94,7 +94,7 @@ namespace QuariLix.Gaze.Data.Analysis
                 settings.BD_MinimalQuasiFixationDurationMiliseconds = 10;
                 settings.BD_ZeroPositionTolerance = 1;
                 settings.MergeSubsequentEventsOfTheSameType = true;
-                settings.MergeUseMaximalDistance = false ;
+                settings.MergeUseMaximalDistance = false;
                 settings.MergeMaximalDistance = 100;
                 settings.ScalePixelsWithDistanceFromCentre = false;
                 settings.IgnoreOneRecordFixations = true;

@@ -60,17 +60,17 @@ namespace QuariLix.Gaze.Data.Analysis
             {
                 if (gazeProcessedData.TimeMicroseconds >= startTimeMicroseconds && gazeProcessedData.TimeMicroseconds <= endTimeMicroseconds)
                 {
-                    int nii = dlx == 0 ? 0 : (int)((gazeProcessedData.Position.X - minGazePosition.X) / dlx);
-                    int nji = dly == 0 ? 0 : (int)((gazeProcessedData.Position.Y - minGazePosition.Y) / dly);
+                    int cellX = dlx == 0 ? 0 : (int)((gazeProcessedData.Position.X - minGazePosition.X) / dlx);
+                    int cellY = dly == 0 ? 0 : (int)((gazeProcessedData.Position.Y - minGazePosition.Y) / dly);
                     // A sample exactly on the maximum would index one past the last cell, so it is
                     // folded into the last one. A sample outside the min to max range is skipped.
-                    if (nii==nx)
-                        nii = nx - 1;
-                    if (nji == ny)
-                        nji = ny - 1;
-                    if (nii < 0 || nii >= nx || nji < 0 || nji >= ny)
+                    if (cellX==nx)
+                        cellX = nx - 1;
+                    if (cellY == ny)
+                        cellY = ny - 1;
+                    if (cellX < 0 || cellX >= nx || cellY < 0 || cellY >= ny)
                         continue;
-                    eyeDataHistogram[nii, nji]++;
+                    eyeDataHistogram[cellX, cellY]++;
                 }
             }
             return eyeDataHistogram;

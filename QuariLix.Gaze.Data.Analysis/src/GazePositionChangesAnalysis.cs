@@ -344,7 +344,7 @@ namespace QuariLix.Gaze.Data.Analysis
             double distanceFromEnd = this.EndTimeMiliseconds - timeMiliseconds;
             // A signed distance. Its sign later gives the direction to walk from the last accessed
             // record.
-            double distufferanceFromLastAccessedRecord = timeMiliseconds - gazePositionsChanges[lastStartRecordIndex].StartTimeMiliseconds;
+            double distanceFromLastAccessedRecord = timeMiliseconds - gazePositionsChanges[lastStartRecordIndex].StartTimeMiliseconds;
             if (distanceFromStart < 0 || distanceFromEnd < 0)
                 throw new ArgumentOutOfRangeException("timeMiliseconds");
 
@@ -352,22 +352,22 @@ namespace QuariLix.Gaze.Data.Analysis
             int increment = 0;
             // Walk forward from the start when the start is the nearest anchor, or as near as the
             // end.
-            if (distanceFromStart < Math.Abs(distufferanceFromLastAccessedRecord) && distanceFromStart <= distanceFromEnd)
+            if (distanceFromStart < Math.Abs(distanceFromLastAccessedRecord) && distanceFromStart <= distanceFromEnd)
             {
                 startRecordIndex = 0;
                 increment = 1;
             }
             // Walk backward from the end when the end is the nearest anchor.
-            if (distanceFromEnd < distanceFromStart && distanceFromEnd < Math.Abs(distufferanceFromLastAccessedRecord))
+            if (distanceFromEnd < distanceFromStart && distanceFromEnd < Math.Abs(distanceFromLastAccessedRecord))
             {
                 startRecordIndex = gazePositionsChanges.Count - 1;
                 increment = -1;
             }
             // This is checked last so that, on ties, the last accessed record wins over both ends.
-            if (Math.Abs(distufferanceFromLastAccessedRecord) <= distanceFromStart && Math.Abs(distufferanceFromLastAccessedRecord) <= distanceFromEnd)
+            if (Math.Abs(distanceFromLastAccessedRecord) <= distanceFromStart && Math.Abs(distanceFromLastAccessedRecord) <= distanceFromEnd)
             {
                 startRecordIndex = lastStartRecordIndex;
-                increment = Math.Sign(distufferanceFromLastAccessedRecord);
+                increment = Math.Sign(distanceFromLastAccessedRecord);
             }
             // An increment of zero here means the time equals the last accessed record's start
             // time, so that record is returned without walking.
