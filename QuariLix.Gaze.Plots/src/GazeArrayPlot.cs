@@ -228,7 +228,7 @@ namespace QuariLix.Gaze.Plots
             float scale = 1;
             if (maxSize > 2048)
             {
-                scale = 2048f / (float)maxSize;
+                scale = 2048f / maxSize;
                 width = (int)(width*scale);
                 height = (int)(height*scale);
             }
@@ -279,7 +279,7 @@ namespace QuariLix.Gaze.Plots
         private static Color getColor(Color[] colorMap, int maxValue, int value)
         {
             int mapLength = colorMap.Length;
-            int colorMapIndex = (int)Math.Round( (double) (value * mapLength) / (double)maxValue);
+            int colorMapIndex = (int)Math.Round((double)(value * mapLength) / maxValue);
             if (colorMapIndex == mapLength) colorMapIndex = mapLength - 1;
             return colorMap[colorMapIndex];
         }

@@ -102,7 +102,7 @@ namespace QuariLix.Gaze.Plots
 
         public string RangeDescription
         {
-            get { return "X: " + min.X + " - " + max.X + "; Y: " + min.Y + " - " + max.Y; ; }
+            get { return "X: " + min.X + " - " + max.X + "; Y: " + min.Y + " - " + max.Y; }
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace QuariLix.Gaze.Plots
             GazeTimeAndPosition gazeTimeAndPosition;
             foreach (GazeFixation item in eyeFixationPositionsAndDurations)
             {
-                gazeTimeAndPosition = new GazeTimeAndPosition(GazeDataHelper.MilisecondsToMicroseconds(item.StartTimeMiliseconds), (double)scale * item.AveragedGazeCoordinates);
+                gazeTimeAndPosition = new GazeTimeAndPosition(GazeDataHelper.MilisecondsToMicroseconds(item.StartTimeMiliseconds), scale * item.AveragedGazeCoordinates);
                 eyeFixationTimeAndPositions.Add(gazeTimeAndPosition);
                 eyeFixationDurations.Add(item.DurationMiliseconds);
             }
@@ -54,11 +54,11 @@ namespace QuariLix.Gaze.Plots
             findGazePointsRange();
         }
 
-        protected override void drawEyeCoordinates(Graphics g, float scale, System.Collections.Generic.ICollection<GazePositionCoordinates> eyeData, bool leftOrRight, GazePlotSettings plotSettings)
+        protected override void drawEyeCoordinates(Graphics g, float scale, ICollection<GazePositionCoordinates> eyeData, bool isLeftEye, GazePlotSettings plotSettings)
         {
             // Relies on the durations list having been filled in step with the positions, so index
             // i refers to the same fixation in both.
-            ICollection<double> eyeFixationDurations = leftOrRight ? this.leftEyeFixationDurations : this.rightEyeFixationDurations;
+            ICollection<double> eyeFixationDurations = isLeftEye ? this.leftEyeFixationDurations : this.rightEyeFixationDurations;
             for (int i = 0; i < eyeData.Count; i++)
             {
                 GazePositionCoordinates position = eyeData.ElementAt(i);
@@ -75,7 +75,7 @@ namespace QuariLix.Gaze.Plots
                     PointF point = CalculatePlotCoordinatesFromEyeCoordinates(position);
                     bool outsideArea = plotSettings.MarkPointsOutsideCalibrationArea && isGazePositionOutsideCalibrationArea(position);
 
-                    if (leftOrRight)
+                    if (isLeftEye)
                     {
                         // Left-eye fixations are drawn as a half-transparent filled circle (alpha
                         // 127) with an outline whose colour shows whether the point lies outside

@@ -110,7 +110,6 @@ namespace QuariLix.Gaze.Plots
 
         public string ConvertValueToString(object value)
         {
-            Color val = (Color)value;
             // Stored as text through ColorConverter so the value can be read back by
             // ConvertValueFromString.
             return colorConverter.ConvertToString(value);

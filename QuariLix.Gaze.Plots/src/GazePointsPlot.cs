@@ -45,7 +45,7 @@ namespace QuariLix.Gaze.Plots
             // scale 0.5.
             if (maxSize > 2048)
             {
-                scale = 2048f / (float)maxSize;
+                scale = 2048f / maxSize;
                 width = (int)(width * scale);
                 height = (int)(height * scale);
             }
@@ -68,10 +68,9 @@ namespace QuariLix.Gaze.Plots
                     leftEyePositionList = new List<GazePositionCoordinates>();
                     foreach (GazeTimeAndPosition d in leftEyeData)
                     {
-                        GazeTimeAndPosition dd = d;
                         // Both time bounds are inclusive.
-                        if (dd.TimeMicroseconds >= plotSettings.PlotStartTimeMicroseconds && dd.TimeMicroseconds <= plotSettings.PlotEndTimeMicroseconds)
-                            leftEyePositionList.Add(dd.Position);
+                        if (d.TimeMicroseconds >= plotSettings.PlotStartTimeMicroseconds && d.TimeMicroseconds <= plotSettings.PlotEndTimeMicroseconds)
+                            leftEyePositionList.Add(d.Position);
                     }
                 }
                 if (plotSettings.DrawRightEyePaths || plotSettings.DrawRightEyePoints || plotSettings.DrawLineBetweenEyePoints)
@@ -79,9 +78,8 @@ namespace QuariLix.Gaze.Plots
                     rightEyePositionList = new List<GazePositionCoordinates>();
                     foreach (GazeTimeAndPosition d in rightEyeData)
                     {
-                        GazeTimeAndPosition dd = d;
-                        if (dd.TimeMicroseconds >= plotSettings.PlotStartTimeMicroseconds && dd.TimeMicroseconds <= plotSettings.PlotEndTimeMicroseconds)
-                            rightEyePositionList.Add(dd.Position);
+                        if (d.TimeMicroseconds >= plotSettings.PlotStartTimeMicroseconds && d.TimeMicroseconds <= plotSettings.PlotEndTimeMicroseconds)
+                            rightEyePositionList.Add(d.Position);
                     }
                 }
 
@@ -117,7 +115,7 @@ namespace QuariLix.Gaze.Plots
             return bitmap;
         }
 
-        protected virtual void drawEyeCoordinates(Graphics g, float scale, ICollection<GazePositionCoordinates> eyeData, bool leftOrRight,
+        protected virtual void drawEyeCoordinates(Graphics g, float scale, ICollection<GazePositionCoordinates> eyeData, bool isLeftEye,
             GazePlotSettings plotSettings)
         {
 
@@ -128,7 +126,7 @@ namespace QuariLix.Gaze.Plots
                 bool markOutsideCalibrationArea = plotSettings.MarkPointsOutsideCalibrationArea && isGazePositionOutsideCalibrationArea(d);
                 // Left eye samples are drawn as open 10 px circles and right eye samples as filled
                 // 5 px dots, so the two stay apart when they overlap.
-                if (leftOrRight)
+                if (isLeftEye)
                     using (Pen pen = new Pen(markOutsideCalibrationArea ?
                         plotSettings.LeftEyePointsOutsideCalibrationAreaColor : plotSettings.LeftEyePointsColor))
                         g.DrawEllipse(pen, (eyePosition.X - 5f) * scale, (eyePosition.Y - 5f) * scale, 10 * scale, 10 * scale);
@@ -184,7 +182,7 @@ namespace QuariLix.Gaze.Plots
                     bool isValid = !isGazePositionOutsideCalibrationArea(d) && !isGazePositionOutsideCalibrationArea(last);
                     // A skipped segment still moves last forward, so the path continues from the
                     // point that was left out.
-                    if (plotSettings.OmitPointsOutsideCalibrationArea && plotSettings.OmitPointsOutsideCalibrationArea && !isValid)
+                    if (plotSettings.OmitPointsOutsideCalibrationArea && !isValid)
                     {
                         last = d;
                         continue;
