@@ -841,9 +841,9 @@ namespace QuariLix.Gaze.Regions
         }
       }
 
-      // calcuate transition matrix
+      // calculate transition matrix
 
-      int[] regionsRegressionsCount = new int[regionsCount];
+      int[] regionsGazesCount = new int[regionsCount];
       transitionMatrix = new int[regionsCount, regionsCount];
 
       // Consecutive fixation regions are compared pairwise, so 3 fixations in A, A, B make one A
@@ -859,20 +859,20 @@ namespace QuariLix.Gaze.Regions
         if (r1Index != r2Index)
         {
           // Counts entries into a region, which is later stored as that region's gaze count.
-          regionsRegressionsCount[r2Index]++;
+          regionsGazesCount[r2Index]++;
           transitionMatrix[r1Index, r2Index]++;
         }
       }
       // The first fixation enters its region too.
       if (gazesRegions.Count > 0)
-        regionsRegressionsCount[regionToIndexDictionary[gazesRegions[0]]]++;
+        regionsGazesCount[regionToIndexDictionary[gazesRegions[0]]]++;
 
-      // calculate regressions count
+      // calculate gazes count
       for (int i = 0; i < regionsCount; i++)
       {
         // Gazes hold the number of visits to the region, each begun by a fixation in it after
         // one elsewhere or at the start.
-        regionsStatistics[i].Gazes = regionsRegressionsCount[i];
+        regionsStatistics[i].Gazes = regionsGazesCount[i];
       }
 
     }

@@ -217,16 +217,16 @@ namespace QuariLix.Gaze.Regions
       : base(name, centerPosition, size)
     { }
 
-    public override bool IsPointInsideRegion(Point Point)
+    public override bool IsPointInsideRegion(Point point)
     {
       // With an odd width the tested span is one pixel narrower than the size; width 11 covers
       // center-5 to center+5.
       Size radiuses = new Size(size.Width / 2, size.Height / 2);
       return
-        Point.X >= centerPosition.X - radiuses.Width &&
-        Point.X <= centerPosition.X + radiuses.Width &&
-        Point.Y >= centerPosition.Y - radiuses.Height &&
-        Point.Y <= centerPosition.Y + radiuses.Height;
+        point.X >= centerPosition.X - radiuses.Width &&
+        point.X <= centerPosition.X + radiuses.Width &&
+        point.Y >= centerPosition.Y - radiuses.Height &&
+        point.Y <= centerPosition.Y + radiuses.Height;
     }
   }
 
@@ -248,13 +248,13 @@ namespace QuariLix.Gaze.Regions
       : this(name, centerPosition, new Size(2 * radiusX, 2 * radiusY))
     { }
 
-    public override bool IsPointInsideRegion(Point Point)
+    public override bool IsPointInsideRegion(Point point)
     {
       double rx = size.Width / 2f;
       double ry = size.Height / 2f;
 
-      double dx = centerPosition.X - Point.X;
-      double dy = centerPosition.Y - Point.Y;
+      double dx = centerPosition.X - point.X;
+      double dy = centerPosition.Y - point.Y;
 
       // A zero width or height gives a radius of 0, and then no point is inside.
       return ((dx * dx) / (rx * rx)) + ((dy * dy) / (ry * ry)) < 1.0;
