@@ -54,7 +54,7 @@ namespace QuariLix.Graphs
         /// Plot 0 and any number outside 1..3 map to GetYValue, so loops over 0..3 visit each
         /// callback once.
         /// </summary>
-        private GetYValueHandler getYValueHandlers(int plotNumber)
+        private GetYValueHandler getYValueHandler(int plotNumber)
         {
             switch (plotNumber)
             {
@@ -183,14 +183,14 @@ namespace QuariLix.Graphs
         {
             // Maps chart X linearly onto the rectangle. Example: Left 0, Width 100, range 0..100,
             // x = 25 gives pixel 25. Equal MinimumX and MaximumX give an infinite or NaN result.
-            return graphRectangle.Left + (double)graphRectangle.Width * (x - MinimumX) / (MaximumX - MinimumX);
+            return graphRectangle.Left + graphRectangle.Width * (x - MinimumX) / (MaximumX - MinimumX);
         }
 
         private double rescaleY(double y)
         {
             // Pixel Y grows downward, so the value is subtracted from Bottom, and MinimumY sits on
             // the bottom edge.
-            return graphRectangle.Bottom - (double)graphRectangle.Height * (y - MinimumY) / (MaximumY - MinimumY);
+            return graphRectangle.Bottom - graphRectangle.Height * (y - MinimumY) / (MaximumY - MinimumY);
         }
 
 
@@ -203,7 +203,7 @@ namespace QuariLix.Graphs
             MaximumY = double.MinValue;
             for (int plotNumber = 0; plotNumber < 4; plotNumber++)
             {
-                GetYValueHandler getPlotFunction = getYValueHandlers(plotNumber);
+                GetYValueHandler getPlotFunction = getYValueHandler(plotNumber);
                 if (getPlotFunction == null) continue;
                 // Samples at MinimumX + k*Step up to MaximumX. Repeated addition of a fractional
                 // Step can drift, so MaximumX itself may be skipped; a Step of zero or less never
@@ -258,7 +258,7 @@ namespace QuariLix.Graphs
 
             for (int plotNumber = 0; plotNumber < 4; plotNumber++)
             {
-                GetYValueHandler getPlotFunction = getYValueHandlers(plotNumber);
+                GetYValueHandler getPlotFunction = getYValueHandler(plotNumber);
                 if (getPlotFunction == null) continue;
 
                 Pen linePen = new Pen(getPlotColor(plotNumber));
@@ -390,7 +390,7 @@ namespace QuariLix.Graphs
                 else plotValueX = MinimumX + (plotValueX / graphRectangle.Width) * (MaximumX - MinimumX); 
 
                 if (plotValueY < 0 || plotValueY > graphRectangle.Height) plotValueY = double.NaN;
-                else plotValueY = MinimumY + (((double)(graphRectangle.Height - plotValueY) / (double)graphRectangle.Height)) * (MaximumY - MinimumY);
+                else plotValueY = MinimumY + ((graphRectangle.Height - plotValueY) / graphRectangle.Height) * (MaximumY - MinimumY);
 
                 PointUnderCursorEventArgs args = new PointUnderCursorEventArgs(e, plotValueX, plotValueY);
                 PointUnderCursor(this, args);
