@@ -45,7 +45,7 @@ namespace QuariLix
             svalue = value;
             dvalue = double.NaN;
 
-            if (formatProvider == null) formatProvider = System.Globalization.CultureInfo.InvariantCulture;
+            if (formatProvider == null) formatProvider = invariantCultureInfo;
 
             // On failure TryParse leaves dvalue at 0, not NaN, but svalue stays set so
             // HasDoubleValue is false. With these styles " 1,000.5e2 " parses, while "NaN" and
@@ -101,7 +101,7 @@ namespace QuariLix
         public static StringDouble operator +(StringDouble value1, StringDouble value2)
         {
             if (value1.HasDoubleValue && value2.HasDoubleValue) return new StringDouble(value1.ToDouble() + value2.ToDouble());
-            else return (StringDouble)(value1.ToString() + value2.ToString());
+            else return value1.ToString() + value2.ToString();
         }
 
         public static StringDouble operator -(StringDouble value1, StringDouble value2)
