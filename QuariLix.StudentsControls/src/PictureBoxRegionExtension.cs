@@ -392,7 +392,7 @@ namespace QuariLix.StudentsControls
             {
                 if (!isSelecting) return;
 
-                Geometry.Rectangle pr;
+                Geometry.Rectangle border;
 
                 isSelecting = false;
 
@@ -407,11 +407,11 @@ namespace QuariLix.StudentsControls
                 Geometry.Point position = new Geometry.Point(startingPoint.X + size.Width / 2, startingPoint.Y + size.Height / 2);
                 Region r = new RectangularRegion(name, position, size);
 
-                pr = r.Border;
+                border = r.Border;
 
 
                 // A plain click leaves a zero-sized rectangle, and that is never added.
-                if (!string.IsNullOrWhiteSpace(r.Name) && pr.Width > 0 && pr.Height > 0)
+                if (!string.IsNullOrWhiteSpace(r.Name) && border.Width > 0 && border.Height > 0)
                 {
                     regions.Add(r);
                 }

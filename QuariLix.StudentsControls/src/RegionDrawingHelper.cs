@@ -70,8 +70,6 @@ namespace QuariLix.StudentsControls
                 g.DrawRectangle(dashedPen, cornerHelpersRectangle);
                 dashedPen.Dispose();
 
-                // Integer arithmetic: 2 * 10 / 2 is 10, so the handle size equals delta.
-                delta = 2 * delta / 2;
                 Size helpersSize = new Size(delta, delta);
                 int deltaHalf = delta / 2;
 

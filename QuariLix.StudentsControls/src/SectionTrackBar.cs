@@ -397,27 +397,27 @@ namespace QuariLix.StudentsControls
 
             if (change != 0)
             {
-                bool dividedInTwo = false;
+                bool pinnedToEdge = false;
 
                 if (Value1 + change < Minimum)
                 {
                     Value1 = Minimum;
                     Value2 = Minimum + range;
-                    dividedInTwo = true;
+                    pinnedToEdge = true;
                 }
 
                 if (Value2 + change > Maximum)
                 {
                     Value2 = Maximum;
                     Value1 = Maximum - range;
-                    dividedInTwo = true;
+                    pinnedToEdge = true;
                 }
 
                 // The order of the two assignments matters because each setter clamps against the
                 // other value. Moving down, Value1 is lowered first so Value2 is not pushed up to
                 // Value1 + ValuesMinimumDifference. Moving up, Value2 is raised first so Value1 is
                 // not pulled back to Value2 - ValuesMinimumDifference.
-                if (!dividedInTwo)
+                if (!pinnedToEdge)
                 {
                     if (change < 0)
                     {
