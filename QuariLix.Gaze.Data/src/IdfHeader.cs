@@ -87,9 +87,9 @@ namespace QuariLix.Gaze.Data
                     string restOfLine = l.Substring(calibrationAreaText.Length).Trim();
                     // A missing second value, or one that fails to parse, leaves -1. Double
                     // spaces produce empty tokens, which give -1 too.
-                    string[] rows = restOfLine.Split(new[] { ' ', '\t' });
-                    string xPart = rows[0].Trim();
-                    string yPart = rows.Length > 1 ? rows[1].Trim() : "";
+                    string[] parts = restOfLine.Split(new[] { ' ', '\t' });
+                    string xPart = parts[0].Trim();
+                    string yPart = parts.Length > 1 ? parts[1].Trim() : "";
                     if (!int.TryParse(xPart, out calibrationAreaX))
                         calibrationAreaX = -1;
                     if (!int.TryParse(yPart, out calibrationAreaY))
